@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class RaceRequirement : AchievementData {
+
+  HeroClasses.eRaces m_eHeroRace;
+
+  public RaceRequirement(int nIndex, DataReader saveNode) : base(nIndex, saveNode) {
+    m_eHeroRace = GetValue<HeroClasses.eRaces>();
+  }
+
+  public override bool IsSatisfied() {
+    if (ElementCalculator.CheckRaceHeroGotcha()) {
+      // Every incubating hero must be of the race. An empty list counts as satisfied.
+      foreach (HeroStats monster in ElementCalculator.PlayerInventory.IncubatingHeroes) {
+        if (monster.GetHeroData().m_eRace != m_eHeroRace) {
+          return false;
+        }
+      }
+
+      return true;
+    }
+
+    return false;
+  }
+}
