@@ -30,7 +30,7 @@ public abstract class AchievementData {
     bw.Write(m_bReward);
   }
 
-  public bool IsMet() {
+  public bool IsAchievementUnlocked() {
     return m_bReward;
   }
 
@@ -38,15 +38,15 @@ public abstract class AchievementData {
     return profile.Id;
   }
 
-  public string GetStoredName() {
+  public string GetDescription() {
     return profile.Description;
   }
 
-  public string GetStoredTitle() {
+  public string GetShortDesc() {
     return profile.Title;
   }
 
-  public bool HasUnlockedHero() {
+  public bool IsUnlockingHero() {
     // COUNT marks an entry that unlocks no hero.
     return profile.HeroClass != HeroClasses.eHeroesClasses.COUNT;
   }
@@ -55,7 +55,7 @@ public abstract class AchievementData {
     return profile.HeroClass;
   }
 
-  public string GetAchievementKey() {
+  public string GetSpriteName() {
     return "Achievement_" + profile.Name;
   }
 

@@ -161,7 +161,7 @@ public static class AchievementDatabase
             }
             else
             {
-                result = ((int)entry.Arguments.LastItem<object>())
+                result = ((int)entry.Arguments.Last<object>())
                     .ToString();
             }
         }

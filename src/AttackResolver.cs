@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Extensions;
 
 
 /// <summary>
@@ -159,7 +160,7 @@ public abstract class AttackResolver {
 		result.damageReceived = MathUtil.CastToRange( result.damageReceived, -maximumNumberPreventDamageMultiplier, maximumNumberPreventDamageMultiplier );
 		
 		// Set the display type of the result's number
-		result.numberDisplayMode = GetNumberDisplayMode( result );
+		result.DisplayMode = GetNumberDisplayMode( result );
 		
 		// If the action succeeded
 		if( result.OutcomeMode == HitResult.eOutcomeModes.Success ) {
@@ -190,7 +191,7 @@ public abstract class AttackResolver {
 		// inflicted; those are still applied by ApplyHitResults.
 		if( !ListExtensions.IsEmpty( result.statusIsImmuned ) ) {
 			// Set result message to failed to inflict status ailments
-			result.message = targetCharacter.GetCharacterName() + " " + this.GetMessage( ET.MessageBattleStatusImmune ) + " ";
+			result.message = targetCharacter.GetCharacterName() + " " + this.Translate( ET.MessageBattleStatusImmune ) + " ";
 			// For each failed status effect
 			for( int j = 0; j < result.statusIsImmuned.Count; j++ ) {
 				// Add space for message
@@ -209,7 +210,7 @@ public abstract class AttackResolver {
 		// Else if at least one status effect was inflicted successfully
 		}else if( !ListExtensions.IsEmpty( result.statusIsInflicted ) ) {
 			// Set result message to inflicted status ailments
-			result.message = targetCharacter.GetCharacterName() + " " + this.GetMessage( ET.MessageBattleStatusInflicted ) + " ";
+			result.message = targetCharacter.GetCharacterName() + " " + this.Translate( ET.MessageBattleStatusInflicted ) + " ";
 			// For each inflicted status effect
 			for( int j = 0; j < result.statusIsInflicted.Count; j++ ) {
 				// Add space for message
@@ -238,7 +239,7 @@ public abstract class AttackResolver {
 	}
 	
 	// Return the HeroItem member variable
-	public ItemActive GetHeroItem() {
+	public ItemActive GetItem() {
 		return HeroItem;
 	}
 	
@@ -264,11 +265,11 @@ public abstract class AttackResolver {
 			
 			// Sampled before any change so a death is reported only for a target that was active
 			// before this hit.
-			bool initialActiveValue = result.resultCharacter.IsActive();
+			bool initialActiveValue = result.resultCharacter.IsAlive();
 			
 			// Zero damage changes neither value.
 			if( result.damageReceived > 0 ) {
-				result.resultCharacter.DamageValueChange( result.damageReceived );
+				result.resultCharacter.TakeDamage( result.damageReceived );
 			}
 			if( result.damageReceived < 0 ) {
 				result.resultCharacter.RecoveryValueChange( -result.damageReceived );
@@ -277,17 +278,17 @@ public abstract class AttackResolver {
 			// Removals run before additions, so an effect both removed and inflicted stays on the
 			// character.
 			for( int j = 0; j < result.statusEffectList.Count; j++ ) {
-				result.resultCharacter.RemoveStatusEffect( result.statusEffectList[j] );
+				result.resultCharacter.RemoveStatus( result.statusEffectList[j] );
 			}
 			
 			for( int j = 0; j < result.statusIsInflicted.Count; j++ ) {
 				result.resultCharacter.AddStatusEffect( result.statusIsInflicted[j] );
 			}
 			
-			// died is set only when the target goes from active to inactive, never for one already
+			// Killed is set only when the target goes from active to inactive, never for one already
 			// down.
-			if( initialActiveValue && !result.resultCharacter.IsActive() ) {
-				result.died = true;
+			if( initialActiveValue && !result.resultCharacter.IsAlive() ) {
+				result.Killed = true;
 			}
 		}
 	}
@@ -370,7 +371,7 @@ public abstract class AttackResolver {
 	}
 	
 	// Return source character
-	public Character GetSourceCharacter() {
+	public Character GetCharacter() {
 		return sourceCharacter;
 	}
 	

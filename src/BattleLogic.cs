@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Extensions;
 
 public class BattleLogic : ScreenBase {
 
@@ -57,9 +58,9 @@ public class BattleLogic : ScreenBase {
 			p_saveLoad.Write (lastAttacker.IsHero ());
 			if (lastAttacker.IsHero ()) {
 				CharacterHero ch = (CharacterHero)lastAttacker;
-				p_saveLoad.Write (ch.PartyIndex);
+				p_saveLoad.Write (ch.Index);
 				if (p_saveLoad.WriteHasValue (lastResolver))
-					p_saveLoad.Write (ch.IndexOfItem (lastResolver.GetHeroItem ()));
+					p_saveLoad.Write (ch.IndexOfItem (lastResolver.GetItem ()));
 			}
 			else {
 				CharacterEnemy ch = (CharacterEnemy)lastAttacker;
@@ -67,14 +68,14 @@ public class BattleLogic : ScreenBase {
 				// time; StartNewRound compacts slots only before a new action begins.
 				p_saveLoad.Write (IndexOfEnemy (ch));
 				if (p_saveLoad.WriteHasValue (lastResolver))
-					p_saveLoad.Write (ch.IndexOfSkill (lastResolver.GetEnemySkill ()));
+					p_saveLoad.Write (ch.IndexOfSkill (lastResolver.GetEnemy ()));
 			}
 			if (p_saveLoad.WriteHasValue (lastDefenders)) {
 				p_saveLoad.Write (lastDefenders.Count);
 				for (int i = 0; i < lastDefenders.Count; i++) {
 					p_saveLoad.Write ( lastDefenders [i].IsHero () );
 					if ( lastDefenders [i].IsHero () ) 
-						p_saveLoad.Write ( ( (CharacterHero)lastDefenders [i] ).PartyIndex );
+						p_saveLoad.Write ( ( (CharacterHero)lastDefenders [i] ).Index );
 					else
 						p_saveLoad.Write ( IndexOfEnemy((CharacterEnemy)lastDefenders [i] ) );
 				} //end for
@@ -301,9 +302,9 @@ public class BattleLogic : ScreenBase {
 			ElementCalculator.ApplyTier (SaveData.Tier.Low);
 		} //end if
 		else if (AreEnemiesDefeated ()) {
-			//did we win?
-			SaveProgress ();
+			//did we win? Saved once VICTORY is set: in ACTION the fallen defenders would be written as slot -1.
 			StartVictoryLootScreen ();
+			SaveProgress ();
 		} //end if
 		else {
 			//push the enemies to the front
@@ -341,7 +342,7 @@ public class BattleLogic : ScreenBase {
 	} //end StartNewRound
 
 	private void StartVictoryLootScreen () {
-		v_BattleGUI.v_Lootscreen.Open (LootScreen.LootType.Normal, ElementCalculator.GetDropTable ());
+		v_BattleGUI.v_Lootscreen.CreateLoot (LootScreen.LootType.Normal, ElementCalculator.GetDropTable ());
 		v_BattleGUI.SetState (BattleGUI.BattleState.VICTORY, true);
 	} //end StartVictoryLootScreen
 
@@ -385,7 +386,7 @@ public class BattleLogic : ScreenBase {
 		//a lone hero does not keep the taunt
 		if (DeterminePartyCount () == 1) {
 			// With one hero left its taunt flag is cleared.
-			GetLivingHeroes ().FirstItem<CharacterHero> ().Taunting = false;
+			GetLivingHeroes ().GetFirst<CharacterHero> ().Taunting = false;
 		}
 
 		//the last confused hero in the party acts on their own

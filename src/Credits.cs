@@ -30,7 +30,7 @@ public class Credits : ScreenBase
 	
 	protected override void OnEnterScreen()
 	{
-		Audio.Music(AudioControl.eMusicTracks.Screen_TitleMenu);
+		Audio.PlayMusic(AudioControl.eMusicTracks.Screen_TitleMenu);
 		
 		v_TextMesh_Copyright.SetText(GetText(ET.Credits_Copyright));
 		v_TextMesh_Title.SetText(ElementCalculator.v_TextCredits);
@@ -66,7 +66,7 @@ public class Credits : ScreenBase
 	protected override void UpdateScreen()
 	{
 		// Set Targets
-		if (m_Timer.Finished())
+		if (m_Timer.IsExpired())
 		{
 			ShuffleHeroesXIndexes();
 			// Reset stops the timer, so the stop check below waits until all three heroes have

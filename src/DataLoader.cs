@@ -147,7 +147,7 @@ public static class DataLoader
                     Characters.NpcKind npc =
                         MathUtil.ParseEnum<Characters
                             .NpcKind>(id2);
-                    value = Characters.GetNpc(npc).Name;
+                    value = Characters.GetNPC(npc).DisplayName;
                 }
 
                 if (resolver != null)

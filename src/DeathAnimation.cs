@@ -189,10 +189,10 @@ public class DeathAnimation : MonoBehaviour
 
 				m_BossExplosion = new EffectPlayer();
 				// Twelve explosions are spread between the battle's logic boundaries, 5 to 45
-				// units above LogicHeightBelow, with 0.2 s between quakes.
+				// units above GroundY, with 0.2 s between quakes.
 				m_BossExplosion.Initialize(m_EPackage_DeathExplosion, 12, c_DurationDelayQuakes,
 					BattleGUI.LogicBoundaries[0], BattleGUI.LogicBoundaries[2],
-					BattleGUI.LogicHeightBelow + 5.0f, BattleGUI.LogicHeightBelow + 45.0f,
+					BattleGUI.GroundY + 5.0f, BattleGUI.GroundY + 45.0f,
 					c_BossExplosionSpread);
 
 				m_BossExplosion.Play(0.0f);
@@ -230,7 +230,7 @@ public class DeathAnimation : MonoBehaviour
 				//----------------------------------------
 				case DeathPhase.ReaperRising:
 				// The reaper descends from 90 to 16 over the 3 s timer started in Waiting.
-				Extensions.ListExtensions.SetY(v_Reaper, MathUtil.Linear(c_ReaperYTop, c_ReaperYBottom, m_ShowTimer.ComputePercentageFinished()));
+				Extensions.ListExtensions.SetY(v_Reaper, MathUtil.Lerp(c_ReaperYTop, c_ReaperYBottom, m_ShowTimer.GetTimePerc()));
 				
 				if(m_ShowTimer.IsInactive())
 				{
@@ -276,11 +276,11 @@ public class DeathAnimation : MonoBehaviour
 				
 				//----------------------------------------
 				case DeathPhase.SoulGone:
-				Extensions.ListExtensions.SetY(v_Reaper, MathUtil.Linear(c_ReaperYBottom, c_ReaperYTop, m_ShowTimer.ComputePercentageFinished()));
+				Extensions.ListExtensions.SetY(v_Reaper, MathUtil.Lerp(c_ReaperYBottom, c_ReaperYTop, m_ShowTimer.GetTimePerc()));
 				Extensions.ListExtensions.SetY(v_Soul, Extensions.ListExtensions.GetPosition(v_Reaper).y);
 				// The sway uses last frame's percentage, so the X offset stays within 0 to 10
 				// units.
-				Extensions.ListExtensions.SetX(v_Reaper, m_ShowTimerTriangle.computePercentageFinishedLastFrame() * c_ReaperSwayWidth);
+				Extensions.ListExtensions.SetX(v_Reaper, m_ShowTimerTriangle.GetTimePerc() * c_ReaperSwayWidth);
 				// The reaper faces the direction of the sway.
 				v_Reaper.FlipX(!m_ShowTimerTriangle.itsGoingUpLastFrame());
 				
@@ -297,7 +297,7 @@ public class DeathAnimation : MonoBehaviour
 				//----------------------------------------
 				case DeathPhase.Complete:
 				// The ray fades out over the final 0.5 s before the sequence ends.
-				v_Ray.ComputeProcessInPercentage(1.0f - m_ShowTimer.ComputePercentageFinished());
+				v_Ray.ComputeProcessInPercentage(1.0f - m_ShowTimer.GetTimePerc());
 
 				if(m_ShowTimer.IsInactive())
 				{
@@ -376,7 +376,7 @@ public class DeathAnimation : MonoBehaviour
 
 					//----------------------------------------
 					case EnemyPhase.ScreenFade:
-					DoFadeBossDeath(m_ShowTimer.ComputePercentageFinished());
+					DoFadeBossDeath(m_ShowTimer.GetTimePerc());
 
 					if(m_ShowTimer.IsInactive())
 					{
@@ -400,7 +400,7 @@ public class DeathAnimation : MonoBehaviour
 					
 					//----------------------------------------
 					case EnemyPhase.FadeOutScreen:
-					DoFadeBossDeath(1.0f - m_ShowTimer.ComputePercentageFinished());
+					DoFadeBossDeath(1.0f - m_ShowTimer.GetTimePerc());
 					
 					if(m_ShowTimer.IsInactive())
 					{
@@ -567,9 +567,9 @@ public class DeathAnimation : MonoBehaviour
 	//- - - - - - - - - - - - - - - - - - - - - - - - - -
 	private void DoFadeBossDeath(float a_fProcess)
 	{
-		// The final alpha is a · Linear(0, a, p) with a = 217/255 ≈ 0.85. At p = 1 it reaches
+		// The final alpha is a · Lerp(0, a, p) with a = 217/255 ≈ 0.85. At p = 1 it reaches
 		// about 0.72, and at p = 0 it is 0.
-		v_ScreenFadingBossDeath.color = new Color(c_ColorBossDeadFade.r, c_ColorBossDeadFade.g, c_ColorBossDeadFade.b, c_ColorBossDeadFade.a * MathUtil.Linear(0.0f, c_ColorBossDeadFade.a, a_fProcess));
+		v_ScreenFadingBossDeath.color = new Color(c_ColorBossDeadFade.r, c_ColorBossDeadFade.g, c_ColorBossDeadFade.b, c_ColorBossDeadFade.a * MathUtil.Lerp(0.0f, c_ColorBossDeadFade.a, a_fProcess));
 	}
 	
 	//- - - - - - - - - - - - - - - - - - - - - - - - - -

@@ -33,8 +33,8 @@ public class EffectDefinition
     public EffectDefinition(
         EffectCatalog.eEffectTypesImpact impactType,
         EffectCatalog.eEffectSounds impactSound,
-        EffectCatalog.eEffectTypesProjectile projectileType,
-        EffectCatalog.eEffectSounds projectileSound,
+        EffectCatalog.eEffectTypesProjectile projectileType = EffectCatalog.eEffectTypesProjectile.None,
+        EffectCatalog.eEffectSounds projectileSound = EffectCatalog.eEffectSounds.None,
         float distance = -1)
     {
         ImpactType = impactType;

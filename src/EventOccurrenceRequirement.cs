@@ -6,7 +6,7 @@ public class EventOccurrenceRequirement : AchievementData {
   int m_nLevel = -1;
 
   public EventOccurrenceRequirement(int nIndex, DataReader saveNode) : base(nIndex, saveNode) {
-    m_eEvent = MathUtil.GetEnum<GameEvents.eEvents>(GetValue(0));
+    m_eEvent = MathUtil.ParseEnum<GameEvents.eEvents>(GetValue(0));
     // The configured level is 1-based and is stored 0-based, so a setting of 3 matches a level of
     // 2.
     m_nLevel = GetIntValue(1) - 1;

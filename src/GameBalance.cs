@@ -53,11 +53,11 @@ public static class GameBalance {
 		b_CampaignMultiplier	= reader.ReadSingle();
 		b_Wealth				= reader.ReadSingle();
 		b_WealthCampMultiplier	= reader.ReadSingle();
-		b_StartingExperience	= reader.ReadInt32();
-		b_StartingExpIncrement	= reader.ReadInt32();
-		b_StartingLevel			= reader.ReadInt32();
-		b_StartingGold			= reader.ReadInt32();
-		b_StartingGoldIncrement	= reader.ReadInt32();
+		b_StartingExperience	= reader.ReadInt();
+		b_StartingExpIncrement	= reader.ReadInt();
+		b_StartingLevel			= reader.ReadInt();
+		b_StartingGold			= reader.ReadInt();
+		b_StartingGoldIncrement	= reader.ReadInt();
 		b_ExpMin				= reader.ReadSingle();
 		b_ExpMax				= reader.ReadSingle();
 		b_GoldMin				= reader.ReadSingle();

@@ -39,15 +39,15 @@ public class Graveyard : ScreenBase
 	
 	protected override void OnEnterScreen()
 	{	
-		Audio.Music(AudioControl.eMusicTracks.Screen_Graveyard);
+		Audio.PlayMusic(AudioControl.eMusicTracks.Screen_Graveyard);
 		
 		m_MissionsCompleted = null;
 		// Save data fills the list; later code treats it as non-null.
 		GameSettings.GetGraveyard(ref m_MissionsCompleted);
-		v_ContainerStatistics.Deactivate();
+		v_ContainerStatistics.Hide();
 		
 		// Title
-		if (m_MissionsCompleted.Count_IsEmpty())
+		if (m_MissionsCompleted.IsEmpty())
 			v_SpeechBubbleGravedigger.SetText(GetLocalizedText(ET.Graveyard_Title_Empty, false));
 		else if (m_MissionsCompleted.Count == 1)
 			v_SpeechBubbleGravedigger.SetText(m_MissionsCompleted.Count.ToString() + " " + GetLocalizedText(ET.Graveyard_Title_Single, false));
@@ -102,7 +102,7 @@ public class Graveyard : ScreenBase
 				break;
 			}
 			
-			Shadow.Instantiate(v_PrefabManager.v_Prefab_Shadow, tombstone, 1f);
+			Shadow.CreateForSprite(v_PrefabManager.v_Prefab_Shadow, tombstone);
 			
 			// First Tombstone
 			if (columnOffsetIndex == 0)
@@ -114,9 +114,9 @@ public class Graveyard : ScreenBase
 		v_ScrollbarGraveyard.Set();
 		v_ScrollbarStatistics.Set();
 		
-		if (m_MissionsCompleted.Count_IsEmpty())
+		if (m_MissionsCompleted.IsEmpty())
 		{
-			v_Ghost.Deactivate();
+			v_Ghost.Hide();
 			v_ScrollbarGraveyard.v_ScrollValueMax = 0;
 			v_ScrollbarStatistics.v_ScrollValueMax = 0;
 		}
@@ -124,7 +124,7 @@ public class Graveyard : ScreenBase
 		{
 			// Scroll range ends 300 past the last tombstone's right edge; with 5 tombstones, 200 +
 			// 30 - 300 is negative and clamps to 0.
-			v_ScrollbarGraveyard.v_ScrollValueMax = MathUtil.ClampMin(MathUtil.ToInt(tombstoneCollection.Last().GetPosition().x + v_TombstonePositionXOffset - 300f));
+			v_ScrollbarGraveyard.v_ScrollValueMax = MathUtil.ClampNonNegative(MathUtil.CastToInt(tombstoneCollection.Last().GetPosition().x + v_TombstonePositionXOffset - 300f));
 			// Scrolls to the end and then back to 0, which resets the statistics scrollbar to the
 			// top.
 			v_ScrollbarStatistics.SetScroll(v_ScrollbarStatistics.v_ScrollValueMax, true);
@@ -149,7 +149,7 @@ public class Graveyard : ScreenBase
 	
 	private void ShowMissionResult(QuestReport missionResult)
 	{
-		v_ContainerStatistics.Activate();
+		v_ContainerStatistics.Show();
 		
 		switch (missionResult.v_Result)
 		{
@@ -171,7 +171,7 @@ public class Graveyard : ScreenBase
 		
 		// Campaign is shown 1-based; its localized name key and character key come from offsets of
 		// the enum value.
-		v_TextCampaign.SetText((1 + (int)missionResult.Campaign).ToString() + " (" + GetLocalizedText(ET.PartyCreation1 + (int)missionResult.Campaign, true) + ")  " + MathUtil.Delimiter + Characters.Find(Characters.KeyPrefix + (1 + (int)missionResult.Campaign).ToString()).GetVariant(1).DisplayName + MathUtil.Delimiter);
+		v_TextCampaign.SetText((1 + (int)missionResult.Campaign).ToString() + " (" + GetLocalizedText(ET.Campaign_Difficulty_1 + (int)missionResult.Campaign, false) + ")  " + MathUtil.Highlight + Characters.GetCharacterData(Characters.CampaignKeyPrefix + (1 + (int)missionResult.Campaign).ToString()).GetVariant(1).DisplayName + MathUtil.Highlight);
 		
 		// Columns 2 and 4 take the entries; 0 holds the heading; the others are never cleared
 		// here.
@@ -214,10 +214,10 @@ public class Graveyard : ScreenBase
 		for (int h = 0; h < missionResult.Heroes.Count; h++)
 		{
 			// Needs at least as many hero displays as the run has heroes.
-			v_Heroes[h].Set(missionResult.Heroes[h]);
+			v_Heroes[h].Setup(missionResult.Heroes[h]);
 		}
 		
-		v_StatisticsDisplay.Set(missionResult);
+		v_StatisticsDisplay.Setup(missionResult);
 	}
 	
 	public static string GetLocalizedText(ET c, bool addColon = true)
@@ -233,7 +233,7 @@ public class Graveyard : ScreenBase
 	
 	public static string GetLocalizedText(ET c, int i)
 	{
-		return GetLocalizedText(c, true) + MathUtil.GetFormattedNumberWithCommas(i);
+		return GetLocalizedText(c, true) + MathUtil.FormatNumber(i);
 	}
 
 	public void EventSelectTombstone(tk2dButton b)

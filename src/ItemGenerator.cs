@@ -51,7 +51,7 @@ public static class ItemGenerator
 			break;
 		}
 
-		ItemRoller roller = RollerFactory.CreateRoller(ElementCalculator.GetCurrentDungeon().RollerType);
+		ItemRoller roller = RollerFactory.CreateRoller(ElementCalculator.GetCurrentEncounter().RollerType);
 		ItemGenerator.lootCounts[0] = 2;
 		ItemGenerator.lootCounts[1] = 4;
 		ItemGenerator.lootCounts[2] = 2;

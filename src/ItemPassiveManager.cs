@@ -44,8 +44,8 @@ public static class PassiveCatalog
 			// passive the record fills.
 			reader.ReadString();//stored class name
 			ItemPassive tNew = new ItemPassive(tAs);
-			tNew.Level = reader.ReadInt32();
-			tNew.Cost = reader.ReadInt32();
+			tNew.Level = reader.ReadInt();
+			tNew.Cost = reader.ReadInt();
 			tNew.ReadEffects( reader );
 			tNew.Keywords = GameSettings.ReadStringList( reader );
 			tNew.Description = GameSettings.ReadString( reader );
@@ -103,9 +103,9 @@ public class ItemPassive {
 	}
 	//reads all passive effects and their values
 	public void ReadEffects( DataReader reader ) {
-		int count = reader.ReadInt32();
+		int count = reader.ReadInt();
 		for ( int i = 0; i < count; ++i ) {
-			int type = reader.ReadInt32();
+			int type = reader.ReadInt();
 			// Effect kinds are 0 element bonus, 1 status effect and 2 attribute bonus. Any other
 			// kind reads no payload, so the records that follow are read out of alignment.
 			switch ( type ) {
@@ -113,7 +113,7 @@ public class ItemPassive {
 				mElementalBonuses.Add( 
 					new ElementBonus( 
 					    reader.ReadEnum<eElements>(),
-					    reader.ReadInt32()
+					    reader.ReadInt()
 					)
 				);
 			}break;
@@ -125,7 +125,7 @@ public class ItemPassive {
 			case 2:{
 				eHeroAttributes	tAttr = reader.ReadEnum<eHeroAttributes>();
 				// Assigns rather than adds, so a repeated attribute keeps only its last value.
-				mHeroAttributesBonuses[(int)tAttr] = reader.ReadInt32();
+				mHeroAttributesBonuses[(int)tAttr] = reader.ReadInt();
 			}break;
 			}
 		}

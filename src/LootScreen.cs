@@ -127,7 +127,7 @@ public class LootScreen : MonoBehaviour
     this.SmartPosition( SCREEN_LOC_OFF );
     this.Show();
     // The Intro slide takes TIME_BRIGHTENING_BACKGROUND seconds, 0.75 s.
-    v_TimerPhaseDuration.BuildTimer( TIME_BRIGHTENING_BACKGROUND , 0.0f );
+    v_TimerPhaseDuration.Change( TIME_BRIGHTENING_BACKGROUND , 0.0f );
     v_TextmeshEXP.SetText( "+ 0" );
     v_TextmeshGold.SetText( "+ 0" );
     v_TextmeshItemName.SetText( string.Empty );
@@ -165,13 +165,13 @@ public class LootScreen : MonoBehaviour
         {
           // While the toggle timer is in a closed state the heroes show their alarm pose,
           // otherwise they walk, giving a blinking effect during the count.
-          if( v_PingPongTextEXP_Gold.IsInAnyClosedState() )
+          if( v_PingPongTextEXP_Gold.IsToggled() )
           {
             v_Heroes[ i ].SetAlarm( true );
           }
           else
           {
-            v_Heroes[ i ].SetAnimation( Character.eAnimationFrames.Walking , false );
+            v_Heroes[ i ].SetFrame( Character.eAnimationFrames.Walking , false );
           }
 
           // Hero 0 walks to x 220, hero 1 to x 160 and hero 2 to x 100, the potion position;
@@ -188,7 +188,7 @@ public class LootScreen : MonoBehaviour
               v_Heroes[ i ].SetPositionX(Mathf.Lerp(v_HeroXArray[ i ],POSITION_POTION_ON_SCREEN,v_TimerPhaseDuration.GetTimePerc()));
             break;
           }
-          v_Heroes[ i ].SetDepth( HERO_DEPTH );
+          v_Heroes[ i ].SetZ( HERO_DEPTH );
         }
         // The counters rise linearly with the timer; with 200 EXP at half the time the text reads
         // "+ 100".
@@ -211,7 +211,7 @@ public class LootScreen : MonoBehaviour
         {
           // Scaling by LOOT_ITEM_SPEED makes the item finish its slide at 1/1.2 of the period,
           // about 2.5 s of 3 s, and it stays hidden for the rest.
-          v_Items[ 0 ].SmartPosition( MathUtil.Interpolate( LOOT_LINE_POSITION_ON_SCREEN_Y , LOOT_LINE_POSITION_HIDDEN_Y , v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED ) , LOOT_LINE_POSITION_HIDDEN_X , LOOT_LINE_POSITION_ON_SCREEN );
+          v_Items[ 0 ].SmartPosition( MathUtil.Lerp( LOOT_LINE_POSITION_ON_SCREEN_Y , LOOT_LINE_POSITION_HIDDEN_Y , v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED ) , LOOT_LINE_POSITION_HIDDEN_X , LOOT_LINE_POSITION_ON_SCREEN );
           if( v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED >= 1.0f )
           {
             v_Items[ 0 ].Hide();
@@ -237,7 +237,7 @@ public class LootScreen : MonoBehaviour
             v_TimerPhaseDuration.Start();
             v_Potions.Show();
             v_Potions.SmartPosition( LOOT_LINE_POSITION_ON_SCREEN_Y , LOOT_LINE_POSITION_HIDDEN_X , LOOT_LINE_POSITION_ON_SCREEN );
-            v_TextmeshItemName.SetText( this.GetLocalizedText( ET.Lootscreen_Potions ) );
+            v_TextmeshItemName.SetText( this.Translate( ET.Lootscreen_Potions ) );
           }
           else
           {
@@ -253,7 +253,7 @@ public class LootScreen : MonoBehaviour
       case LootState.ShowingPotions:
       {
         updateHeroStates();
-        v_Potions.SmartPosition( MathUtil.Interpolate( LOOT_LINE_POSITION_ON_SCREEN_Y , LOOT_LINE_POSITION_HIDDEN_Y , v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED ) , LOOT_LINE_POSITION_HIDDEN_X , LOOT_LINE_POSITION_ON_SCREEN );
+        v_Potions.SmartPosition( MathUtil.Lerp( LOOT_LINE_POSITION_ON_SCREEN_Y , LOOT_LINE_POSITION_HIDDEN_Y , v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED ) , LOOT_LINE_POSITION_HIDDEN_X , LOOT_LINE_POSITION_ON_SCREEN );
         if( v_TimerPhaseDuration.GetTimePerc() * LOOT_ITEM_SPEED >= 1.0f )
         {
           v_Potions.Hide();
@@ -281,7 +281,7 @@ public class LootScreen : MonoBehaviour
           }
           else
           {
-            v_TimerPhaseDuration.BuildTimer( TIME_BRIGHTENING_BACKGROUND , 0.0f );
+            v_TimerPhaseDuration.Change( TIME_BRIGHTENING_BACKGROUND , 0.0f );
             v_Phase = LootState.Fading;
           }
         }
@@ -337,13 +337,13 @@ public class LootScreen : MonoBehaviour
   {
     foreach( CharacterHero hero in v_Heroes )
     {
-      if( v_PingPongTextEXP_Gold.IsInAnyClosedState() )
+      if( v_PingPongTextEXP_Gold.IsToggled() )
       {
         hero.SetAlarm( true );
       }
       else
       {
-        hero.SetAnimation( Character.eAnimationFrames.Pray , false );
+        hero.SetFrame( Character.eAnimationFrames.Pray , false );
       }
     }
   }
@@ -394,7 +394,7 @@ public class LootScreen : MonoBehaviour
         {
           item.Hide();
         }
-        v_TimerPhaseDuration.BuildTimer( TIME_BRIGHTENING_BACKGROUND , 0.0f );
+        v_TimerPhaseDuration.Change( TIME_BRIGHTENING_BACKGROUND , 0.0f );
         v_Phase = LootState.Fading;
       }
     }

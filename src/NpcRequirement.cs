@@ -19,7 +19,7 @@ public class NpcRequirement : AchievementData {
     List<NpcData>.Enumerator npcs = Achievements.GetNPCEnumerator();
     while (npcs.MoveNext()) {
       // The NPC level must equal the configured level exactly. A higher level does not count.
-      if (npcs.Current.GetNPCID() == m_eNPC && npcs.Current.GetLevel() == m_nLevel) {
+      if (npcs.Current.GetNPCID() == m_eNPC && npcs.Current.GetNPCLevel() == m_nLevel) {
         return true;
       }
     }

@@ -136,10 +136,11 @@ public class PopupPause : Popup
 		selectedLanguage = language;
 		PlayToggleSound();
 		UpdateCheckboxes();
-		// Picking a language other than the active one saves settings and closes the popup;
-		// picking the active one only updates the boxes.
+		// Picking a language other than the active one makes it the active one, saves settings and
+		// closes the popup; picking the active one only updates the boxes.
 		if (selectedLanguage != GameOptions.DefaultLanguage)
 		{
+			GameOptions.DefaultLanguage = language;
 			GameSettings.Save();
 			Close(false);
 		}

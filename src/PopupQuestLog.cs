@@ -22,7 +22,7 @@ public class PopupQuestLog : Popup
 		// The marker shows only while a battle is active; its row is set in RefreshQuestLog.
 		if (ElementCalculator.PlayerInventory.ActiveBattle != null)
 		{
-			v_MarkerCurrent.SetVisible(blinkTimer.IsOn());
+			v_MarkerCurrent.SetVisible(blinkTimer.IsToggled());
 		}
 		else
 		{
@@ -56,7 +56,7 @@ public class PopupQuestLog : Popup
 			questRows.Add(container);
 			for (int i = 0; i < 7; i++)
 			{
-				GameObject gameObject = PrefabManager.Clone(container.gameObject);
+				GameObject gameObject = PrefabManager.SpawnPrefab(container.gameObject);
 				gameObject.transform.parent = container.transform.parent;
 				gameObject.SetTransformPosition(container.GetPosition().x, container.GetPosition().y - 20f * (float)(i + 1), container.GetPosition().z);
 				questRows.Add(gameObject.GetComponent<Container>());
@@ -76,7 +76,7 @@ public class PopupQuestLog : Popup
 				Objective objective = ElementCalculator.PlayerInventory.Quests[j];
 				container2.Text(1).SetText(NameFormatter.GetTitle(objective.QuestId));
 				// The objective name is clamped to 145 before it is drawn.
-				MathUtil.SetTextClamped(container2.Text(2), MathUtil.Highlight + objective.GetInfo().Name + MathUtil.Highlight, 145);
+				MathUtil.SetTextClamped(container2.Text(2), MathUtil.Highlight + objective.GetInfo().DisplayName + MathUtil.Highlight, 145);
 				// During an active battle the marker moves to the last quest, taken as the one in
 				// progress.
 				if (ElementCalculator.PlayerInventory.ActiveBattle != null && j == ElementCalculator.PlayerInventory.Quests.Count - 1)

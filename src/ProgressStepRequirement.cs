@@ -10,7 +10,7 @@ public class ProgressStepRequirement : AchievementData {
 
   public override bool IsSatisfied() {
     // The step must equal the configured value exactly, not just reach it.
-    if (ElementCalculator.CheckRaceHeroGotcha() && ElementCalculator.PlayerInventory.GetCurrentStep() == m_nValueTracker) {
+    if (ElementCalculator.HasActiveSave() && ElementCalculator.PlayerInventory.GetCurrentStep() == m_nValueTracker) {
       return true;
     }
 

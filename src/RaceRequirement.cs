@@ -9,10 +9,10 @@ public class RaceRequirement : AchievementData {
   }
 
   public override bool IsSatisfied() {
-    if (ElementCalculator.CheckRaceHeroGotcha()) {
+    if (ElementCalculator.HasActiveSave()) {
       // Every incubating hero must be of the race. An empty list counts as satisfied.
-      foreach (HeroStats monster in ElementCalculator.PlayerInventory.IncubatingHeroes) {
-        if (monster.GetHeroData().m_eRace != m_eHeroRace) {
+      foreach (HeroStats monster in ElementCalculator.PlayerInventory.Heroes) {
+        if (monster.GetHeroData().Race != m_eHeroRace) {
           return false;
         }
       }

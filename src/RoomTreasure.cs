@@ -158,11 +158,11 @@ public class RoomTreasure : ScreenBase
 	
 	#region Methods_Protected_Initialization
 	
-	protected override void SetupRoom()
+	protected override void InitializeScreen()
 	{
 		activeHeroes = new List<CharacterHero>();
 
-		InitializeScreen();
+		PrepareScreen();
 		
 		for(int i=0; i<Heroes.Length; ++i)
 		{
@@ -183,10 +183,10 @@ public class RoomTreasure : ScreenBase
 		
 		// A resume reader means a saved game is being continued. The state is restored before the
 		// texts are built, because they need the treasure and difficulty.
-		bool bCameFromBattle = (ResumeReader != null);
+		bool bCameFromBattle = (saveReader != null);
 		if(bCameFromBattle)
 		{
-			RestoreState(ResumeReader);
+			RestoreState(saveReader);
 		}
 		else
 		{
@@ -235,7 +235,7 @@ public class RoomTreasure : ScreenBase
 			treasure.Variant.ToString() + "_1", true);
 		v_Obstacle.Reset();
 		v_DungeonDecoration.InitDungeonDecorations();
-		v_Lootscreen.Initialize(Heroes);
+		v_Lootscreen.Init(Heroes);
 		
 		// Timers
 		stateTimer = new Timer(Timer.eTimerModes.Once, 1f);
@@ -251,7 +251,7 @@ public class RoomTreasure : ScreenBase
 		// starts the walk and saves after setup.
 		if(bCameFromBattle)
 		{
-			stateTimer.Start(ScreenBase.ResumeDelay, 0f);
+			stateTimer.Change(ScreenBase.ResumeDelay, 0f);
 			v_Textmesh_Obstacle.SetText(GetText(ET.MessageBattleResume));
 		}
 		else
@@ -272,7 +272,7 @@ public class RoomTreasure : ScreenBase
 		ElementCalculator.PlayerInventory.OpenedTreasures.RemoveAt(0);
 		treasure = TreasureTable.PickRandomTreasure(treasureType);
 		int[] weights = { 34, 33, 33 };
-		difficulty = (eDifficulties)RandomSource.PickWeighted(weights);
+		difficulty = (eDifficulties)RandomSource.WeightedIndex(weights);
 		failedAttempts = 0;
 	}
 	
@@ -293,12 +293,12 @@ public class RoomTreasure : ScreenBase
 		
 		// Treasure
 		TreasureTable.eTreasureTypes treasureType = reader.ReadEnum<TreasureTable.eTreasureTypes>();
-		int variant = reader.ReadInt32();
+		int variant = reader.ReadInt();
 		difficulty = reader.ReadEnum<eDifficulties>();
 		
 		// Progress
 		outcome = reader.ReadEnum<eTreasureRoomOutcomes>();
-		failedAttempts = reader.ReadInt32();
+		failedAttempts = reader.ReadInt();
 		
 		// An optional text entry sits between the failed attempt count and the state. It is read
 		// and dropped so the reads after it stay in step.
@@ -319,7 +319,7 @@ public class RoomTreasure : ScreenBase
 			if(choice == TreasureChoice.Attempt)
 			{
 				activeHeroes = new List<CharacterHero>();
-				activeHeroes.Add(Heroes[reader.ReadInt32()]);
+				activeHeroes.Add(Heroes[reader.ReadInt()]);
 				attemptSucceeds = reader.ReadBool();
 			}
 		}
@@ -345,7 +345,7 @@ public class RoomTreasure : ScreenBase
 		attackEffects[2] = new EffectDefinition(EffectCatalog.eEffectTypesImpact.MagicExplosion, EffectCatalog.eEffectSounds.Electrocute);
 		attackEffects[3] = new EffectDefinition(EffectCatalog.eEffectTypesImpact.ThunderboltExplosion, EffectCatalog.eEffectSounds.Wail);
 		
-		pixelEffect = PrefabManager.Spawn(v_PrefabManager.v_Prefab_Effect).GetComponent<PixelEffect>();
+		pixelEffect = PrefabManager.SpawnPrefab(v_PrefabManager.v_Prefab_Effect).GetComponent<PixelEffect>();
 		openEffectPlayer = new EffectPlayer();
 		openEffectPlayer.Initialize(openEffect, 15, BaseChance, 
 		                                                                     v_TreasureChest.GetPosition().x-50, v_TreasureChest.GetPosition().x+50,
@@ -364,7 +364,7 @@ public class RoomTreasure : ScreenBase
 	
 	#region Methods_Protected_Behaviour
 	
-	protected override void UpdateRoom()
+	protected override void UpdateScreen()
 	{
 		if(MathUtil.pPause)
 		{
@@ -403,7 +403,7 @@ public class RoomTreasure : ScreenBase
 			{
 				// Progress runs from 0 to 1 over the timer, moving each hero in a straight line
 				// from the start position to the standing position.
-				Heroes[i].SetX(v_HeroXBeforeIntro[i] + stateTimer.GetProgress()*(v_HeroX[i]-v_HeroXBeforeIntro[i]));
+				Heroes[i].SetX(v_HeroXBeforeIntro[i] + stateTimer.GetTimePerc()*(v_HeroX[i]-v_HeroXBeforeIntro[i]));
 				if(animationTimer.IsToggled())
 				{
 					Heroes[i].ShowStandingFrame(true);
@@ -538,7 +538,7 @@ public class RoomTreasure : ScreenBase
 			}
 			break;
 		case RoomState.Looting:
-			v_Obstacle.SetAlpha(1f - stateTimer.GetProgress());
+			v_Obstacle.SetAlpha(1f - stateTimer.GetTimePerc());
 			
 			// Looting waits for the fade timer and for both open and destroy effects to finish, so
 			// the loot screen never covers a running effect.
@@ -548,12 +548,12 @@ public class RoomTreasure : ScreenBase
 			{
 				currentState = RoomState.Reward;
 				RefreshDisplay();
-				v_Lootscreen.Setup(LootScreen.LootType.Boss, null);
-				v_Lootscreen.SetVisible(true);
+				v_Lootscreen.CreateLoot(LootScreen.LootType.Boss, null);
+				v_Lootscreen.Activate();
 			}
 			break;
 		case RoomState.Reward:
-			if(v_Lootscreen.IsInactive())
+			if(v_Lootscreen.isValid())
 			{
 				WriteStatistics();
 			}
@@ -561,7 +561,7 @@ public class RoomTreasure : ScreenBase
 		case RoomState.Leaving:
 			for(int i=0; i<Heroes.Length; ++i)
 			{
-				Heroes[i].SetX(v_HeroX[i] + stateTimer.GetProgress()*(v_HeroXAfterLeaving[i] - v_HeroX[i]));
+				Heroes[i].SetX(v_HeroX[i] + stateTimer.GetTimePerc()*(v_HeroXAfterLeaving[i] - v_HeroX[i]));
 				if(animationTimer.IsToggled())
 				{
 					Heroes[i].ShowStandingFrame(true);
@@ -593,9 +593,9 @@ public class RoomTreasure : ScreenBase
 		
 		activeHeroes.Clear();
 		activeHeroes.Add(Heroes[heroIndex]);
-		animationTimer.Stop();
+		animationTimer.Reset();
 		
-		v_Textmesh_Message.SetText(activeHeroes.GetFirst<CharacterHero>().GetName() + " " + GetText(ET.TreasureRoom_Try));
+		v_Textmesh_Message.SetText(activeHeroes.GetFirst<CharacterHero>().GetCharacterName() + " " + GetText(ET.TreasureRoom_Try));
 		
 		// The roll and its statistics happen before the autosave, so the saved game already holds
 		// the result. A resumed selection skips them and keeps the restored result.
@@ -610,7 +610,7 @@ public class RoomTreasure : ScreenBase
 			{
 				failedAttempts += 1;
 			}
-			GameSettings.Autosave();
+			GameSettings.Save();
 		}
 
 		// A single hero walks to the middle approach slot whatever their index.
@@ -626,10 +626,10 @@ public class RoomTreasure : ScreenBase
 		// The outcome is fixed and saved before anyone moves, so leaving mid-destroy still counts
 		// as destroyed on resume.
 		outcome = eTreasureRoomOutcomes.Destroyed;
-		GameSettings.Autosave();
+		GameSettings.Save();
 		
 		activeHeroes.Clear();
-		animationTimer.Stop();
+		animationTimer.Reset();
 		v_Textmesh_Message.SetText(GetText(ET.TreasureRoom_Destroy_Intro));
 
 		for(int i=0; i<Heroes.Length; ++i)
@@ -652,13 +652,13 @@ public class RoomTreasure : ScreenBase
 	{
 		currentState = RoomState.Waiting;
 		RefreshDisplay();
-		animationTimer.Start(0.5f, 0f);
-		GameSettings.Autosave();
+		animationTimer.Change(0.5f, 0f);
+		GameSettings.Save();
 	}
 	
 	private void StartAttack()
 	{
-		animationTimer.Start(LootScreen.ToggleInterval, 0f);
+		animationTimer.Change(LootScreen.ToggleInterval, 0f);
 		BehaviorAnimation.eAnimations animation = BehaviorAnimation.eAnimations.OnceMelee;
 		
 		if(choice == TreasureChoice.Attempt)
@@ -703,7 +703,7 @@ public class RoomTreasure : ScreenBase
 		RefreshDisplay();
 		openEffectPlayer.Play();
 		currentState = RoomState.Looting;
-		stateTimer.Start(3f, 0f);
+		stateTimer.Change(3f, 0f);
 	}
 	
 	private void FailAttempt()
@@ -712,9 +712,9 @@ public class RoomTreasure : ScreenBase
 		hit.DisplayMode = HitResult.eNumberDisplayModes.Damage;
 		// The failed hero loses a share of max health near 0.8, varied by 0.05. With 100 max
 		// health that is roughly 75 to 85.
-		hit.Amount = MathUtil.RoundToInt(
+		hit.damageReceived = MathUtil.RoundToInt(
 			RandomSource.RandomAround(AttemptDamageFactor, DamageVariance) * activeHeroes.GetFirst<CharacterHero>().GetMaxHealth());
-		activeHeroes.GetFirst<CharacterHero>().TakeDamage(hit.Amount);
+		activeHeroes.GetFirst<CharacterHero>().TakeDamage(hit.damageReceived);
 		activeHeroes.GetFirst<CharacterHero>().DamageBehavior.ShowHit(hit, pixelEffect);
 		
 		currentState = RoomState.Damaging;
@@ -729,9 +729,9 @@ public class RoomTreasure : ScreenBase
 			hit.DisplayMode = HitResult.eNumberDisplayModes.Damage;
 			// Every destroyer loses a share near half their max health. With 100 max health that
 			// is roughly 45 to 55.
-			hit.Amount = MathUtil.RoundToInt(
+			hit.damageReceived = MathUtil.RoundToInt(
 				RandomSource.RandomAround(DestroyDamageFactor, DamageVariance) * activeHeroes[i].GetMaxHealth());
-			activeHeroes[i].TakeDamage(hit.Amount);
+			activeHeroes[i].TakeDamage(hit.damageReceived);
 			activeHeroes[i].DamageBehavior.ShowHit(hit, pixelEffect);
 		}
 		
@@ -783,7 +783,7 @@ public class RoomTreasure : ScreenBase
 			RefreshDisplay();
 			destroyEffectPlayer.Play();
 			currentState = RoomState.Looting;
-			stateTimer.Start(3f, 0f);
+			stateTimer.Change(3f, 0f);
 		}
 	}
 	
@@ -954,11 +954,11 @@ public class RoomTreasure : ScreenBase
 		// The editor walk is half as long as in a build.
 		if(UnityEngine.Application.isEditor)
 		{
-			stateTimer.Start(2.1f, 0f);
+			stateTimer.Change(2.1f, 0f);
 		}
 		else
 		{
-			stateTimer.Start(4.2f, 0f);
+			stateTimer.Change(4.2f, 0f);
 		}
 
 		for(int i=0; i<Heroes.Length; ++i)
@@ -982,12 +982,12 @@ public class RoomTreasure : ScreenBase
 	{
 		// The text is formatted for the hero's gender first, then the name is put in where the
 		// marker stands.
-		v_Textmesh_Message.SetText(TextFormatter.Format(text, activeHeroes.GetFirst<CharacterHero>().GetGender()).Replace("*H*", activeHeroes.GetFirst<CharacterHero>().GetName()));
+		v_Textmesh_Message.SetText(TextFormatter.Format(text, activeHeroes.GetFirst<CharacterHero>().GetGender()).Replace("*H*", activeHeroes.GetFirst<CharacterHero>().GetCharacterName()));
 	}
 	
 	private void WriteStatistics()
 	{
-		// Write Statistics
+		currentState = RoomState.Finished;	// Reward and Leaving would call this again every frame
 		ElementCalculator.PlayerInventory.Flees += failedAttempts;
 		// Failed attempts and the room outcome go to the inventory's statistics counters before
 		// the room finishes.
@@ -1034,11 +1034,11 @@ public class RoomTreasure : ScreenBase
 	public void EventButtonLeave()
 	{
 		currentState = RoomState.Leaving;
-		animationTimer.Start(LootScreen.ToggleInterval, 0f);
-		stateTimer.Start(4.2f, 0f);
+		animationTimer.Change(LootScreen.ToggleInterval, 0f);
+		stateTimer.Change(4.2f, 0f);
 		RefreshDisplay();
 		outcome = eTreasureRoomOutcomes.Ignored;
-		WriteStatistics();
+		// The walk-out in UpdateScreen ends the room and writes the statistics once.
 	}
 	
 	#endregion

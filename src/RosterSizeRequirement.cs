@@ -10,7 +10,7 @@ public class RosterSizeRequirement : AchievementData {
 
   public override bool IsSatisfied() {
     // Met at or above the count, so a setting of 5 needs at least 5 roster entries.
-    if (ElementCalculator.PlayerInventory.Roster.Count >= m_nValueTracker) {
+    if (ElementCalculator.PlayerInventory.Heroes.Count >= m_nValueTracker) {
       return true;
     }
 

@@ -35,6 +35,9 @@ public class SaveData
   public int Captures;
   public int Revives;
   public List<int> Counters;
+  // Loot counts and shop stock of this session; SaveGame does not store them.
+  public int UniqueCount, NormalCount;
+  public List<InventoryItem> ShopConsumables, ShopEquipment;
 
   public eCampaigns Campaign = eCampaigns.COUNT;
 
@@ -363,6 +366,14 @@ public class SaveData
   }
 
   /// <summary>
+  /// The progress step of the run: how many quests have been taken.
+  /// </summary>
+  public int GetCurrentStep()
+  {
+    return this.Quests.Count;
+  }
+
+  /// <summary>
   /// Returns the count of the first potion item of this kind, or 0 if there is none.
   /// </summary>
   public int GetPotionCount(ItemPotion.PotionKind kind)
@@ -402,7 +413,7 @@ public class SaveData
   /// <summary>
   /// Negative experience is clamped to zero, and only heroes with health above zero receive it.
   /// </summary>
-  public void GrantExperience(int experience)
+  public void IncreaseEXP(int experience)
   {
     MathUtil.ClampNonNegative(ref experience);
 
@@ -416,9 +427,9 @@ public class SaveData
 
   /// <summary>
   /// The bonus score grows together with the score unless skipBonus is set; for example,
-  /// AddScore(50, true) raises only the score.
+  /// IncreaseGold(50, true) raises only the score.
   /// </summary>
-  public void AddScore(int amount, bool skipBonus = false)
+  public void IncreaseGold(int amount, bool skipBonus = false)
   {
     amount = MathUtil.ClampNonNegative(amount);
     this.score += amount;
@@ -441,7 +452,7 @@ public class SaveData
   /// <summary>
   /// Counts of zero or less are ignored. If no potion item of this kind exists, nothing is added.
   /// </summary>
-  public void AddPotionCount(ItemPotion.PotionKind kind, int count)
+  public void AddPotion(ItemPotion.PotionKind kind, int count)
   {
     if (count <= 0) {
       return;
@@ -491,10 +502,10 @@ public class SaveData
         }
       }
 
-      foreach (HitResult hit in result.Hits) {
-        if (hit.Target.IsHero()) {
-          HeroStats targetStats = ((CharacterHero)hit.Target).GetStats();
-          foreach (eStatusEffects effect in hit.StatusEffects) {
+      foreach (HitResult hit in result.resultCharacterList) {
+        if (hit.resultCharacter.IsHero()) {
+          HeroStats targetStats = ((CharacterHero)hit.resultCharacter).GetStats();
+          foreach (eStatusEffects effect in hit.statusIsInflicted) {
             if (actor != null && actor.IsHero()) {
               this.StatusTallies.Add((int)effect);
             } else if (actor != null && actor.IsEnemy()) {
@@ -502,8 +513,8 @@ public class SaveData
             }
           }
 
-          if (hit.Amount > 0) {
-            targetStats.DamageTaken += hit.Amount;
+          if (hit.damageReceived > 0) {
+            targetStats.DamageTaken += hit.damageReceived;
           }
 
           if (hit.Killed) {
@@ -522,20 +533,20 @@ public class SaveData
             targetStats.LastDefeatCause = hit.Cause;
           }
 
-          if (hit.Outcome == HitResult.eOutcomeModes.FailByTarget) {
+          if (hit.OutcomeMode == HitResult.eOutcomeModes.FailByTarget) {
             targetFailed = true;
           }
         } else {
           if (actor != null && actor.IsHero()) {
-            foreach (eStatusEffects effect in hit.StatusEffects) {
+            foreach (eStatusEffects effect in hit.statusIsInflicted) {
               this.StatusTallies.Add((int)effect);
             }
           }
 
           if (hit.Killed) {
-            // The enemy's encounter kind is recorded once per kill, so killing two enemies from
-            // the same encounter adds that kind twice.
-            defeatedSides.Add(((CharacterEnemy)hit.Target).GetEncounter().Kind);
+            // The enemy's side is recorded once per kill, so killing two enemies of the same side
+            // adds that side twice.
+            defeatedSides.Add(((CharacterEnemy)hit.resultCharacter).Faction);
             if (actorStats != null) {
               actorStats.Kills++;
             }
@@ -545,10 +556,10 @@ public class SaveData
         if (actorStats != null) {
           // A negative amount means healing: for example, -15 adds 15 to HealingDone, while 0 adds
           // nothing to either total.
-          if (hit.Amount >= 0) {
-            actorStats.DamageDealt += hit.Amount;
+          if (hit.damageReceived >= 0) {
+            actorStats.DamageDealt += hit.damageReceived;
           } else {
-            actorStats.HealingDone += -hit.Amount;
+            actorStats.HealingDone += -hit.damageReceived;
           }
         }
       }

@@ -8,11 +8,11 @@ using UnityEngine;
 /// </summary>
 public class ScreenProgress : ScreenBase
 {
-    protected override void OnShow()
+    protected override void OnEnterScreen()
     {
         GameSettings.Apply();
         ScreenBase.Audio.PlayMusic(AudioControl.eMusicTracks.Screen_Progress);
-        this.v_TabView.Init();
+        this.v_TabView.Setup();
         // Each Setup method spawns its own grid, so calling OnShow again adds more displays
         // without removing the earlier ones.
         this.SetupCampaigns();
@@ -76,7 +76,7 @@ public class ScreenProgress : ScreenBase
             NpcData npc = npcs.Current;
             Container container = display.GetComponent<Container>();
             container.Sprite(0).SetSprite("NPC_" + npc.GetNPCID().ToString() + "_Idle_1");
-            container.Text(1).SetText(Characters.GetNPCData(npc.GetNPCID()).DisplayName);
+            container.Text(1).SetText(Characters.GetNPC(npc.GetNPCID()).DisplayName);
             container.Sprite(2).SetSprite("NPC_Level_" + npc.GetNPCLevel().ToString());
             // Subtracts 1, not MinLevel, so the gauge only reaches its top when MinLevel is 1.
             progress += sharePerLevel * (npc.GetNPCLevel() - 1);
@@ -151,9 +151,9 @@ public class ScreenProgress : ScreenBase
             // colour its name and add half a share.
             bool defeatedChallenge = Achievements.HasHeroBeenDefeatedByDevilChallenge(heroClass);
             Container container = display.GetComponent<Container>();
-            container.AnimationUpdator<Animation2D>(0).PlayAnimationCached(true, CharacterHero.GetAnimationNameCached(heroClass, Character.eAnimationFrames.Idle1), true);
+            container.Child<Animation2D>(0).PlayAnimationCached(true, CharacterHero.GetAnimationNameCached(heroClass, Character.eAnimationFrames.Idle1), true);
             // Locked heroes draw as a black silhouette of the same idle animation.
-            container.AnimationUpdator<Animation2D>(0).SetColor(unlocked ? Color.white : Color.black);
+            container.Child<Animation2D>(0).SetColor(unlocked ? Color.white : Color.black);
             container.Text(2).SetText(heroProfile.Nickname);
             container.Text(2).SetColor(defeatedChallenge ? this.unlockedColor : this.lockedColor);
             if (unlocked)
@@ -232,10 +232,10 @@ public class ScreenProgress : ScreenBase
             }
             // The handler is added to a freshly spawned prefab. If PrefabManager hands back a
             // reused object, handlers could pile up on it.
-            container.ButtonUpdator(3).ButtonDownEvent += this.OnAchievementButtonDown;
+            container.Button(3).ButtonDownEvent += this.OnAchievementButtonDown;
             // The achievement index is kept on the button, so the shared handler knows which one
             // was tapped.
-            container.ButtonUpdator(3).pCustomValue = i;
+            container.Button(3).pCustomValue = i;
         }
         this.v_Gauges[2].SetValue(progress);
         // Selects the first achievement so the detail texts and marker are never left empty on
@@ -280,7 +280,7 @@ public class ScreenProgress : ScreenBase
 
     public void EventButtonExit()
     {
-        this.BackToScreen(eScenes.eSceneTitleMenu, false, Fading.eFadingColors.Black, 0f);
+        this.SwitchScene(eScenes.eSceneTitleMenu, false, Fading.eFadingColors.Black);
     }
 
     public void OnAchievementButtonDown(tk2dButton button)

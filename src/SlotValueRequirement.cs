@@ -14,7 +14,7 @@ public class SlotValueRequirement : AchievementData
 
     public override bool HasSlotValue()
     {
-        if (ElementCalculator.PlayerInventory.Slots[m_nMoveSet] >= m_nAttackNeeded)
+        if (ElementCalculator.PlayerInventory.Counters[m_nMoveSet] >= m_nAttackNeeded)
         {
             return true;
         }

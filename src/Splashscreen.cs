@@ -60,11 +60,11 @@ public class Splashscreen : MonoBehaviour
 	
 	private void Start()
 	{
-		v_Frame.Deactivate();
+		v_Frame.Hide();
 		
-		v_OptionsLanguage.Deactivate();
-		v_OptionsResolutionENG.Deactivate();
-		v_OptionsResolutionGER.Deactivate();
+		v_OptionsLanguage.Hide();
+		v_OptionsResolutionENG.Hide();
+		v_OptionsResolutionGER.Hide();
 		
 		e_State			= SplashState.FadeIn;
 		
@@ -85,23 +85,23 @@ public class Splashscreen : MonoBehaviour
 		{
 			case SplashState.FadeIn:
 			{
-				// RemainingPart runs from 1 to 0 over the 0.3 s fade, so alpha goes from 0 to 1
-				// here; at the end it is forced to 0.
-				v_Fading.SetAlpha( 1.0f - s_Timer.RemainingPart() );
-				if ( s_Timer.Elapsed() )
+				// RemainingPart runs from 1 to 0 over the 0.3 s fade, so the black overlay fades out
+				// (it flashed black again when this used 1 - RemainingPart); at the end it is 0.
+				v_Fading.SetAlpha( s_Timer.RemainingPart() );
+				if ( s_Timer.IsExpired() )
 				{
 					e_State		= SplashState.Hold;
 					v_Fading.SetAlpha( 0.0f );
 					if ( ShortDelayRequested )
 					{
-						s_Timer.Reset( 0.1f, 0.0f );
+						s_Timer.Change( 0.1f, 0.0f );
 					}
 					else
 					{
 						float	time = fc_TimeShowLogo;
 						if ( Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXDashboardPlayer )
 							time	= 10.0f;
-						s_Timer.Reset( time, 0.0f );
+						s_Timer.Change( time, 0.0f );
 					}
 					
 					// The short 0.1 s hold is used once and then cleared, so the next splash gets
@@ -114,12 +114,12 @@ public class Splashscreen : MonoBehaviour
 			
 			case SplashState.Hold:
 			{
-				if ( s_Timer.Elapsed() )
+				if ( s_Timer.IsExpired() )
 				{
 					if ( b_AvoidRecursion )
 					{
 						e_State	= SplashState.LanguageSelect;
-						v_OptionsLanguage.Activate();
+						v_OptionsLanguage.Show();
 						v_OptionsLanguage.PositionScreen( 160.0f, 120.0f );
 						
 						b_English	= false;
@@ -168,7 +168,7 @@ public class Splashscreen : MonoBehaviour
 			
 			case SplashState.LoadMenu:
 			{
-				if ( s_Timer.Elapsed() )
+				if ( s_Timer.IsExpired() )
 				{
 					//	!!! do not reset stuff here, cause we need it on GUI-Scene !!!
 					
@@ -190,9 +190,9 @@ public class Splashscreen : MonoBehaviour
 	private void OpenResolutionPanel()
 	{
 		//	disable frame!
-		v_Frame.Deactivate();
+		v_Frame.Hide();
 		e_State	= SplashState.LoadMenu;
-		s_Timer.Reset( 0.1f, 0.0f );
+		s_Timer.Change( 0.1f, 0.0f );
 	}
 
 	
@@ -219,7 +219,7 @@ public class Splashscreen : MonoBehaviour
 	/// </summary>
 	public void EventButtonLanguageOk()
 	{
-		v_OptionsLanguage.Deactivate();
+		v_OptionsLanguage.Hide();
 		if ( b_German )
 		{
 			ms_ContainerToShow	= v_OptionsResolutionGER;
@@ -232,7 +232,7 @@ public class Splashscreen : MonoBehaviour
 		}
 		// Language is saved before the resolution step, so it is kept even if that step is
 		// skipped.
-		GameSettings.SaveData();
+		GameSettings.Save();
 		
 		if ( Application.isMobilePlatform || Application.isEditor )
 		{
@@ -242,13 +242,13 @@ public class Splashscreen : MonoBehaviour
 			{
 		
 				//	show frame!
-				v_Frame.Activate();
+				v_Frame.Show();
 		
 				e_State	= SplashState.ResolutionSelect;
 				
-				s_Timer.Reset( 0.1f, 0.0f );
+				s_Timer.Change( 0.1f, 0.0f );
 				
-				ms_ContainerToShow.Activate();
+				ms_ContainerToShow.Show();
 				ms_ContainerToShow.PositionScreen( 160.0f, 120.0f );
 				ms_ContainerToShow.Checkbox( 0 ).Set( false, true );
 				
@@ -288,9 +288,9 @@ public class Splashscreen : MonoBehaviour
 
 	public void EventButtonResolutionOk()
 	{
-		GameSettings.SaveData();
+		GameSettings.Save();
 		
-		ms_ContainerToShow.Deactivate();
+		ms_ContainerToShow.Hide();
 		OpenResolutionPanel();
 	}
 

@@ -3,7 +3,7 @@
 /// Inserting a key anywhere but before COUNT shifts every later value and breaks those numbers.
 /// COUNT equals the number of keys, 264 here, and can size per-key arrays.
 /// </summary>
-public enum TextKey
+public enum ET
 {
 	/* 00 */ GUI_TM_B_Continue,
 	/* 01 */ GUI_TM_B_NewGame,

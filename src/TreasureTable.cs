@@ -26,16 +26,18 @@ public class TreasureTable {
 		for ( int i = 0; i < (int)eTreasureTypes.COUNT; ++i ) {
 			mTreasures.Add ( new List<Treasure>() );
 		}
-		int count = reader.ReadInt32();//total number
+		int count = reader.ReadInt();//total number
 		for ( int i = 0; i < count; ++i ) {
-			// Record order is type, tier, name, description, icon. The type must lie below COUNT
-			// or the list lookup throws.
-			eTreasureTypes type = (eTreasureTypes)reader.ReadInt32();//read type
-			int tier = reader.ReadInt32();
+			// Record order is type, tier, name, description, icon, success text, failure text. The
+			// type must lie below COUNT or the list lookup throws.
+			eTreasureTypes type = (eTreasureTypes)reader.ReadInt();//read type
+			int tier = reader.ReadInt();
 			Treasure item = new Treasure( type, tier );
 			item.mName				= GameSettings.ReadString( reader );
-			item.mDescription		= GameSettings.ReadString( reader );
+			item.Description		= GameSettings.ReadString( reader );
 			item.mIconFilename		= GameSettings.ReadString( reader );
+			item.SuccessText		= GameSettings.ReadString( reader );
+			item.FailureText		= GameSettings.ReadString( reader );
 			// Items are appended in file order and the tier is not used as an index, so
 			// GetTreasure only works if each type's tiers arrive as 1, 2, 3 in sequence.
 			mTreasures[(int)type].Add( item );

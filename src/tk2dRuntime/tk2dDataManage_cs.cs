@@ -141,15 +141,15 @@ public enum Quality {
 }
 
 public enum TargetRange {
-	Phase0,
-	Phase1,
-	Phase2,
-	Phase3,
-	Phase4,
-	Phase5,
-	Phase6,
-	Phase7,
-	Phase8,
+	TARGETOTHERPARTYRELATIVE,
+	TARGETOTHERPARTYRANDOM,
+	TARGETSAMEPARTYRELATIVE,
+	TARGETSAMEPARTY,
+	TARGETSAMEPARTYRANDOMRELATIVE,
+	SINGLEBUFF,
+	ENTIREPARTY,
+	ENTIREENEMYPARTY,
+	BODYSWAP,
 }
 
 namespace tk2dRuntime {

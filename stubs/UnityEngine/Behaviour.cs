@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine, written from the game's calls.
+namespace UnityEngine {
+	public class Behaviour : Component {
+	}
+}

@@ -1,0 +1,4 @@
+// Stand-in for the Unity engine, written from the game's calls.
+namespace UnityEngine {
+	public enum TextureFormat { ARGB32 }
+}

@@ -1,0 +1,7 @@
+// Small replacement for the 2D Toolkit, written from the game's calls.
+using UnityEngine;
+
+public class tk2dSpriteCollectionData : Object {
+	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
+	public Material[] materials = new Material[0];
+}
