@@ -32,13 +32,15 @@ static class Program {
 		return 0;
 	}
 
+	static bool stopped;
+
 	/// <summary>A requested scene is printed, then built when the host knows it; else the run stops.</summary>
 	static bool SceneChanged() {
-		if (Application.RequestedLevel < 0) return false;
+		if (stopped || Application.RequestedLevel < 0) return stopped;
 		eScenes scene = (eScenes)Application.RequestedLevel;
 		Console.WriteLine("scene: " + scene);
 		string name = Scenes.Builders.Keys.FirstOrDefault(k => scene.ToString() == "eScene" + k || scene == eScenes.eSceneRoomTreasure && k == "Treasure");
-		if (name == null) return true;
+		if (name == null) return stopped = true;
 		Engine.Reset();
 		Scenes.Build(name);
 		return false;
@@ -48,7 +50,7 @@ static class Program {
 		foreach (GameObject go in Engine.Objects.ToList()) {
 			if (!go.activeInHierarchy) continue;
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
-				if ((mb is ScreenBase || mb is Popup) && mb.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null) {
+				if (mb.GetType().Assembly == typeof(ScreenBase).Assembly && mb.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null) {
 					go.SendMessage(name);
 					return;
 				}

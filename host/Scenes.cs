@@ -14,9 +14,9 @@ static class Scenes {
 		{ "Progress", () => Screen<ScreenProgress>(eScenes.eSceneProgress) },
 		{ "Battle", () => Screen<BattleLogic>(eScenes.eSceneBattle) },
 		{ "Treasure", () => Screen<RoomTreasure>(eScenes.eSceneRoomTreasure) },
-		{ "Pause", () => Screen<PopupPause>(eScenes.eSceneTitleMenu).Refresh() },
-		{ "Help", () => Screen<PopupHelp>(eScenes.eSceneTitleMenu).Refresh() },
-		{ "QuestLog", () => Screen<PopupQuestLog>(eScenes.eSceneBattle).Refresh() },
+		{ "Pause", () => Open(Screen<PopupPause>(eScenes.eSceneTitleMenu)) },
+		{ "Help", () => Open(Screen<PopupHelp>(eScenes.eSceneTitleMenu)) },
+		{ "QuestLog", () => Open(Screen<PopupQuestLog>(eScenes.eSceneBattle)) },
 		{ "TileMap", TileMap },
 	};
 
@@ -38,6 +38,12 @@ static class Scenes {
 		return (T)Make(typeof(T), typeof(T).Name, null, 0);
 	}
 
+	/// <summary>A popup opens over an empty scene once the engine has woken it.</summary>
+	static void Open(Popup p) {
+		Engine.Frame(1f / 30);
+		p.Refresh();
+	}
+
 	static object Make(Type t, string name, Transform parent, int depth) {
 		if (t.IsArray && (typeof(Component).IsAssignableFrom(t.GetElementType()) || t.GetElementType() == typeof(GameObject))) {
 			int n;
@@ -51,8 +57,12 @@ static class Scenes {
 		if (t != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) return null;
 		GameObject go = new GameObject(name);
 		if (parent) go.transform.parent = parent;
-		if (t == typeof(GameObject)) return go;
-		go.AddComponent<Renderer>().material = new Material();
+		if (t == typeof(GameObject) && !name.StartsWith("v_Prefab")) return go;
+		if (t == typeof(GameObject)) {
+			go.AddComponent<tk2dSprite>();
+			t = typeof(Container);
+		}
+		if (t == typeof(PopupQuestLog)) Fill(go.AddComponent<TabView>(), depth + 1);
 		Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
 		if (c is Container)
 			for (int i = 0; i < ContainerSlots; i++) {
@@ -64,7 +74,7 @@ static class Scenes {
 				Fill(slot.AddComponent<Checkbox>(), depth + 1);
 			}
 		if (depth < 3) Fill(c, depth + 1);
-		return c;
+		return t == typeof(Container) && name.StartsWith("v_Prefab") ? (object)go : c;
 	}
 
 	static void Fill(Component c, int depth) {

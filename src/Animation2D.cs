@@ -13,8 +13,6 @@ public class Animation2D : MonoBehaviour {
 	private bool m_Flipped;
 	private float m_Start;
 
-	public string CurrentFrame { get; private set; }
-
 	private tk2dSprite Sprite { get { return GetComponent<tk2dSprite>(); } }
 
 	public void Initialize(bool loop, string animName, bool play) {
@@ -71,7 +69,6 @@ public class Animation2D : MonoBehaviour {
 
 	private void ShowFrame(int i) {
 		if (m_Name == null) return;
-		CurrentFrame = m_Base == null ? m_Name : m_Base + "_" + (m_First + i);
-		if (Sprite) Sprite.SetSprite(CurrentFrame);
+		if (Sprite) Sprite.SetSprite(m_Base == null ? m_Name : m_Base + "_" + (m_First + i));
 	}
 }

@@ -24,8 +24,11 @@ public class EffectPlayer {
 
 	public void Play(float delay = 0f) {
 		for (int i = 0; i < m_Count; i++) {
-			if (i == m_Bursts.Count)
-				m_Bursts.Add(new GameObject("EffectBurst").AddComponent<PixelEffect>());
+			if (i == m_Bursts.Count) {
+				GameObject g = new GameObject("EffectBurst");
+				g.AddComponent<tk2dSprite>();
+				m_Bursts.Add(g.AddComponent<PixelEffect>());
+			}
 			m_Bursts[i].Play(m_Effect,
 				RandomSource.Range(m_XMin, m_XMax) + RandomSource.RandomAround(0f, m_Spread),
 				RandomSource.Range(m_YMin, m_YMax) + RandomSource.RandomAround(0f, m_Spread),

@@ -36,7 +36,6 @@ public class LogScreen : MonoBehaviour {
 		m_Action.WriteState(w);
 	}
 
-	/// <summary>Also brings back the log on screen and the battle music.</summary>
 	public void ReadState(DataReader r) {
 		foreach (List<string> turn in new[] { m_OldTurn, m_NewTurn }) {
 			turn.Clear();
@@ -44,7 +43,6 @@ public class LogScreen : MonoBehaviour {
 		}
 		m_Action.ReadState(r);
 		Refresh();
-		ScreenBase.Audio.PlayMusic();
 	}
 
 	private void Refresh() {

@@ -1,6 +1,7 @@
 using UnityEngine;
+using Extensions;
 
-/// <summary>One impact burst: waits for its start, plays the impact sound, runs the impact frames, then ends.</summary>
+/// <summary>One impact burst on the object's tk2dSprite: waits for its start, plays the impact sound, runs the impact frames, then hides.</summary>
 public class PixelEffect : MonoBehaviour {
 	public const float Duration = 0.5f;
 	public int v_FrameCount = 4;
@@ -10,20 +11,20 @@ public class PixelEffect : MonoBehaviour {
 	private bool m_Running;
 	private bool m_Sounded;
 
-	public string CurrentFrame { get; private set; }
-
 	public void Play(EffectDefinition effect, float x, float y, float delay) {
 		m_Effect = effect;
 		m_Start = Time.time + delay;
 		m_Running = true;
 		m_Sounded = false;
 		transform.position = new Vector3(x, y, transform.position.z);
+		this.Show();
+		ShowFrame(null);
 		Update();
 	}
 
 	public void Stop() {
 		m_Running = false;
-		ShowFrame(null);
+		this.Hide();
 	}
 
 	public bool IsDone() {
@@ -45,7 +46,6 @@ public class PixelEffect : MonoBehaviour {
 	}
 
 	private void ShowFrame(string frame) {
-		CurrentFrame = frame;
 		tk2dSprite s = GetComponent<tk2dSprite>();
 		if (!s) return;
 		if (frame != null) s.SetSprite(frame);

@@ -83,6 +83,7 @@ public abstract class ScreenBase : MonoBehaviour
 
 	public static string GetText(ET key)
 	{
+		SceneInitializer.Initialize();
 		return Texts[2 * (int)key + (int)GameOptions.DefaultLanguage];
 	}
 
