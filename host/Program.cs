@@ -65,9 +65,15 @@ static class Program {
 	static void Print() {
 		foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy)) {
 			tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
-			if (text && !string.IsNullOrEmpty(text.ShownText)) Console.WriteLine(go.name + ": " + text.ShownText.Replace("\n", " / "));
+			if (text && !string.IsNullOrEmpty(text.ShownText)) Console.WriteLine(go.name + ": " + text.ShownText.Replace("\n", " / ") + Look(text, text.ShownColor));
 			tk2dSprite sprite = go.GetComponent<tk2dSprite>();
-			if (sprite && !string.IsNullOrEmpty(sprite.CurrentSprite)) Console.WriteLine(go.name + ": " + sprite.CurrentSprite);
+			if (sprite && !string.IsNullOrEmpty(sprite.CurrentSprite)) Console.WriteLine(go.name + ": " + sprite.CurrentSprite + Look(sprite, sprite.color));
 		}
+	}
+
+	/// <summary>Where a shown object stands and its tint, when not at the origin or white.</summary>
+	static string Look(Component c, Color color) {
+		Vector3 p = c.transform.position;
+		return (p.x != 0 || p.y != 0 ? $" @{p.x:0.#},{p.y:0.#}" : "") + (color != Color.white ? $" rgba {color.r:0.##} {color.g:0.##} {color.b:0.##} {color.a:0.##}" : "");
 	}
 }

@@ -5,29 +5,60 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using tk2dRuntime.TileMap;
 
 static class Scenes {
 	public static readonly Dictionary<string, System.Action> Builders = new Dictionary<string, System.Action> {
-		{ "Splashscreen", () => Screen<Splashscreen>(eScenes.eSceneSplashscreen) },
-		{ "Credits", () => Screen<Credits>(eScenes.eSceneCredits) },
+		{ "Splashscreen", () => {
+			Splashscreen s = Screen<Splashscreen>(eScenes.eSceneSplashscreen);
+			s.v_Fading.SetSprite("Splash_Black");
+			s.v_OptionsLanguage.Sprite(1).SetSprite("Splash_English");
+			s.v_OptionsLanguage.Sprite(2).SetSprite("Splash_German");
+		} },
+		{ "Credits", () => {
+			Credits c = Screen<Credits>(eScenes.eSceneCredits);
+			c.v_TextMesh_Credits.transform.parent = c.v_Scrolling;
+			for (int i = 0; i < 3; i++) c.v_Heroes[i].gameObject.AddComponent<tk2dSprite>().SetSprite(CharacterHero.GetAnimationNameCached((HeroClasses.eHeroesClasses)i, Character.eAnimationFrames.Idle1));
+		} },
 		{ "Graveyard", () => Screen<Graveyard>(eScenes.eSceneGraveyard) },
-		{ "Progress", () => Screen<ScreenProgress>(eScenes.eSceneProgress) },
-		{ "Battle", () => Screen<BattleLogic>(eScenes.eSceneBattle) },
-		{ "Treasure", () => Screen<RoomTreasure>(eScenes.eSceneRoomTreasure) },
-		{ "Pause", () => Open(Screen<PopupPause>(eScenes.eSceneTitleMenu)) },
+		{ "Progress", () => Screen<ScreenProgress>(eScenes.eSceneProgress).v_PrefabHeroProgressDisplay.transform.GetChild(0).gameObject.AddComponent<Animation2D>() },
+		{ "Battle", Battle },
+		{ "Treasure", Treasure },
+		{ "Pause", () => {
+			PopupPause p = Screen<PopupPause>(eScenes.eSceneTitleMenu);
+			p.v_Tabs[0].AddComponent<tk2dTextMesh>().SetText(ScreenBase.GetText(ET.GUI_GL_T_TitlePause));
+			p.v_Tabs[1].AddComponent<tk2dTextMesh>().SetText(ScreenBase.GetText(ET.GUI_GL_T_TitleOptions));
+			foreach (Component c in new Component[] { p.v_CheckboxMusic, p.v_CheckboxSFX, p.v_CheckboxEnglish, p.v_CheckboxGerman, p.v_CheckboxResolution1, p.v_CheckboxResolution2 })
+				c.transform.parent = p.v_Tabs[1].transform;
+			p.v_CheckboxEnglish.Text(2).SetText("English");
+			p.v_CheckboxGerman.Text(2).SetText("Deutsch");
+			Open(p);
+		} },
 		{ "Help", () => Open(Screen<PopupHelp>(eScenes.eSceneTitleMenu)) },
-		{ "QuestLog", () => Open(Screen<PopupQuestLog>(eScenes.eSceneBattle)) },
+		{ "QuestLog", () => {
+			PopupQuestLog q = Screen<PopupQuestLog>(eScenes.eSceneBattle);
+			q.v_MarkerCurrent.SetSprite("QuestLog_Marker");
+			Transform row = q.v_Container_QuestLog.transform.GetChild(1);
+			row.gameObject.AddComponent<Container>();
+			for (int i = 0; i < 3; i++) {
+				Make(typeof(tk2dTextMesh), "Row_" + i, row, 3);
+				Fill(q.v_Container_Heroes.transform.GetChild(i).gameObject.AddComponent<HeroStatisticsDisplay>(), 3);
+			}
+			Open(q);
+		} },
 		{ "TileMap", TileMap },
 	};
 
 	/// <summary>Array fields whose length the scene fixes; the rest hold three.</summary>
 	static readonly Dictionary<string, int> Sizes = new Dictionary<string, int> {
-		{ "v_Gauges", 3 }, { "v_Campaigns", 3 }, { "v_Tabs", 2 }, { "v_TextsDungeonsColumns", 3 }, { "v_TextsNPCsColumns", 3 },
+		{ "v_Gauges", 3 }, { "v_Campaigns", 3 }, { "v_Tabs", 2 }, { "v_TextsDungeonsColumns", 5 }, { "v_TextsNPCsColumns", 5 }, { "v_Textmeshs_Potions", 2 }, { "v_TextImages", 2 },
 	};
 	const int ContainerSlots = 8;
 
+	/// <summary>Builds the scene; the engine's first frame wakes and starts it.</summary>
 	public static void Build(string name) {
 		Builders[name]();
+		Engine.Frame(1f / 30);
 	}
 
 	static T Screen<T>(eScenes scene) where T : Component {
@@ -58,6 +89,7 @@ static class Scenes {
 		GameObject go = new GameObject(name);
 		if (parent) go.transform.parent = parent;
 		if (t == typeof(GameObject) && !name.StartsWith("v_Prefab")) return go;
+		if (t == typeof(Transform)) return go.transform;
 		if (t == typeof(GameObject)) {
 			go.AddComponent<tk2dSprite>();
 			t = typeof(Container);
@@ -85,11 +117,82 @@ static class Scenes {
 		}
 	}
 
-	public static void Use(int hero, int item, int target) {
-		throw new NotImplementedException();
+	/// <summary>The GUI points back at the screen (the filler made it a second one); a camera; heroes, reaper, ray and soul carry their sprites, the effect prefab its burst.</summary>
+	static void Battle() {
+		BattleLogic logic = Screen<BattleLogic>(eScenes.eSceneBattle);
+		logic.v_BattleGUI.v_BattleLogic.gameObject.SetActive(false);
+		logic.v_BattleGUI.v_BattleLogic = logic;
+		new GameObject("Camera").AddComponent<tk2dCamera>();
+		logic.v_PrefabManager.v_Prefab_Effect.AddComponent<PixelEffect>();
+		DeathAnimation death = logic.v_BattleGUI.v_DeathAnimation;
+		foreach (Animation2D a in new[] { death.v_Reaper, death.v_Ray, death.v_Soul })
+			a.gameObject.AddComponent<tk2dSprite>();
+		foreach (tk2dTextMesh t in logic.v_BattleGUI.v_Lootscreen.v_Textmeshs_Potions)
+			t.transform.parent = logic.v_BattleGUI.v_Lootscreen.v_Potions.transform;
+		foreach (CharacterHero h in ScreenBase.Heroes) {
+			h.gameObject.AddComponent<tk2dSprite>();
+			h.gameObject.AddComponent<Animation2D>();
+			h.gameObject.AddComponent<BehaviorAnimation>();
+			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 1);
+		}
 	}
 
-	static void TileMap() {
-		throw new NotImplementedException();
+	/// <summary>The treasure room: the party walks in from the left to its spots before the chest and out past the right edge.</summary>
+	static void Treasure() {
+		RoomTreasure room = Screen<RoomTreasure>(eScenes.eSceneRoomTreasure);
+		room.v_HeroXBeforeIntro = new[] { -20f, -45f, -70f };
+		room.v_HeroX = new[] { 130f, 105f, 80f };
+		room.v_HeroXAfterLeaving = new[] { 360f, 335f, 310f };
+		room.v_TreasureChest.transform.localPosition = new Vector3(260f, BattleGUI.GroundY, 0f);
+		new GameObject("Camera").AddComponent<tk2dCamera>();
+		room.v_PrefabManager.v_Prefab_Effect.AddComponent<PixelEffect>();
+		foreach (Animation2D a in new[] { room.v_Obstacle, room.v_DeathAnimation.v_Reaper, room.v_DeathAnimation.v_Ray, room.v_DeathAnimation.v_Soul })
+			a.gameObject.AddComponent<tk2dSprite>();
+		foreach (tk2dTextMesh t in room.v_Lootscreen.v_Textmeshs_Potions)
+			t.transform.parent = room.v_Lootscreen.v_Potions.transform;
+		foreach (CharacterHero h in ScreenBase.Heroes) {
+			h.gameObject.AddComponent<tk2dSprite>();
+			h.gameObject.AddComponent<Animation2D>();
+			h.gameObject.AddComponent<BehaviorMove>();
+			h.gameObject.AddComponent<BehaviorAnimation>();
+			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 1);
+			Shadow.CreateForSprite(room.v_PrefabManager.v_Prefab_Shadow, h);
+		}
 	}
+
+	/// <summary>The command menu's choice (hero slot, item slot, target slot), made once the menu is up.</summary>
+	public static void Use(int hero, int item, int target) {
+		BattleLogic battle = ScreenBase.Current as BattleLogic;
+		for (int n = 0; battle && n < 300 && Application.RequestedLevel < 0 && battle.CurrentState() != BattleGUI.BattleState.COMMAND; n++) Engine.Frame(1f / 30);
+		if (battle) battle.v_BattleGUI.Command(hero, item, target);
+		else Console.WriteLine("no battle");
+	}
+
+	/// <summary>A 2×2 map in chunks of one row: tiles 0,1 below, 1 and an empty one above; sprite i on material i.</summary>
+	static void TileMap() {
+		tk2dTileMap map = new GameObject("TileMap").AddComponent<tk2dTileMap>();
+		map.SpriteCollectionInst = new tk2dSpriteCollectionData { spriteDefinitions = new[] { Quad(0), Quad(1) }, materials = new[] { new Material(), new Material() } };
+		map.data = new tk2dTileMapData { Layers = new[] { new LayerInfo() }, tilePrefabs = new GameObject[2] };
+		map.partitionSizeX = 2;
+		map.partitionSizeY = 1;
+		map.Layers = new[] { new Layer(2, 2, 2, 1) };
+		map.ColorChannel = new ColorChannel(1, 2);
+		map.Layers[0].GetChunk(0, 0).spriteIds = new[] { 0, 1 };
+		map.Layers[0].GetChunk(0, 1).spriteIds = new[] { 1, -1 };
+		map.ForceBuild();
+		for (int y = 0; y < 2; y++) {
+			Mesh mesh = map.Layers[0].GetChunk(0, y).mesh;
+			string[] tris = new string[mesh.subMeshCount];
+			for (int i = 0; i < tris.Length; i++) tris[i] = mesh.GetTriangles(i).Length.ToString();
+			Console.WriteLine($"chunk 0,{y}: {mesh.vertices.Length} vertices, {mesh.colors.Length} colours, triangle indices per submesh {string.Join(" + ", tris)}");
+		}
+	}
+
+	static tk2dSpriteDefinition Quad(int material) => new tk2dSpriteDefinition {
+		positions = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) },
+		uvs = new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) },
+		indices = new[] { 0, 2, 3, 0, 3, 1 },
+		materialId = material,
+		untrimmedBoundsData = new[] { Vector3.zero, Vector3.one },
+	};
 }

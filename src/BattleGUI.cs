@@ -39,6 +39,7 @@ public class BattleGUI : MonoBehaviour {
 		v_DeathAnimation.Initialize();
 		for (int i = 0; i < heroes.Length; i++) {
 			Place(heroes[i], HeroX[i]);
+			heroes[i].UpdateAppearance();
 			v_HeroDisplays[i].Setup(heroes[i], string.Empty);
 		}
 		UpdateFormation();

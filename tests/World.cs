@@ -10,7 +10,10 @@ static class World {
 	public static void Start() {
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString()));
 		Engine.Reset();
+		ScreenBase.Current = null;
 		GameOptions.DefaultLanguage = GameOptions.eLanguages.English;
+		GameOptions.MusicEnabled = GameOptions.SfxEnabled = true;
+		MathUtil.pPause = Application.isMobilePlatform = false;
 		SceneInitializer.Initialize();
 		DataLoader.ResetLoaded();
 		DataLoader.LoadAll();

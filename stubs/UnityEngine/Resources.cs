@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	/// <summary>Loads Resources/&lt;path&gt;.txt, found from the program folder (then the working folder) upward, as a TextAsset.</summary>
+	/// <summary>Loads Resources/&lt;path&gt;.txt, found from the program folder (then the working folder, then the one the command started in) upward, as a TextAsset.</summary>
 	public static class Resources {
 		static Dictionary<string, TextAsset> s_Loaded = new Dictionary<string, TextAsset>();
 
 		public static Object Load(string path) {
 			if (s_Loaded.TryGetValue(path, out TextAsset asset))
 				return asset;
-			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), Environment.GetEnvironmentVariable("PWD") ?? "." })
 				for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent) {
 					string file = Path.Combine(dir.FullName, "Resources", path + ".txt");
 					if (File.Exists(file))

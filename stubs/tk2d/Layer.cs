@@ -15,15 +15,8 @@ namespace tk2dRuntime.TileMap {
 				m_Chunks[i] = new SpriteChunk(divX, divY);
 		}
 
-		public bool IsEmpty => System.Array.TrueForAll(m_Chunks, c => c.IsEmpty);
+		public bool IsEmpty => m_Chunks.Length == 0;
 
 		public SpriteChunk GetChunk(int x, int y) => m_Chunks[y * numColumns + x];
-
-		/// <summary>Sets the tile at map coordinates and marks its chunk dirty.</summary>
-		public void SetTile(int x, int y, int spriteId) {
-			SpriteChunk chunk = GetChunk(x / divX, y / divY);
-			chunk.spriteIds[(y % divY) * divX + x % divX] = spriteId;
-			chunk.Dirty = true;
-		}
 	}
 }

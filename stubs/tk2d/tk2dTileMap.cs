@@ -1,5 +1,4 @@
 // Small replacement for the 2D Toolkit, written from the game's calls.
-using System.Collections.Generic;
 using UnityEngine;
 using tk2dRuntime.TileMap;
 
@@ -11,16 +10,11 @@ public class tk2dTileMap : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceBuil
 	public int partitionSizeX = 32, partitionSizeY = 32;
 	public Layer[] Layers;
 	public bool serializeRenderData;
-	public List<Mesh> Meshes = new List<Mesh>();
-	public HashSet<Mesh> TouchedMeshes = new HashSet<Mesh>();
 
-	public Mesh GetOrCreateMesh() {
-		var mesh = new Mesh();
-		Meshes.Add(mesh);
-		return mesh;
-	}
+	public Mesh GetOrCreateMesh() => new Mesh();
 
-	public void TouchMesh(Mesh mesh) => TouchedMeshes.Add(mesh);
+	/// <summary>The editor's note that a mesh changed; nothing here keeps meshes.</summary>
+	public void TouchMesh(Mesh mesh) { }
 
 	public bool UsesSpriteCollection(tk2dSpriteCollectionData spriteCollection) => SpriteCollectionInst == spriteCollection;
 

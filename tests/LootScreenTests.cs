@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LootScreenTests {
+	static T Part<T>(Component parent) where T : Component, new() {
+		GameObject g = new GameObject(typeof(T).Name);
+		g.transform.parent = parent.transform;
+		return g.AddComponent<T>();
+	}
+
+	/// <summary>The screen as the scene holds it, started with the run's three heroes.</summary>
+	static LootScreen Screen(SaveData run) {
+		LootScreen s = new GameObject("Lootscreen").AddComponent<LootScreen>();
+		s.v_DarkeningBackground = Part<tk2dSprite>(s);
+		s.v_TextmeshEXP = Part<tk2dTextMesh>(s);
+		s.v_TextmeshGold = Part<tk2dTextMesh>(s);
+		s.v_TextmeshItemName = Part<tk2dTextMesh>(s);
+		s.v_Potions = Part<tk2dSprite>(s).gameObject;
+		s.v_Textmeshs_Potions = new[] { Part<tk2dTextMesh>(s.v_Potions.transform), Part<tk2dTextMesh>(s.v_Potions.transform) };
+		s.v_TextImages = new[] { Part<tk2dSprite>(s), Part<tk2dSprite>(s) };
+		CharacterHero[] heroes = new CharacterHero[3];
+		for (int i = 0; i < 3; i++) {
+			GameObject g = new GameObject("Hero_" + i);
+			g.AddComponent<tk2dSprite>();
+			g.AddComponent<Animation2D>();
+			heroes[i] = g.AddComponent<CharacterHero>();
+			heroes[i].Bind(run.Heroes[i]);
+			heroes[i].transform.localPosition = new Vector3(130f - 25f * i, BattleGUI.GroundY, 0f);
+		}
+		s.Init(heroes);
+		return s;
+	}
+
+	static int Counted(tk2dTextMesh t) {
+		return int.Parse(t.text.Substring(2).Replace(",", ""));
+	}
+
+	[Fact]
+	public void FightLootCreditsWhatTheScreenCountsToAndStaysFinished() {
+		World.Start();
+		SaveData run = World.NewRun();
+		run.ActiveBattle = ElementCalculator.CreateEncounter(Characters.NpcKind.Bandit);
+		run.Items.Add(new ItemPotion(ItemPotion.PotionKind.Small, 0));
+		int gold = run.GetScore(), bag = run.Items.Count;
+		LootScreen screen = Screen(run);
+		DropTable drops = new DropTable();
+		drops.groups.Add(1);
+
+		screen.CreateLoot(LootScreen.LootType.Normal, drops);
+		int dropped = Engine.Objects.Count(o => o.GetComponent<Item>() && o.transform.parent == screen.transform);
+		screen.Activate();
+		for (int n = 0; n < 1800 && !screen.isValid(); n++) Engine.Frame(1f / 30);
+
+		Assert.True(screen.isValid() && screen.IsOnScreen() && screen.gameObject.activeSelf);
+		Assert.Equal(Counted(screen.v_TextmeshEXP), run.Heroes[0].Experience);
+		Assert.True(Counted(screen.v_TextmeshGold) > 0);
+		Assert.Equal(gold + Counted(screen.v_TextmeshGold), run.GetScore());
+		Assert.Equal(bag + dropped, run.Items.Count);
+		Assert.Equal(int.Parse(screen.v_Textmeshs_Potions[0].text), run.Items.OfType<ItemPotion>().Single().Count);
+		Assert.Equal(new[] { 220f, 160f, 100f }, Engine.Objects.Where(o => o.name.StartsWith("Hero_")).Select(o => o.transform.position.x));
+	}
+
+	[Fact]
+	public void ShopLootCreditsOnlyItemsAndASkipFadesItOutEarly() {
+		World.Start();
+		SaveData run = World.NewRun();
+		int gold = run.GetScore(), bag = run.Items.Count;
+		LootScreen screen = Screen(run);
+
+		Assert.False(screen.CreateLootDungeonChest(new EncounterData()));
+		screen.CreateShopLoot(new List<string> { "Weapon_Bow", "Trinket_Ring" });
+		screen.Activate(false);
+		Engine.Run(5f);
+		Assert.NotEqual("", screen.v_TextmeshItemName.text);
+		screen.EventSkipLoot();
+		Engine.Run(1.7f);
+
+		Assert.True(screen.isValid());
+		Assert.False(screen.IsOnScreen() || screen.gameObject.activeSelf);
+		Assert.Equal(bag + 2, run.Items.Count);
+		Assert.Equal(gold, run.GetScore());
+		Assert.Equal(0, run.Heroes[0].Experience);
+	}
+}
