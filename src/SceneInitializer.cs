@@ -7,7 +7,8 @@ public static class SceneInitializer
 
 	/// <summary>
 	/// The options (first, as localized tables read the language), the tables (with them
-	/// GameSettings.Initialize: progress and the stored run), interface texts and the persistent audio.
+	/// GameSettings.Initialize: progress and the stored run), the derived balance figures with the
+	/// experience table that hero levels read, interface texts and the persistent audio.
 	/// </summary>
 	public static void Initialize()
 	{
@@ -16,6 +17,7 @@ public static class SceneInitializer
 		s_Initialized = true;
 		GameSettings.Init();
 		DataLoader.LoadAll();
+		GameBalance.UpdateDerivedStats();
 		using (DataReader r = new DataReader(((TextAsset)Resources.Load("Data/Texts")).bytes))
 		{
 			ScreenBase.Texts = new string[2 * (int)ET.COUNT];

@@ -17,6 +17,7 @@ static class World {
 		SceneInitializer.Initialize();
 		DataLoader.ResetLoaded();
 		DataLoader.LoadAll();
+		GameBalance.UpdateDerivedStats();
 	}
 
 	/// <summary>A run as a save would bring it: three heroes with a weapon each, gold and a quest.</summary>
