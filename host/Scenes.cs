@@ -117,24 +117,12 @@ static class Scenes {
 		}
 	}
 
-	/// <summary>The GUI points back at the screen (the filler made it a second one); a camera; heroes, reaper, ray and soul carry their sprites, the effect prefab its burst.</summary>
+	/// <summary>The GUI points back at the screen (the filler made it a second one).</summary>
 	static void Battle() {
 		BattleLogic logic = Screen<BattleLogic>(eScenes.eSceneBattle);
 		logic.v_BattleGUI.v_BattleLogic.gameObject.SetActive(false);
 		logic.v_BattleGUI.v_BattleLogic = logic;
-		new GameObject("Camera").AddComponent<tk2dCamera>();
-		logic.v_PrefabManager.v_Prefab_Effect.AddComponent<PixelEffect>();
-		DeathAnimation death = logic.v_BattleGUI.v_DeathAnimation;
-		foreach (Animation2D a in new[] { death.v_Reaper, death.v_Ray, death.v_Soul })
-			a.gameObject.AddComponent<tk2dSprite>();
-		foreach (tk2dTextMesh t in logic.v_BattleGUI.v_Lootscreen.v_Textmeshs_Potions)
-			t.transform.parent = logic.v_BattleGUI.v_Lootscreen.v_Potions.transform;
-		foreach (CharacterHero h in ScreenBase.Heroes) {
-			h.gameObject.AddComponent<tk2dSprite>();
-			h.gameObject.AddComponent<Animation2D>();
-			h.gameObject.AddComponent<BehaviorAnimation>();
-			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 1);
-		}
+		Stage(logic.v_PrefabManager, logic.v_BattleGUI.v_Lootscreen, logic.v_BattleGUI.v_DeathAnimation);
 	}
 
 	/// <summary>The treasure room: the party walks in from the left to its spots before the chest and out past the right edge.</summary>
@@ -144,19 +132,25 @@ static class Scenes {
 		room.v_HeroX = new[] { 130f, 105f, 80f };
 		room.v_HeroXAfterLeaving = new[] { 360f, 335f, 310f };
 		room.v_TreasureChest.transform.localPosition = new Vector3(260f, BattleGUI.GroundY, 0f);
+		room.v_Obstacle.gameObject.AddComponent<tk2dSprite>();
+		Stage(room.v_PrefabManager, room.v_Lootscreen, room.v_DeathAnimation);
+	}
+
+	/// <summary>What a fight's stage holds: a camera, the effect's burst, the death animation's sprites, the potion texts under their panel, heroes with sprite, poses, behaviours and shadow.</summary>
+	static void Stage(PrefabManager prefabs, LootScreen loot, DeathAnimation death) {
 		new GameObject("Camera").AddComponent<tk2dCamera>();
-		room.v_PrefabManager.v_Prefab_Effect.AddComponent<PixelEffect>();
-		foreach (Animation2D a in new[] { room.v_Obstacle, room.v_DeathAnimation.v_Reaper, room.v_DeathAnimation.v_Ray, room.v_DeathAnimation.v_Soul })
+		prefabs.v_Prefab_Effect.AddComponent<PixelEffect>();
+		foreach (Animation2D a in new[] { death.v_Reaper, death.v_Ray, death.v_Soul })
 			a.gameObject.AddComponent<tk2dSprite>();
-		foreach (tk2dTextMesh t in room.v_Lootscreen.v_Textmeshs_Potions)
-			t.transform.parent = room.v_Lootscreen.v_Potions.transform;
+		foreach (tk2dTextMesh t in loot.v_Textmeshs_Potions)
+			t.transform.parent = loot.v_Potions.transform;
 		foreach (CharacterHero h in ScreenBase.Heroes) {
 			h.gameObject.AddComponent<tk2dSprite>();
 			h.gameObject.AddComponent<Animation2D>();
 			h.gameObject.AddComponent<BehaviorMove>();
 			h.gameObject.AddComponent<BehaviorAnimation>();
 			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 1);
-			Shadow.CreateForSprite(room.v_PrefabManager.v_Prefab_Shadow, h);
+			Shadow.CreateForSprite(prefabs.v_Prefab_Shadow, h);
 		}
 	}
 
