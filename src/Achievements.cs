@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>Achievement tracker: one AchievementData per database entry, NPC levels, campaign and hero progress.</summary>
 public static class Achievements {
@@ -77,14 +78,10 @@ public static class Achievements {
 		}
 	}
 
-	static AchievementDatabase.eAchievementTypes TypeOf(AchievementData a) {
-		return AchievementDatabase.FindById(a.GetStoredNumber()).AchievementType;
-	}
-
 	/// <summary>Runs the check on every unmet achievement of the type and marks those it passes.</summary>
 	static void Check(AchievementDatabase.eAchievementTypes type, System.Func<AchievementData, bool> check) {
 		foreach (AchievementData a in s_Achievements) {
-			if (!a.IsAchievementUnlocked() && TypeOf(a) == type && check(a)) {
+			if (!a.IsAchievementUnlocked() && AchievementDatabase.FindById(a.GetStoredNumber()).AchievementType == type && check(a)) {
 				a.MarkMet();
 			}
 		}
@@ -100,15 +97,11 @@ public static class Achievements {
 			return;
 		}
 		SaveData run = ElementCalculator.PlayerInventory;
-		int potions = 0;
-		foreach (HeroStats h in run.Heroes) {
-			potions += h.PotionsUsed;
-		}
 		Check(AchievementDatabase.eAchievementTypes.NPCHappy, a => a.CheckSatisfied(a, null));
 		Check(AchievementDatabase.eAchievementTypes.DungeonsCountSession, a => a.CheckSatisfied(a, null));
 		Check(AchievementDatabase.eAchievementTypes.Party, a => a.CheckSatisfied(a, null));
 		Check(AchievementDatabase.eAchievementTypes.DrinkCountSession, a => a.CheckSlotValue(a, null));
-		Check(AchievementDatabase.eAchievementTypes.PotionsUsedCountSession, a => a.CheckLevel(a, potions));
+		Check(AchievementDatabase.eAchievementTypes.PotionsUsedCountSession, a => a.CheckLevel(a, run.Heroes.Sum(h => h.PotionsUsed)));
 		Check(AchievementDatabase.eAchievementTypes.RevivesCountSession, a => a.CheckLevel(a, run.Revives));
 		Check(AchievementDatabase.eAchievementTypes.DeathsCountSession, a => a.CheckLevel(a, run.GetTotalTurns()));
 	}

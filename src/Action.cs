@@ -11,8 +11,6 @@ public class Action : MonoBehaviour {
 	private enum ePhase { Idle, WindUp, Hits, Dying }
 
 	private const float c_WindUp = 0.8f;
-	// The statuses that hurt at the end of a turn, asked in this order for the cause of a death.
-	private static readonly eStatusEffects[] s_Ticking = { eStatusEffects.Poisoned, eStatusEffects.Bleeding, eStatusEffects.Burning, eStatusEffects.Infested };
 
 	private BattleLogic m_Battle;
 	private BattleGUI m_GUI;
@@ -187,7 +185,7 @@ public class Action : MonoBehaviour {
 		m_TurnEnd = false;
 		List<Character> living = m_Battle.GetAllLivingCharacters();
 		eStatusEffects[] causes = new eStatusEffects[living.Count];
-		for (int i = 0; i < living.Count; i++) causes[i] = System.Array.Find(s_Ticking, living[i].HasStatus);
+		for (int i = 0; i < living.Count; i++) causes[i] = System.Array.Find(Character.DamageOverTime, living[i].HasStatus);
 		m_Battle.ApplyTurnEndEffects();
 		ActionResult result = new ActionResult(null);
 		for (int i = 0; i < living.Count; i++) {

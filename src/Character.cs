@@ -6,7 +6,8 @@ public abstract class Character : MonoBehaviour {
 	public enum CharacterType { PLAYER, ENEMY }
 	public enum eAnimationFrames { Idle1, Idle2, Walking, Alarm, Pray, Melee, Ranged, Magic, Dead }
 
-	static readonly eStatusEffects[] s_DamageOverTime = { eStatusEffects.Bleeding, eStatusEffects.Burning, eStatusEffects.Infested, eStatusEffects.Poisoned };
+	/// <summary>The statuses that hurt at the end of a turn; Action asks them in this order for the cause of a death.</summary>
+	public static readonly eStatusEffects[] DamageOverTime = { eStatusEffects.Poisoned, eStatusEffects.Bleeding, eStatusEffects.Burning, eStatusEffects.Infested };
 
 	public Material m_Material_OriginalRenderer;
 	protected int m_MaxHealth;
@@ -59,7 +60,7 @@ public abstract class Character : MonoBehaviour {
 	public void ApplyTurnEnd() {
 		for (int i = 1; i < m_Status.Length; i++) {
 			if (m_Status[i] == 0) continue;
-			if (IsAlive() && Array.IndexOf(s_DamageOverTime, (eStatusEffects)i) >= 0)
+			if (IsAlive() && Array.IndexOf(DamageOverTime, (eStatusEffects)i) >= 0)
 				TakeDamage(Math.Max(1, m_MaxHealth / 10));
 			if (m_Status[i] > 0) m_Status[i]--;
 		}

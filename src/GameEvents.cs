@@ -1,17 +1,12 @@
-using System.Collections.Generic;
-
-/// <summary>Overland events and their texts (Data09).</summary>
+/// <summary>Overland events (Data09); nothing here reads their texts, so the loader only steps over the records.</summary>
 public static class GameEvents {
 
 	public enum eEvents { Shrine, COUNT }
 
-	private static Dictionary<eEvents, string>	m_Texts;
-
 	public static void LoadEvents( DataReader reader ) {
-		m_Texts = new Dictionary<eEvents, string>();
-		int count = reader.ReadInt();
-		for ( int i = 0; i < count; ++i ) {
-			m_Texts[reader.ReadEnum<eEvents>()] = GameSettings.ReadString( reader );
+		for ( int i = reader.ReadInt(); i > 0; --i ) {
+			reader.ReadEnum<eEvents>();
+			reader.ReadString();
 		}
 	}
 }

@@ -9,8 +9,7 @@ public static class GameSettings {
 	const string ProgressFile = "progress.txt";
 	static List<QuestReport> s_Graveyard = new List<QuestReport>();
 	static string s_ScreenBlock;
-	/// <summary>The scene the stored run was saved in.</summary>
-	public static eScenes SavedScene = eScenes.COUNT;
+	static eScenes s_SavedScene;
 
 	public static string ReadString(DataReader r) {
 		return r.ReadString().Replace("\\n", "\n");
@@ -69,7 +68,7 @@ public static class GameSettings {
 			if (!r.ReadHasValue()) {
 				return;
 			}
-			SavedScene = r.ReadEnum<eScenes>();
+			s_SavedScene = r.ReadEnum<eScenes>();
 			SaveData run = new SaveData();
 			run.ReadCampaign(r);
 			run.LoadGame(r);
@@ -90,7 +89,7 @@ public static class GameSettings {
 
 	/// <summary>The stored screen block, once, for a screen of the saved scene; else null.</summary>
 	public static DataReader TakeScreenReader(eScenes scene) {
-		if (scene != SavedScene || s_ScreenBlock == null) {
+		if (scene != s_SavedScene || s_ScreenBlock == null) {
 			return null;
 		}
 		DataReader r = new DataReader(Encoding.UTF8.GetBytes(s_ScreenBlock));
@@ -123,13 +122,10 @@ public static class GameSettings {
 			if (withScreen && ScreenBase.Current) {
 				ScreenBase.Current.WriteState(screen);
 			}
-			List<string> lines = new List<string>(screen.GetText().Split('\n'));
-			if (lines[lines.Count - 1] == string.Empty) {
-				lines.RemoveAt(lines.Count - 1);
-			}
-			w.Write(lines.Count);
-			foreach (string line in lines) {
-				w.Write(line);
+			string[] lines = screen.GetText().Split('\n');
+			w.Write(lines.Length - 1);
+			for (int i = 0; i < lines.Length - 1; i++) {
+				w.Write(lines[i]);
 			}
 		}
 		Store(ProgressFile, w);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>Summary of a run for the graveyard and the quest log.</summary>
 public class QuestReport {
@@ -36,21 +37,11 @@ public class QuestReport {
 			d.Kills = h.Kills;
 			Heroes.Add(d);
 		}
-		int items = 0, uniques = 0, potions = 0, min = 0, max = 0, total = 0;
-		foreach (InventoryItem item in save.Items) {
-			if (item.ItemType != eItemTypes.Potion) items++;
-			if (item.IsUnique()) uniques++;
-		}
-		foreach (HeroStats h in save.Heroes) potions += h.PotionsUsed;
-		foreach (int turns in save.TurnHistory) {
-			min = total == 0 || turns < min ? turns : min;
-			max = System.Math.Max(max, turns);
-			total += turns;
-		}
-		Stats.AddRange(new int[] { save.GetBonusScore(), items, uniques, save.TurnHistory.Count, total, min, max });
+		List<int> turns = save.TurnHistory;
+		Stats.AddRange(new int[] { save.GetBonusScore(), save.Items.Count(i => i.ItemType != eItemTypes.Potion), save.Items.Count(i => i.IsUnique()), turns.Count, turns.Sum(), turns.DefaultIfEmpty().Min(), turns.DefaultIfEmpty().Max() });
 		AddFavorite(save.ItemTallies, false);
 		AddFavorite(save.ItemTallies, true);
-		Stats.AddRange(new int[] { Sum(save.StatusTallies), Sum(save.EnemyStatusTallies), save.Revives, potions, save.GetTotalCounters(), save.Draws, save.Flees, save.Captures });
+		Stats.AddRange(new int[] { save.StatusTallies.Counts.Sum(), save.EnemyStatusTallies.Counts.Sum(), save.Revives, save.Heroes.Sum(h => h.PotionsUsed), save.GetTotalCounters(), save.Draws, save.Flees, save.Captures });
 	}
 
 	public QuestReport(DataReader r) {
@@ -104,11 +95,5 @@ public class QuestReport {
 		}
 		Stats.Add(best);
 		Stats.Add(count);
-	}
-
-	static int Sum(TallyBook tallies) {
-		int sum = 0;
-		foreach (int n in tallies.Counts) sum += n;
-		return sum;
 	}
 }

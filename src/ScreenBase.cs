@@ -5,8 +5,7 @@ using Extensions;
 /// <summary>
 /// Base of every game screen: frame hooks, the party, interface texts, blinking and scene changes.
 /// </summary>
-public abstract class ScreenBase : MonoBehaviour
-{
+public abstract class ScreenBase : MonoBehaviour {
 	public PrefabManager v_PrefabManager;
 
 	public static CharacterHero[] Heroes;
@@ -23,26 +22,20 @@ public abstract class ScreenBase : MonoBehaviour
 	private eScenes m_NextScene;
 	private float m_SwitchTime = -1f;
 
-	private void Awake()
-	{
+	private void Awake() {
 		SceneInitializer.Initialize();
-		if (v_PrefabManager)
-			PrefabManager.inst = v_PrefabManager;
 		Current = this;
 	}
 
-	private void Start()
-	{
+	private void Start() {
 		saveReader = GameSettings.TakeScreenReader(CurrentScene);
 		InitializeScreen();
 		OnEnterScreen();
 	}
 
-	private void Update()
-	{
+	private void Update() {
 		UpdateScreen();
-		if (m_SwitchTime >= 0f && Time.time >= m_SwitchTime)
-		{
+		if (m_SwitchTime >= 0f && Time.time >= m_SwitchTime) {
 			m_SwitchTime = -1f;
 			MathUtil.LoadScene(m_NextScene);
 		}
@@ -57,14 +50,12 @@ public abstract class ScreenBase : MonoBehaviour
 	public virtual void WriteState(BattleWriter w) {}
 
 	/// <summary>Binds the scene's heroes to the party of the running game.</summary>
-	protected void PrepareScreen()
-	{
+	protected void PrepareScreen() {
 		for (int i = 0; i < Heroes.Length; i++)
 			Heroes[i].Bind(ElementCalculator.PlayerInventory.Heroes[i]);
 	}
 
-	public static List<CharacterHero> GetLivingHeroes()
-	{
+	public static List<CharacterHero> GetLivingHeroes() {
 		List<CharacterHero> l = new List<CharacterHero>();
 		foreach (CharacterHero h in Heroes)
 			if (h != null && h.IsAlive())
@@ -73,43 +64,36 @@ public abstract class ScreenBase : MonoBehaviour
 	}
 
 	/// <summary>Leaves the screen: the overlay fades to the colour after the delay, then the scene loads.</summary>
-	protected void SwitchScene(eScenes scene, bool flag, Fading.eFadingColors color, float delay = 0f)
-	{
+	protected void SwitchScene(eScenes scene, bool flag, Fading.eFadingColors color, float delay = 0f) {
 		OnHide();
 		Fading.FadeOut(color, delay);
 		m_NextScene = scene;
 		m_SwitchTime = Time.time + delay + Fading.Duration;
 	}
 
-	public static string GetText(ET key)
-	{
+	public static string GetText(ET key) {
 		SceneInitializer.Initialize();
 		return Texts[2 * (int)key + (int)GameOptions.DefaultLanguage];
 	}
 
-	public static string GetLanguageSuffix()
-	{
+	public static string GetLanguageSuffix() {
 		return GameOptions.DefaultLanguage == GameOptions.eLanguages.German ? "GER" : "ENG";
 	}
 
-	public static void RefreshLayout()
-	{
+	public static void RefreshLayout() {
 		ShadowTextMesh.RefreshAll();
 	}
 
-	public static void SetCheckbox(tk2dSprite box, bool on)
-	{
+	public static void SetCheckbox(tk2dSprite box, bool on) {
 		box.SetSprite(on ? "GUI_Checkbox_On" : "GUI_Checkbox_Off");
 	}
 
-	public static void UpdateBlinkTimers()
-	{
+	public static void UpdateBlinkTimers() {
 		s_BlinkTimer.Start();
 	}
 
 	/// <summary>A chosen option blinks (visible in the first half of each phase); the others stay shown.</summary>
-	public static void Blink(tk2dSprite s, bool on)
-	{
+	public static void Blink(tk2dSprite s, bool on) {
 		s.SetVisible(!on || !s_BlinkTimer.IsToggled());
 	}
 }

@@ -2,19 +2,16 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Black copy of a text mesh, one pixel below and behind it, that follows the text every frame.</summary>
-public class ShadowTextMesh : MonoBehaviour
-{
+public class ShadowTextMesh : MonoBehaviour {
 	private static readonly List<ShadowTextMesh> s_All = new List<ShadowTextMesh>();
 
 	private tk2dTextMesh m_Text;
 	private tk2dTextMesh m_Shadow;
 
 	/// <summary>Gives t its shadow on first use and makes the shadow match t now.</summary>
-	public static void RefreshShadow(tk2dTextMesh t)
-	{
+	public static void RefreshShadow(tk2dTextMesh t) {
 		ShadowTextMesh s = t.GetComponent<ShadowTextMesh>();
-		if (!s)
-		{
+		if (!s) {
 			s = t.gameObject.AddComponent<ShadowTextMesh>();
 			s.m_Text = t;
 			GameObject g = new GameObject(t.name + "_Shadow");
@@ -27,19 +24,16 @@ public class ShadowTextMesh : MonoBehaviour
 		s.Refresh();
 	}
 
-	public static void RefreshAll()
-	{
+	public static void RefreshAll() {
 		foreach (ShadowTextMesh s in s_All)
 			s.Refresh();
 	}
 
-	private void Update()
-	{
+	private void Update() {
 		Refresh();
 	}
 
-	private void Refresh()
-	{
+	private void Refresh() {
 		if (m_Shadow.text != m_Text.text)
 			m_Shadow.SetText(m_Text.text);
 	}

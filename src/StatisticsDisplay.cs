@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>The totals of a run (QuestReport.Stats), one labelled figure a line under the title.</summary>
-public class StatisticsDisplay : MonoBehaviour
-{
+public class StatisticsDisplay : MonoBehaviour {
 	public tk2dTextMesh v_Text;
 
 	private List<int> m_Stats;
 
-	public void Setup(QuestReport r)
-	{
+	public void Setup(QuestReport r) {
 		m_Stats = r.Stats;
 		int battles = Stat(QuestReport.eStats.BattleCount);
 		v_Text.SetText(ScreenBase.GetText(ET.Graveyard_Stat_Title)
@@ -34,19 +32,16 @@ public class StatisticsDisplay : MonoBehaviour
 			+ Line(ET.Graveyard_Stat_TreasuresIgnored, QuestReport.eStats.Revives));
 	}
 
-	private int Stat(QuestReport.eStats s)
-	{
+	private int Stat(QuestReport.eStats s) {
 		return m_Stats[(int)s];
 	}
 
-	private string Line(ET key, QuestReport.eStats s)
-	{
+	private string Line(ET key, QuestReport.eStats s) {
 		return "\n" + Graveyard.GetLocalizedText(key, Stat(s));
 	}
 
 	/// <summary>The most used item class (none is COUNT), then how often it was used.</summary>
-	private string Favorite(ET key, QuestReport.eStats s)
-	{
+	private string Favorite(ET key, QuestReport.eStats s) {
 		ActiveItemCatalog.eItemActiveClasses c = (ActiveItemCatalog.eItemActiveClasses)Stat(s);
 		return "\n" + Graveyard.GetLocalizedText(key) + (c == ActiveItemCatalog.eItemActiveClasses.COUNT ? "-" : c.ToString().Split('_')[1])
 			+ Line(ET.Graveyard_Stat_TimesCount, s + 1);

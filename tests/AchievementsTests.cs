@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using Xunit;
 
 public class AchievementsTests {
-	static bool Met(string name) {
+	internal static bool Met(string name) {
 		for (int i = 0; i < Achievements.GetNumAchievements(); i++)
 			if (Achievements.GetAchievement(i).GetSpriteName() == "Achievement_" + name) return Achievements.GetAchievement(i).IsAchievementUnlocked();
 		throw new KeyNotFoundException(name);

@@ -10,20 +10,28 @@ public class BattleTests {
 	static BattleLogic Scene() {
 		Engine.Reset();
 		ScreenBase.CurrentScene = eScenes.eSceneBattle;
-		ScreenBase.Heroes = new CharacterHero[3];
-		new GameObject("Camera").AddComponent<tk2dCamera>();
-		for (int i = 0; i < 3; i++) {
-			ScreenBase.Heroes[i] = (CharacterHero)Make(typeof(CharacterHero), "Hero", null, 0);
-			ScreenBase.Heroes[i].gameObject.AddComponent<Animation2D>();
-			ScreenBase.Heroes[i].gameObject.AddComponent<BehaviorAnimation>();
-		}
 		s_Screen = null;
-		Make(typeof(BattleLogic), "Battle", null, 0);
-		Engine.Frame(1f / 30);
+		Stage((ScreenBase)Make(typeof(BattleLogic), "Battle", null, 0));
 		return s_Screen;
 	}
 
-	static object Make(Type t, string name, Transform parent, int depth) {
+	/// <summary>What a fight's stage holds besides the screen: a camera and the party with poses, behaviours and shadows; then the first frame.</summary>
+	internal static void Stage(ScreenBase screen) {
+		new GameObject("Camera").AddComponent<tk2dCamera>();
+		ScreenBase.Heroes = new CharacterHero[3];
+		for (int i = 0; i < 3; i++) {
+			CharacterHero h = ScreenBase.Heroes[i] = (CharacterHero)Make(typeof(CharacterHero), "Hero", null, 1);
+			h.gameObject.AddComponent<Animation2D>();
+			h.gameObject.AddComponent<BehaviorMove>();
+			h.gameObject.AddComponent<BehaviorAnimation>();
+			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 2);
+			Shadow.CreateForSprite(screen.v_PrefabManager.v_Prefab_Shadow, h);
+		}
+		Engine.Frame(1f / 30);
+	}
+
+	/// <summary>A scene object for a field: a child with a sprite and the component (a PixelEffect for a GameObject), its fields filled three levels down, three per array.</summary>
+	internal static object Make(Type t, string name, Transform parent, int depth) {
 		if (t == typeof(Material)) return new Material();
 		if (t.IsInstanceOfType(s_Screen)) return s_Screen;
 		if (t.IsArray && depth < 4) {
@@ -38,16 +46,13 @@ public class BattleTests {
 		if (t == typeof(GameObject)) return go.AddComponent<PixelEffect>().gameObject;
 		Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
 		s_Screen = s_Screen ?? c as BattleLogic;
-		if (c is MonoBehaviour)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (!f.IsInitOnly && f.GetValue(c) == null) f.SetValue(c, Make(f.FieldType, f.Name, go.transform, depth + 1));
+		if (c is MonoBehaviour) Fill(c, depth);
 		return c;
 	}
 
-	/// <summary>The stored run and its battle block, read back as the start-up reads them, into a fresh scene.</summary>
-	static BattleLogic Resume() {
-		GameSettings.Initialize();
-		return Scene();
+	internal static void Fill(Component c, int depth) {
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (!f.IsInitOnly && f.GetValue(c) == null) f.SetValue(c, Make(f.FieldType, f.Name, c.transform, depth + 1));
 	}
 
 	/// <summary>Runs frames, the party striking the front enemy with its first item whenever the command menu is up, until done says so.</summary>
@@ -87,7 +92,8 @@ public class BattleTests {
 		string after = Health(battle);
 		Assert.NotEqual(before, after);
 
-		battle = Resume();
+		GameSettings.Initialize();
+		battle = Scene();
 		Assert.Equal(BattleGUI.BattleState.NONE, battle.CurrentState());
 		Assert.Equal(before, Health(battle));
 		Engine.Run(ScreenBase.ResumeDelay + 1f);
@@ -106,7 +112,8 @@ public class BattleTests {
 		BattleLogic battle = Scene();
 		Fight(battle, () => battle.CurrentState() == BattleGUI.BattleState.VICTORY);
 
-		Resume();
+		GameSettings.Initialize();
+		Scene();
 		Engine.Run(ScreenBase.ResumeDelay + 0.5f);
 		Assert.Equal((int)eScenes.eSceneOverland, Application.RequestedLevel);
 		Assert.Single(ElementCalculator.PlayerInventory.Battles);

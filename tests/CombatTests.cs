@@ -10,12 +10,6 @@ public class CombatTests {
 		return h;
 	}
 
-	static bool Met(string name) {
-		for (int i = 0; i < Achievements.GetNumAchievements(); i++)
-			if (Achievements.GetAchievement(i).GetSpriteName() == "Achievement_" + name) return Achievements.GetAchievement(i).IsAchievementUnlocked();
-		throw new KeyNotFoundException(name);
-	}
-
 	[Fact]
 	public void AWeaponBeatsAWeakerElementAHealMendsAnImmuneHeroSaysSoAndTheKillIsTallied() {
 		World.Start();
@@ -55,6 +49,6 @@ public class CombatTests {
 
 		run.RecordBattleResult(results);
 		Assert.Equal(1, run.Heroes[0].Kills);
-		Assert.True(Met("Hunter"));
+		Assert.True(AchievementsTests.Met("Hunter"));
 	}
 }

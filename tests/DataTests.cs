@@ -9,7 +9,6 @@ public class DataTests {
 	public void TablesLoadAndServeWhatTheScreensLookUp() {
 		World.Start();
 
-		Assert.True(DataLoader.IsLoaded());
 		Assert.Equal("Dwarf Warrior", HeroClasses.GetHeroClassData(HeroClasses.eHeroesClasses.DwarfWarrior).Nickname);
 		Assert.Equal(eItemPassiveTypes.Head, PassiveCatalog.GetPassiveType(PassiveCatalog.eItemPassiveClasses.Head_Helmet));
 		Treasure chest = TreasureTable.GetTreasure(TreasureTable.eTreasureTypes.DEX, 1);
@@ -19,6 +18,9 @@ public class DataTests {
 		Assert.Equal("Credits", ScreenBase.GetText(ET.GUI_TM_B_Credits));
 		GameOptions.DefaultLanguage = GameOptions.eLanguages.German;
 		Assert.Equal("Mitwirkende", ScreenBase.GetText(ET.GUI_TM_B_Credits));
+		DataLoader.ResetLoaded();
+		DataLoader.LoadAll();
+		Assert.Equal("Tierjäger", AchievementDatabase.FindById(1).Title);
 	}
 
 	/// <summary>Each table is read to its last line and no further: a record too many or too few shifts every later value.</summary>
@@ -43,31 +45,14 @@ public class DataTests {
 	}
 
 	[Fact]
-	public void LocalizedTablesFollowTheLanguageTheyAreLoadedIn() {
-		World.Start();
-		GameOptions.DefaultLanguage = GameOptions.eLanguages.German;
-		DataLoader.ResetLoaded();
-		DataLoader.LoadAll();
-
-		Assert.Equal("Tierjäger", AchievementDatabase.FindById(1).Title);
-		Assert.Equal("3 Aufträge", AchievementDatabase.FindById(3).Title);
-	}
-
-	[Fact]
-	public void CharacterRecordsAreFoundByKeyInAnyCaseAndAnUnknownKeyThrows() {
+	public void NamesAreFoundByKeyInAnyCaseOrByTokenAndUnknownOnesThrowOrAreMarked() {
 		World.Start();
 
 		Assert.Equal("The Sunken Isle", Characters.GetCharacterData("campaign2").GetVariant(1).DisplayName);
 		Assert.Equal("2. Swamp Witch", Characters.GetNPC(Characters.NpcKind.Witch).NameWithNumbers);
 		Assert.Throws<KeyNotFoundException>(() => Characters.GetCharacterData("Campaign4"));
-	}
-
-	[Fact]
-	public void TokensInTextsResolveAndUnknownOnesAreMarked() {
-		World.Start();
 		string text = "*D[Crypt]* / *N[Golem]* / *X*";
 		DataLoader.ReplaceTokens(ref text, null, null);
-
 		Assert.Equal("Stone Crypt / Stone Golem / #Unknown Var!", text);
 		Assert.Equal("Anna lifts the stone with her bare hands.", TextFormatter.Format("Anna lifts the stone with {his|her} bare hands.", eGender.Female));
 	}

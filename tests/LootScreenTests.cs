@@ -4,28 +4,14 @@ using UnityEngine;
 using Xunit;
 
 public class LootScreenTests {
-	static T Part<T>(Component parent) where T : Component, new() {
-		GameObject g = new GameObject(typeof(T).Name);
-		g.transform.parent = parent.transform;
-		return g.AddComponent<T>();
-	}
-
 	/// <summary>The screen as the scene holds it, started with the run's three heroes.</summary>
 	static LootScreen Screen(SaveData run) {
-		LootScreen s = new GameObject("Lootscreen").AddComponent<LootScreen>();
-		s.v_DarkeningBackground = Part<tk2dSprite>(s);
-		s.v_TextmeshEXP = Part<tk2dTextMesh>(s);
-		s.v_TextmeshGold = Part<tk2dTextMesh>(s);
-		s.v_TextmeshItemName = Part<tk2dTextMesh>(s);
-		s.v_Potions = Part<tk2dSprite>(s).gameObject;
-		s.v_Textmeshs_Potions = new[] { Part<tk2dTextMesh>(s.v_Potions.transform), Part<tk2dTextMesh>(s.v_Potions.transform) };
-		s.v_TextImages = new[] { Part<tk2dSprite>(s), Part<tk2dSprite>(s) };
+		LootScreen s = (LootScreen)BattleTests.Make(typeof(LootScreen), "Lootscreen", null, 1);
+		foreach (tk2dTextMesh t in s.v_Textmeshs_Potions) t.transform.parent = s.v_Potions.transform;
 		CharacterHero[] heroes = new CharacterHero[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject g = new GameObject("Hero_" + i);
-			g.AddComponent<tk2dSprite>();
-			g.AddComponent<Animation2D>();
-			heroes[i] = g.AddComponent<CharacterHero>();
+			heroes[i] = (CharacterHero)BattleTests.Make(typeof(CharacterHero), "Hero_" + i, null, 1);
+			heroes[i].gameObject.AddComponent<Animation2D>();
 			heroes[i].Bind(run.Heroes[i]);
 			heroes[i].transform.localPosition = new Vector3(130f - 25f * i, BattleGUI.GroundY, 0f);
 		}

@@ -80,21 +80,16 @@ public class MenuScreensTests {
 
 		World.Start();
 		Application.isMobilePlatform = true;
-		try {
-			s = Scene<Splashscreen>(eScenes.eSceneSplashscreen);
-			Engine.Run(3f);
-			s.gameObject.SendMessage("EventCheckboxGerman");
-			s.gameObject.SendMessage("EventButtonLanguageOk");
-			Engine.Run(1f);
-			Assert.True(s.v_OptionsResolutionGER.gameObject.activeSelf);
-			Assert.Equal(-1, Application.RequestedLevel);
-			s.gameObject.SendMessage("EventButtonResolutionOk");
-			Engine.Run(0.2f);
-			Assert.Equal((int)eScenes.eSceneTitleMenu, Application.RequestedLevel);
-		}
-		finally {
-			Application.isMobilePlatform = false;
-		}
+		s = Scene<Splashscreen>(eScenes.eSceneSplashscreen);
+		Engine.Run(3f);
+		s.gameObject.SendMessage("EventCheckboxGerman");
+		s.gameObject.SendMessage("EventButtonLanguageOk");
+		Engine.Run(1f);
+		Assert.True(s.v_OptionsResolutionGER.gameObject.activeSelf);
+		Assert.Equal(-1, Application.RequestedLevel);
+		s.gameObject.SendMessage("EventButtonResolutionOk");
+		Engine.Run(0.2f);
+		Assert.Equal((int)eScenes.eSceneTitleMenu, Application.RequestedLevel);
 	}
 
 	[Fact]
@@ -158,9 +153,8 @@ public class MenuScreensTests {
 		ScreenProgress p = Scene<ScreenProgress>(eScenes.eSceneProgress);
 		Engine.Frame(1f / 30);
 		Assert.Equal(2f / Achievements.GetNumAchievements(), p.v_Gauges[2].Value, 4);
-		int huntsman = 7;
 		Assert.False(Achievements.IsHeroUnlocked(HeroClasses.eHeroesClasses.Huntsman));
-		Assert.Equal(Color.black, p.v_ContainerHeroes.GetChild(huntsman).GetComponent<Container>().Sprite(0).color);
+		Assert.Equal(Color.black, p.v_ContainerHeroes.GetChild((int)HeroClasses.eHeroesClasses.Huntsman).GetComponent<Container>().Sprite(0).color);
 		Assert.Equal(Color.white, p.v_ContainerHeroes.GetChild(0).GetComponent<Container>().Sprite(0).color);
 
 		p.v_ContainerAchievements.GetChild(1).GetComponent<Container>().Button(3).Press();
@@ -171,7 +165,6 @@ public class MenuScreensTests {
 	[Fact]
 	public void InTheTitleMenuPressingGermanSavesItAndClosesThePopup() {
 		World.Start();
-		MathUtil.pPause = false;
 		PopupPause p = Scene<PopupPause>(eScenes.eSceneTitleMenu);
 		Engine.Frame(1f / 30);
 		p.OpenOptions();
@@ -185,7 +178,6 @@ public class MenuScreensTests {
 	[Fact]
 	public void OutsideTheTitleMenuTheLanguageStaysTogglesApplyAtOnceAndBackReturnsToThePauseTab() {
 		World.Start();
-		GameOptions.MusicEnabled = true;
 		PopupPause p = Scene<PopupPause>(eScenes.eSceneBattle);
 		Engine.Frame(1f / 30);
 		p.Refresh();
@@ -202,7 +194,6 @@ public class MenuScreensTests {
 		p.gameObject.SendMessage("EventButtonOptionsBack");
 		Assert.True(p.gameObject.activeSelf && p.v_Tabs[0].activeSelf && !p.v_Tabs[1].activeSelf);
 		Assert.Equal(GameOptions.eLanguages.English, StoredLanguage());
-		MathUtil.pPause = false;
 	}
 
 	[Fact]
@@ -215,7 +206,6 @@ public class MenuScreensTests {
 			.Select(t => t.ShownText.Split('\n').Length).Distinct().ToArray();
 		Assert.Single(lines);
 		Assert.True(lines[0] > 16);
-		MathUtil.pPause = false;
 	}
 
 	[Fact]
@@ -242,6 +232,5 @@ public class MenuScreensTests {
 		Assert.Equal("#8", rows[7].Text(0).ShownText);
 		Assert.Equal(rows[1].transform.position.y, q.v_MarkerCurrent.transform.position.y);
 		Assert.Equal(HeroClasses.GetHeroClassData(run.Heroes[2].HeroClass).Nickname, q.v_Container_Heroes.Child<HeroStatisticsDisplay>(2).v_Name.ShownText);
-		MathUtil.pPause = false;
 	}
 }

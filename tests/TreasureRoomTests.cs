@@ -1,51 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class TreasureRoomTests {
-	/// <summary>A scene object for every public field: a child carrying the component (an Animation2D with its sprite), three per array.</summary>
-	static object Part(Type t, Transform parent, int depth) {
-		if (t.IsArray && !t.GetElementType().IsPrimitive) {
-			Array a = Array.CreateInstance(t.GetElementType(), 3);
-			for (int i = 0; i < 3; i++) a.SetValue(Part(t.GetElementType(), parent, depth), i);
-			return a;
-		}
-		if (t == typeof(Material)) return new Material();
-		if (t != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) return null;
-		GameObject go = new GameObject(t.Name);
-		go.transform.parent = parent;
-		if (t == typeof(GameObject) || t == typeof(Animation2D)) go.AddComponent<tk2dSprite>();
-		if (t == typeof(GameObject)) return go;
-		Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-		if (depth < 3) Fill(c, depth + 1);
-		return c;
-	}
-
-	static void Fill(Component c, int depth) {
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-			if (!f.IsInitOnly && f.GetValue(c) == null && Part(f.FieldType, c.transform, depth) is object v) f.SetValue(c, v);
-	}
-
 	/// <summary>The room with the party, started on the run's next queued treasure.</summary>
 	static RoomTreasure Room() {
 		ScreenBase.CurrentScene = eScenes.eSceneRoomTreasure;
-		new GameObject("Camera").AddComponent<tk2dCamera>();
-		RoomTreasure room = new GameObject("Room").AddComponent<RoomTreasure>();
+		RoomTreasure room = (RoomTreasure)BattleTests.Make(typeof(RoomTreasure), "Room", null, 0);
 		room.v_HeroXBeforeIntro = new[] { -20f, -45f, -70f };
 		room.v_HeroX = new[] { 130f, 105f, 80f };
 		room.v_HeroXAfterLeaving = new[] { 360f, 335f, 310f };
-		Fill(room, 0);
-		room.v_PrefabManager.v_Prefab_Effect.AddComponent<PixelEffect>();
-		ScreenBase.Heroes = new CharacterHero[3];
-		for (int i = 0; i < 3; i++) {
-			CharacterHero h = ScreenBase.Heroes[i] = (CharacterHero)Part(typeof(CharacterHero), null, 1);
-			foreach (Type t in new[] { typeof(tk2dSprite), typeof(Animation2D), typeof(BehaviorMove), typeof(BehaviorAnimation), typeof(BehaviorDamage) })
-				Fill((Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(h.gameObject, null), 2);
-			Shadow.CreateForSprite(room.v_PrefabManager.v_Prefab_Shadow, h);
-		}
-		Engine.Frame(1f / 30);
+		BattleTests.Stage(room);
 		return room;
 	}
 

@@ -1,21 +1,17 @@
 // Stand-in for the Unity engine, written from the game's calls.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
 	/// <summary>The frame loop: sends the MonoBehaviour messages found by reflection and advances Time.</summary>
 	public static class Engine {
 		public static List<GameObject> Objects = new List<GameObject>();
-		static Dictionary<(System.Type, string), MethodInfo> s_Methods = new Dictionary<(System.Type, string), MethodInfo>();
 
 		public static void Frame(float dt) {
 			Time.deltaTime = Time.smoothDeltaTime = dt;
 			Time.time += dt;
-			var all = new List<MonoBehaviour>();
-			foreach (GameObject g in Objects.ToArray())
-				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour m)
-						all.Add(m);
+			List<MonoBehaviour> all = Objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour m in all)
 				if (!m.awoken && m.gameObject.activeInHierarchy) {
 					m.awoken = true;
@@ -26,15 +22,15 @@ namespace UnityEngine {
 					m.started = true;
 					Call(m, "Start");
 				}
-			foreach (string message in new[] { "Update", "LateUpdate" })
-				foreach (MonoBehaviour m in all)
-					if (m.started && m.gameObject.activeInHierarchy)
-						Call(m, message);
+			foreach (MonoBehaviour m in all)
+				if (m.started && m.gameObject.activeInHierarchy)
+					Call(m, "Update");
 		}
 
-		public static void Run(float seconds, float dt = 1f / 30) {
-			for (int n = (int)System.Math.Ceiling(seconds / dt - 1e-3); n > 0; n--)
-				Frame(dt);
+		/// <summary>Frames of 1/30 s for that long.</summary>
+		public static void Run(float seconds) {
+			for (int n = (int)System.Math.Ceiling(seconds * 30 - 1e-3); n > 0; n--)
+				Frame(1f / 30);
 		}
 
 		public static void Reset() {
@@ -45,12 +41,9 @@ namespace UnityEngine {
 
 		/// <summary>Calls the parameterless method of that name declared nearest to the runtime type, private ones too.</summary>
 		internal static void Call(MonoBehaviour m, string name) {
-			System.Type type = m.GetType();
-			if (!s_Methods.TryGetValue((type, name), out MethodInfo method)) {
-				for (System.Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-					method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-				s_Methods[(type, name)] = method;
-			}
+			MethodInfo method = null;
+			for (System.Type t = m.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+				method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
 			method?.Invoke(m, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 	}

@@ -6,7 +6,6 @@ namespace UnityEngine {
 	/// <summary>A named node of the scene: holds a Transform and components.</summary>
 	public class GameObject : Object {
 		internal List<Component> components = new List<Component>();
-		bool m_active = true;
 
 		public GameObject(string name) {
 			this.name = name;
@@ -16,10 +15,10 @@ namespace UnityEngine {
 
 		public Transform transform { get; }
 		public Renderer renderer => GetComponent<Renderer>() ?? AddComponent<Renderer>();
-		public bool activeSelf => m_active;
-		public bool activeInHierarchy => m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeSelf { get; private set; } = true;
+		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-		public void SetActive(bool value) => m_active = value;
+		public void SetActive(bool value) => activeSelf = value;
 
 		public T AddComponent<T>() where T : Component, new() {
 			var c = new T { gameObject = this };
@@ -27,26 +26,15 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component {
-			foreach (Component c in components)
-				if (c is T t)
-					return t;
-			return null;
-		}
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
 		public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
-		public T GetComponentInChildren<T>() where T : Component {
-			T found = GetComponent<T>();
-			for (int i = 0; found == null && i < transform.children.Count; i++)
-				found = transform.children[i].gameObject.GetComponentInChildren<T>();
-			return found;
-		}
+		public T GetComponentInChildren<T>() where T : Component => GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
 		public void SendMessage(string methodName) {
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour m)
-					Engine.Call(m, methodName);
+			foreach (MonoBehaviour m in GetComponents<MonoBehaviour>())
+				Engine.Call(m, methodName);
 		}
 	}
 }

@@ -6,21 +6,17 @@ namespace UnityEngine {
 	public class Mesh : Object {
 		int[][] m_triangles = { new int[0] };
 
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Color[] colors { get; set; } = new Color[0];
+		public Vector3[] vertices = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public Color[] colors = new Color[0];
 
 		public int subMeshCount {
 			get => m_triangles.Length;
-			set {
-				Array.Resize(ref m_triangles, value);
-				for (int i = 0; i < value; i++)
-					m_triangles[i] ??= new int[0];
-			}
+			set => Array.Fill(m_triangles = new int[value][], new int[0]);
 		}
 
 		public void SetTriangles(int[] triangles, int submesh) {
-			if (Array.Exists(triangles, i => i < 0 || i >= vertices.Length))
+			if (Array.Exists(triangles, i => (uint)i >= vertices.Length))
 				throw new ArgumentException("Mesh.SetTriangles: index out of the vertex range");
 			m_triangles[submesh] = triangles;
 		}
@@ -31,8 +27,7 @@ namespace UnityEngine {
 			vertices = new Vector3[0];
 			uv = new Vector2[0];
 			colors = new Color[0];
-			for (int i = 0; i < m_triangles.Length; i++)
-				m_triangles[i] = new int[0];
+			Array.Fill(m_triangles, new int[0]);
 		}
 
 		/// <summary>Bounds and normals serve drawing, which the stand-in does not do.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, written from the game's calls.
 namespace UnityEngine {
 	public class MeshFilter : Component {
-		public Mesh sharedMesh { get; set; }
+		public Mesh sharedMesh;
 	}
 }

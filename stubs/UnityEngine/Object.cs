@@ -6,15 +6,13 @@ using System.Reflection;
 namespace UnityEngine {
 	/// <summary>Base of every engine object; Instantiate deep-copies GameObject trees.</summary>
 	public class Object {
-		string m_name;
-		public virtual string name { get => m_name; set => m_name = value; }
+		public virtual string name { get; set; }
 
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null);
 
+		/// <summary>Copies the GameObject, its components and its children; references inside the tree point at the copies, delegates are dropped.</summary>
 		public static T Instantiate<T>(T original) where T : Object {
-			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null)
-				return (T)original.MemberwiseClone();
+			var go = original as GameObject;
 			var map = new Dictionary<Object, Object>();
 			Copy(go, map);
 			foreach (Object c in map.Values)
@@ -25,14 +23,12 @@ namespace UnityEngine {
 			foreach (Object c in map.Values)
 				if (c is GameObject g)
 					Engine.Objects.Add(g);
-			foreach (Object c in map.Values)
-				if (c is MonoBehaviour m) {
+				else if (c is MonoBehaviour m) {
 					m.started = false;
-					m.awoken = m.gameObject.activeInHierarchy;
-					if (m.awoken)
+					if (m.awoken = m.gameObject.activeInHierarchy)
 						Engine.Call(m, "Awake");
 				}
-			return (T)map[original];
+			return (T)(Object)root;
 		}
 
 		static void Copy(GameObject g, Dictionary<Object, Object> map) {
@@ -53,16 +49,11 @@ namespace UnityEngine {
 						f.SetValue(o, null);
 					else if (Map(v, map) is Object r)
 						f.SetValue(o, r);
-					else if (v is System.Array a) {
-						var b = (System.Array)a.Clone();
-						for (int i = 0; i < b.Length; i++)
-							if (Map(b.GetValue(i), map) is Object e)
-								b.SetValue(e, i);
-						f.SetValue(o, b);
-					} else if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
-						var n = (IList)System.Activator.CreateInstance(v.GetType());
-						foreach (object e in l)
-							n.Add(Map(e, map) ?? e);
+					else if (v is IList l) {
+						IList n = v is System.Array a ? (IList)a.Clone() : (IList)System.Activator.CreateInstance(v.GetType(), l);
+						for (int i = 0; i < n.Count; i++)
+							if (Map(n[i], map) is Object e)
+								n[i] = e;
 						f.SetValue(o, n);
 					}
 				}

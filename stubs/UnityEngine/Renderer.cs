@@ -2,8 +2,8 @@
 namespace UnityEngine {
 	public class Renderer : Component {
 		Material m_material;
-		public Bounds bounds { get; set; }
+		public Bounds bounds;
 		public Material material { get => m_material ??= new Material(); set => m_material = value; }
-		public Material[] materials { get; set; }
+		public Material[] materials;
 	}
 }

@@ -1,4 +1,4 @@
 // Stand-in for the Unity engine, written from the game's calls.
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXPlayer, OSXDashboardPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, OSXPlayer, OSXDashboardPlayer }
 }

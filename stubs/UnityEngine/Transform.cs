@@ -7,8 +7,7 @@ namespace UnityEngine {
 		Transform m_parent;
 		internal List<Transform> children = new List<Transform>();
 
-		public Vector3 localPosition { get; set; }
-		public Vector3 localScale { get; set; } = Vector3.one;
+		public Vector3 localPosition, localScale = Vector3.one;
 
 		public Transform parent {
 			get => m_parent;
@@ -22,8 +21,8 @@ namespace UnityEngine {
 		}
 
 		public Vector3 position {
-			get => m_parent == null ? localPosition : m_parent.position + localPosition;
-			set => localPosition = m_parent == null ? value : value - m_parent.position;
+			get => localPosition + (m_parent?.position ?? default);
+			set => localPosition = value - (m_parent?.position ?? default);
 		}
 
 		public Transform GetChild(int index) => children[index];

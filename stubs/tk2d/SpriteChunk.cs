@@ -5,7 +5,7 @@ namespace tk2dRuntime.TileMap {
 	/// <summary>The tile ids of one chunk (negative = empty) and the object that draws its mesh.</summary>
 	public class SpriteChunk {
 		public int[] spriteIds;
-		public Mesh mesh { get; set; }
+		public Mesh mesh;
 		public GameObject gameObject;
 		public bool Dirty;
 

@@ -2,6 +2,6 @@
 using UnityEngine;
 
 public class tk2dSpriteCollectionData : Object {
-	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
-	public Material[] materials = new Material[0];
+	public tk2dSpriteDefinition[] spriteDefinitions;
+	public Material[] materials;
 }

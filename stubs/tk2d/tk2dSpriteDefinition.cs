@@ -3,7 +3,6 @@ using UnityEngine;
 
 /// <summary>One frame of a sprite collection: its geometry, UVs and material.</summary>
 public class tk2dSpriteDefinition {
-	public string name;
 	public Vector3[] positions;
 	public Vector2[] uvs;
 	public int[] indices;

@@ -7,7 +7,7 @@ public class tk2dTileMap : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceBuil
 	public tk2dTileMapData data;
 	public tk2dSpriteCollectionData SpriteCollectionInst;
 	public ColorChannel ColorChannel;
-	public int partitionSizeX = 32, partitionSizeY = 32;
+	public int partitionSizeX, partitionSizeY;
 	public Layer[] Layers;
 	public bool serializeRenderData;
 

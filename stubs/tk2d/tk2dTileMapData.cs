@@ -10,8 +10,8 @@ public class tk2dTileMapData : Object {
 	public Vector3 tileSize = new Vector3(1f, 1f, 0f);
 	public TileType tileType;
 	public SortMethod sortMethod;
-	public GameObject[] tilePrefabs = new GameObject[0];
-	public LayerInfo[] Layers = new LayerInfo[0];
+	public GameObject[] tilePrefabs;
+	public LayerInfo[] Layers;
 
 	public int NumLayers => Layers.Length;
 
