@@ -6,6 +6,8 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
+
 static class Program {
 	const string Usage = "usage: dotnet run --project host -- <Scene> [wait:<seconds> | press:<Name> | print | use:<hero>:<item>:<target>] ...\n"
 		+ "scenes: Splashscreen Credits Graveyard Progress Battle Treasure Pause Help QuestLog TileMap";

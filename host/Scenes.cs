@@ -182,7 +182,7 @@ static class Scenes {
 		}
 	}
 
-	static tk2dSpriteDefinition Quad(int material) => new tk2dSpriteDefinition {
+	internal static tk2dSpriteDefinition Quad(int material) => new tk2dSpriteDefinition {
 		positions = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) },
 		uvs = new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) },
 		indices = new[] { 0, 2, 3, 0, 3, 1 },

@@ -1,58 +1,13 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests {
-	static BattleLogic s_Screen;
-
-	/// <summary>The Battle scene as its file would hold it: every public field an object of its own, the GUI pointing back at the screen.</summary>
+	/// <summary>The Battle scene as the start builds it.</summary>
 	static BattleLogic Scene() {
 		Engine.Reset();
-		ScreenBase.CurrentScene = eScenes.eSceneBattle;
-		s_Screen = null;
-		Stage((ScreenBase)Make(typeof(BattleLogic), "Battle", null, 0));
-		return s_Screen;
-	}
-
-	/// <summary>What a fight's stage holds besides the screen: a camera and the party with poses, behaviours and shadows; then the first frame.</summary>
-	internal static void Stage(ScreenBase screen) {
-		new GameObject("Camera").AddComponent<tk2dCamera>();
-		ScreenBase.Heroes = new CharacterHero[3];
-		for (int i = 0; i < 3; i++) {
-			CharacterHero h = ScreenBase.Heroes[i] = (CharacterHero)Make(typeof(CharacterHero), "Hero", null, 1);
-			h.gameObject.AddComponent<Animation2D>();
-			h.gameObject.AddComponent<BehaviorMove>();
-			h.gameObject.AddComponent<BehaviorAnimation>();
-			Fill(h.gameObject.AddComponent<BehaviorDamage>(), 2);
-			Shadow.CreateForSprite(screen.v_PrefabManager.v_Prefab_Shadow, h);
-		}
-		Engine.Frame(1f / 30);
-	}
-
-	/// <summary>A scene object for a field: a child with a sprite and the component (a PixelEffect for a GameObject), its fields filled three levels down, three per array.</summary>
-	internal static object Make(Type t, string name, Transform parent, int depth) {
-		if (t == typeof(Material)) return new Material();
-		if (t.IsInstanceOfType(s_Screen)) return s_Screen;
-		if (t.IsArray && depth < 4) {
-			Array a = Array.CreateInstance(t.GetElementType(), 3);
-			for (int i = 0; i < 3; i++) a.SetValue(Make(t.GetElementType(), name, parent, depth), i);
-			return a;
-		}
-		if (depth > 3 || t != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) return null;
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.AddComponent<tk2dSprite>();
-		if (t == typeof(GameObject)) return go.AddComponent<PixelEffect>().gameObject;
-		Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-		s_Screen = s_Screen ?? c as BattleLogic;
-		if (c is MonoBehaviour) Fill(c, depth);
-		return c;
-	}
-
-	internal static void Fill(Component c, int depth) {
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-			if (!f.IsInitOnly && f.GetValue(c) == null) f.SetValue(c, Make(f.FieldType, f.Name, c.transform, depth + 1));
+		Scenes.Build("Battle");
+		return (BattleLogic)ScreenBase.Current;
 	}
 
 	/// <summary>Runs frames, the party striking the front enemy with its first item whenever the command menu is up, until done says so.</summary>

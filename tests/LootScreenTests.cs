@@ -4,19 +4,11 @@ using UnityEngine;
 using Xunit;
 
 public class LootScreenTests {
-	/// <summary>The screen as the scene holds it, started with the run's three heroes.</summary>
+	/// <summary>The loot screen of a battle the start builds, started with the run's three heroes.</summary>
 	static LootScreen Screen(SaveData run) {
-		LootScreen s = (LootScreen)BattleTests.Make(typeof(LootScreen), "Lootscreen", null, 1);
-		foreach (tk2dTextMesh t in s.v_Textmeshs_Potions) t.transform.parent = s.v_Potions.transform;
-		CharacterHero[] heroes = new CharacterHero[3];
-		for (int i = 0; i < 3; i++) {
-			heroes[i] = (CharacterHero)BattleTests.Make(typeof(CharacterHero), "Hero_" + i, null, 1);
-			heroes[i].gameObject.AddComponent<Animation2D>();
-			heroes[i].Bind(run.Heroes[i]);
-			heroes[i].transform.localPosition = new Vector3(130f - 25f * i, BattleGUI.GroundY, 0f);
-		}
-		s.Init(heroes);
-		return s;
+		run.ActiveBattle = ElementCalculator.CreateEncounter(Characters.NpcKind.Bandit);
+		Scenes.Build("Battle");
+		return ((BattleLogic)ScreenBase.Current).v_BattleGUI.v_Lootscreen;
 	}
 
 	static int Counted(tk2dTextMesh t) {
@@ -27,7 +19,6 @@ public class LootScreenTests {
 	public void FightLootCreditsWhatTheScreenCountsToAndStaysFinished() {
 		World.Start();
 		SaveData run = World.NewRun();
-		run.ActiveBattle = ElementCalculator.CreateEncounter(Characters.NpcKind.Bandit);
 		run.Items.Add(new ItemPotion(ItemPotion.PotionKind.Small, 0));
 		int gold = run.GetScore(), bag = run.Items.Count;
 		LootScreen screen = Screen(run);

@@ -1,49 +1,13 @@
-using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
 
 public class MenuScreensTests {
-	/// <summary>A screen as its scene holds it: every public object field a child with that component, containers with eight slots.</summary>
-	static T Scene<T>(eScenes scene) where T : Component {
-		ScreenBase.CurrentScene = scene;
-		return (T)Make(typeof(T), typeof(T).Name, null, 0);
-	}
-
-	static object Make(Type t, string name, Transform parent, int depth) {
-		if (t.IsArray) {
-			Array a = Array.CreateInstance(t.GetElementType(), name.Contains("Columns") ? 5 : 3);
-			for (int i = 0; i < a.Length; i++) a.SetValue(Make(t.GetElementType(), name + i, parent, depth), i);
-			return a;
-		}
-		if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || depth > 3) return null;
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		bool prefab = t == typeof(GameObject) && name.StartsWith("v_Prefab");
-		if (prefab) {
-			go.AddComponent<tk2dSprite>();
-			t = typeof(Container);
-		}
-		if (t == typeof(GameObject)) return go;
-		if (t == typeof(Transform)) return go.transform;
-		Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-		for (int i = 0; c is Container && i < 8; i++) {
-			GameObject slot = new GameObject(name + "_" + i);
-			slot.transform.parent = go.transform;
-			slot.AddComponent<tk2dTextMesh>();
-			slot.AddComponent<tk2dSprite>();
-			slot.AddComponent<tk2dButton>();
-			slot.AddComponent<Checkbox>();
-			slot.AddComponent<Animation2D>();
-		}
-		Fill(c, depth);
-		return prefab ? go : c;
-	}
-
-	static void Fill(Component c, int depth) {
-		foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic && !f.IsInitOnly && f.GetValue(c) == null))
-			f.SetValue(c, Make(f.FieldType, f.Name, c.transform, depth + 1));
+	/// <summary>The scene as the start builds it, its first frame run, and its screen.</summary>
+	static T Scene<T>(string name) where T : Component {
+		Scenes.Build(name);
+		return Engine.Objects.Select(o => o.GetComponent<T>()).First(c => c);
 	}
 
 	static GameOptions.eLanguages StoredLanguage() {
@@ -55,8 +19,8 @@ public class MenuScreensTests {
 	[Fact]
 	public void FirstStartFadesInAsksTheLanguageSavesEnglishAndAsksForTheTitleMenu() {
 		World.Start();
-		Splashscreen s = Scene<Splashscreen>(eScenes.eSceneSplashscreen);
-		Engine.Run(0.1f);
+		Splashscreen s = Scene<Splashscreen>("Splashscreen");
+		Engine.Run(0.1f - 1f / 30);
 		Assert.InRange(s.v_Fading.color.a, 0.6f, 0.9f);
 		Engine.Run(2.9f);
 		Assert.True(s.v_OptionsLanguage.gameObject.activeSelf);
@@ -73,15 +37,15 @@ public class MenuScreensTests {
 	public void LaterStartsGoStraightOnAndOnMobileTheResolutionPanelComesFirst() {
 		World.Start();
 		GameSettings.Save();
-		Splashscreen s = Scene<Splashscreen>(eScenes.eSceneSplashscreen);
-		Engine.Run(2.7f);
+		Splashscreen s = Scene<Splashscreen>("Splashscreen");
+		Engine.Run(2.7f - 1f / 30);
 		Assert.False(s.v_OptionsLanguage.gameObject.activeSelf);
 		Assert.Equal((int)eScenes.eSceneTitleMenu, Application.RequestedLevel);
 
 		World.Start();
 		Application.isMobilePlatform = true;
-		s = Scene<Splashscreen>(eScenes.eSceneSplashscreen);
-		Engine.Run(3f);
+		s = Scene<Splashscreen>("Splashscreen");
+		Engine.Run(3f - 1f / 30);
 		s.gameObject.SendMessage("EventCheckboxGerman");
 		s.gameObject.SendMessage("EventButtonLanguageOk");
 		Engine.Run(1f);
@@ -95,8 +59,8 @@ public class MenuScreensTests {
 	[Fact]
 	public void CreditsScrollAndWrapWhileTheHeroesSwapPlacesAndBackAsksForTheTitleMenu() {
 		World.Start();
-		Credits c = Scene<Credits>(eScenes.eSceneCredits);
-		Engine.Run(0.1f);
+		Credits c = Scene<Credits>("Credits");
+		Engine.Run(0.1f - 1f / 30);
 		float[] before = c.v_Heroes.Select(h => h.transform.position.x).ToArray();
 		Engine.Run(3.5f);
 		float[] after = c.v_Heroes.Select(h => h.transform.position.x).ToArray();
@@ -119,8 +83,7 @@ public class MenuScreensTests {
 		World.NewRun().Campaign = SaveData.eCampaigns.Campaign2;
 		ElementCalculator.ApplyTier(SaveData.Tier.Medium);
 		GameSettings.Initialize();
-		Graveyard g = Scene<Graveyard>(eScenes.eSceneGraveyard);
-		Engine.Frame(1f / 30);
+		Graveyard g = Scene<Graveyard>("Graveyard");
 		Transform newest = g.v_ContainerTombstones.transform.FindChild("Tombstone_1"), oldest = g.v_ContainerTombstones.transform.FindChild("Tombstone_0");
 		Assert.Equal(80f, newest.position.x);
 		Assert.Equal(110f, oldest.position.x);
@@ -138,8 +101,7 @@ public class MenuScreensTests {
 	[Fact]
 	public void AnEmptyGraveyardSaysSoAndHidesTheGhost() {
 		World.Start();
-		Graveyard g = Scene<Graveyard>(eScenes.eSceneGraveyard);
-		Engine.Frame(1f / 30);
+		Graveyard g = Scene<Graveyard>("Graveyard");
 		Assert.Equal(ScreenBase.GetText(ET.Graveyard_Title_Empty), g.v_SpeechBubbleGravedigger.ShownText);
 		Assert.False(g.v_Ghost.activeSelf);
 		Assert.False(g.v_ContainerStatistics.activeSelf);
@@ -150,8 +112,7 @@ public class MenuScreensTests {
 		World.Start();
 		foreach (int i in Enumerable.Range(0, Achievements.GetNumAchievements()).Where(i => !Achievements.GetAchievement(i).IsUnlockingHero()).Take(2))
 			Achievements.GetAchievement(i).MarkMet();
-		ScreenProgress p = Scene<ScreenProgress>(eScenes.eSceneProgress);
-		Engine.Frame(1f / 30);
+		ScreenProgress p = Scene<ScreenProgress>("Progress");
 		Assert.Equal(2f / Achievements.GetNumAchievements(), p.v_Gauges[2].Value, 4);
 		Assert.False(Achievements.IsHeroUnlocked(HeroClasses.eHeroesClasses.Huntsman));
 		Assert.Equal(Color.black, p.v_ContainerHeroes.GetChild((int)HeroClasses.eHeroesClasses.Huntsman).GetComponent<Container>().Sprite(0).color);
@@ -165,8 +126,8 @@ public class MenuScreensTests {
 	[Fact]
 	public void InTheTitleMenuPressingGermanSavesItAndClosesThePopup() {
 		World.Start();
-		PopupPause p = Scene<PopupPause>(eScenes.eSceneTitleMenu);
-		Engine.Frame(1f / 30);
+		PopupPause p = Scene<PopupPause>("Pause");
+		MathUtil.pPause = false;
 		p.OpenOptions();
 		Assert.True(MathUtil.pPause);
 		p.gameObject.SendMessage("EventCheckboxGerman");
@@ -178,8 +139,8 @@ public class MenuScreensTests {
 	[Fact]
 	public void OutsideTheTitleMenuTheLanguageStaysTogglesApplyAtOnceAndBackReturnsToThePauseTab() {
 		World.Start();
-		PopupPause p = Scene<PopupPause>(eScenes.eSceneBattle);
-		Engine.Frame(1f / 30);
+		PopupPause p = Scene<PopupPause>("Pause");
+		ScreenBase.CurrentScene = eScenes.eSceneBattle;
 		p.Refresh();
 		p.gameObject.SendMessage("EventButtonOptions");
 		Assert.True(p.v_Tabs[1].activeSelf && !p.v_Tabs[0].activeSelf);
@@ -199,9 +160,7 @@ public class MenuScreensTests {
 	[Fact]
 	public void TheFourHelpColumnsHaveAsManyLinesEach() {
 		World.Start();
-		PopupHelp h = Scene<PopupHelp>(eScenes.eSceneTitleMenu);
-		Engine.Frame(1f / 30);
-		h.Refresh();
+		PopupHelp h = Scene<PopupHelp>("Help");
 		int[] lines = new[] { h.v_TextMesh_StatusEffects_Ticks, h.v_TextMesh_StatusEffects_StatusIcons, h.v_TextMesh_StatusEffects_StatusNames, h.v_TextMesh_StatusEffects_Texts }
 			.Select(t => t.ShownText.Split('\n').Length).Distinct().ToArray();
 		Assert.Single(lines);
@@ -214,16 +173,8 @@ public class MenuScreensTests {
 		SaveData run = World.NewRun();
 		for (int i = 0; i < 2; i++) run.Quests.Add(new Objective(new DataReader(Encoding.UTF8.GetBytes(i + "\n" + i))));
 		run.ActiveBattle = new Encounter(Characters.NpcKind.Witch);
-		PopupQuestLog q = Scene<PopupQuestLog>(eScenes.eSceneBattle);
-		Fill(q.gameObject.AddComponent<TabView>(), 0);
+		PopupQuestLog q = Scene<PopupQuestLog>("QuestLog");
 		Transform list = q.v_Container_QuestLog.transform;
-		for (int i = 0; i < 3; i++) {
-			Make(typeof(tk2dTextMesh), "Row" + i, list.GetChild(1), 3);
-			Fill(q.v_Container_Heroes.transform.GetChild(i).gameObject.AddComponent<HeroStatisticsDisplay>(), 2);
-		}
-		list.GetChild(1).gameObject.AddComponent<Container>();
-		Engine.Frame(1f / 30);
-		q.Refresh();
 		Container[] rows = Enumerable.Range(0, 15).Select(i => list.GetChild(i).GetComponent<Container>()).Where(c => c).ToArray();
 		Assert.Equal(8, rows.Length);
 		Assert.Equal(NameFormatter.GetTitle(NameFormatter.eDungeons.Forest), rows[1].Text(1).ShownText);

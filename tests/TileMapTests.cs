@@ -79,10 +79,10 @@ public class TileMapTests {
 		Assert.Empty(chunk.mesh.vertices);
 	}
 
-	/// <summary>A 2×2 map cut into chunks of chunkX×chunkY tiles, sprite i a unit quad on material i.</summary>
+	/// <summary>A 2×2 map cut into chunks of chunkX×chunkY tiles, sprite i the start's unit quad on material i.</summary>
 	static tk2dTileMap Map(int layers, int chunkX, int chunkY) {
 		tk2dTileMap map = new GameObject("TileMap").AddComponent<tk2dTileMap>();
-		map.SpriteCollectionInst = new tk2dSpriteCollectionData { spriteDefinitions = new[] { Quad(0), Quad(1) }, materials = new[] { new Material(), new Material() } };
+		map.SpriteCollectionInst = new tk2dSpriteCollectionData { spriteDefinitions = new[] { Scenes.Quad(0), Scenes.Quad(1) }, materials = new[] { new Material(), new Material() } };
 		map.data = new tk2dTileMapData { Layers = new LayerInfo[layers], tilePrefabs = new GameObject[2] };
 		map.Layers = new Layer[layers];
 		for (int i = 0; i < layers; i++) {
@@ -94,12 +94,4 @@ public class TileMapTests {
 		map.ColorChannel = new ColorChannel(2 / chunkX, 2 / chunkY);
 		return map;
 	}
-
-	static tk2dSpriteDefinition Quad(int material) => new tk2dSpriteDefinition {
-		positions = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) },
-		uvs = new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) },
-		indices = new[] { 0, 2, 3, 0, 3, 1 },
-		materialId = material,
-		untrimmedBoundsData = new[] { Vector3.zero, Vector3.one },
-	};
 }

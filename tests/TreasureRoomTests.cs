@@ -4,15 +4,10 @@ using UnityEngine;
 using Xunit;
 
 public class TreasureRoomTests {
-	/// <summary>The room with the party, started on the run's next queued treasure.</summary>
+	/// <summary>The room with the party as the start builds it, started on the run's next queued treasure.</summary>
 	static RoomTreasure Room() {
-		ScreenBase.CurrentScene = eScenes.eSceneRoomTreasure;
-		RoomTreasure room = (RoomTreasure)BattleTests.Make(typeof(RoomTreasure), "Room", null, 0);
-		room.v_HeroXBeforeIntro = new[] { -20f, -45f, -70f };
-		room.v_HeroX = new[] { 130f, 105f, 80f };
-		room.v_HeroXAfterLeaving = new[] { 360f, 335f, 310f };
-		BattleTests.Stage(room);
-		return room;
+		Scenes.Build("Treasure");
+		return (RoomTreasure)ScreenBase.Current;
 	}
 
 	static SaveData Run(TreasureTable.eTreasureTypes type) {
