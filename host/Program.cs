@@ -9,13 +9,21 @@ using UnityEngine;
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
 
 static class Program {
-	const string Usage = "usage: dotnet run --project host -- <Scene> [wait:<seconds> | press:<Name> | print | use:<hero>:<item>:<target>] ...\n"
+	const string Usage = "usage: dotnet run --project host -- <Scene> [wait:<seconds> | press:<Name>[:<n>] | print | use:<hero>:<item>:<target>] ...\n"
 		+ "scenes: Splashscreen Credits Graveyard Progress Battle Treasure Pause Help QuestLog TileMap";
 
 	static int Main(string[] args) {
 		if (args.Length == 0 || !Scenes.Builders.ContainsKey(args[0])) {
 			Console.WriteLine(Usage);
 			return args.Length == 0 ? 0 : 2;
+		}
+		string platform = Environment.GetEnvironmentVariable("GAME_PLATFORM");
+		Application.isMobilePlatform = platform == "mobile";
+		Application.isEditor = platform == "editor";
+		SceneInitializer.Initialize();
+		if (new[] { "Battle", "Treasure", "QuestLog" }.Contains(args[0]) && !ElementCalculator.HasActiveSave()) {
+			Console.WriteLine("progress.txt in " + Application.persistentDataPath + " holds no run: " + args[0] + " plays a stored run (see README)");
+			return 1;
 		}
 		Scenes.Build(args[0]);
 		foreach (string step in args.Skip(1)) {
@@ -24,7 +32,7 @@ static class Program {
 				for (float t = 0; t < float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) && !SceneChanged(); t += 1f / 30)
 					Engine.Frame(1f / 30);
 			}
-			else if (p[0] == "press") Press(p[1]);
+			else if (p[0] == "press") Press(p[1], p.Length > 2 ? int.Parse(p[2]) : 0);
 			else if (p[0] == "print") Print();
 			else if (p[0] == "use") Scenes.Use(int.Parse(p[1]), int.Parse(p[2]), int.Parse(p[3]));
 			else { Console.WriteLine(Usage); return 2; }
@@ -48,7 +56,8 @@ static class Program {
 		return false;
 	}
 
-	static void Press(string name) {
+	/// <summary>A method of a screen or popup, else the button on or under the n-th visible object of that name.</summary>
+	static void Press(string name, int n) {
 		foreach (GameObject go in Engine.Objects.ToList()) {
 			if (!go.activeInHierarchy) continue;
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
@@ -58,7 +67,7 @@ static class Program {
 				}
 			}
 		}
-		GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		GameObject target = Engine.Objects.Where(o => o.name == name && o.activeInHierarchy).ElementAtOrDefault(n);
 		tk2dButton button = target ? target.GetComponentInChildren<tk2dButton>() : null;
 		if (button) button.Press();
 		else Console.WriteLine("no button: " + name);
@@ -67,9 +76,9 @@ static class Program {
 	static void Print() {
 		foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy)) {
 			tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
-			if (text && !string.IsNullOrEmpty(text.ShownText)) Console.WriteLine(go.name + ": " + text.ShownText.Replace("\n", " / ") + Look(text, text.ShownColor));
+			if (text && !string.IsNullOrEmpty(text.ShownText) && text.ShownColor.a > 0) Console.WriteLine(go.name + ": " + text.ShownText.Replace("\n", " / ") + Look(text, text.ShownColor));
 			tk2dSprite sprite = go.GetComponent<tk2dSprite>();
-			if (sprite && !string.IsNullOrEmpty(sprite.CurrentSprite)) Console.WriteLine(go.name + ": " + sprite.CurrentSprite + Look(sprite, sprite.color));
+			if (sprite && !string.IsNullOrEmpty(sprite.CurrentSprite) && sprite.color.a > 0) Console.WriteLine(go.name + ": " + sprite.CurrentSprite + Look(sprite, sprite.color));
 		}
 	}
 

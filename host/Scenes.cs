@@ -21,7 +21,13 @@ static class Scenes {
 			for (int i = 0; i < 3; i++) c.v_Heroes[i].gameObject.AddComponent<tk2dSprite>().SetSprite(CharacterHero.GetAnimationNameCached((HeroClasses.eHeroesClasses)i, Character.eAnimationFrames.Idle1));
 		} },
 		{ "Graveyard", () => Screen<Graveyard>(eScenes.eSceneGraveyard) },
-		{ "Progress", () => Screen<ScreenProgress>(eScenes.eSceneProgress).v_PrefabHeroProgressDisplay.transform.GetChild(0).gameObject.AddComponent<Animation2D>() },
+		{ "Progress", () => {
+			ScreenProgress p = Screen<ScreenProgress>(eScenes.eSceneProgress);
+			p.v_PrefabHeroProgressDisplay.transform.GetChild(0).gameObject.AddComponent<Animation2D>();
+			Pages(p.v_TabView, new Component[] { p.v_Gauges[0], p.v_Campaigns[0], p.v_Campaigns[1], p.v_Campaigns[2], p.v_ContainerNPCs },
+				new Component[] { p.v_Gauges[1], p.v_ContainerHeroes, p.v_TextMesh_HeroesTitle },
+				new Component[] { p.v_Gauges[2], p.v_ContainerAchievements, p.v_TextMesh_AchievementsDescription, p.v_TextMesh_AchievementsState, p.v_MarkerAchievements });
+		} },
 		{ "Battle", Battle },
 		{ "Treasure", Treasure },
 		{ "Pause", () => {
@@ -44,6 +50,7 @@ static class Scenes {
 				Make(typeof(tk2dTextMesh), "Row_" + i, row, 3);
 				Fill(q.v_Container_Heroes.transform.GetChild(i).gameObject.AddComponent<HeroStatisticsDisplay>(), 3);
 			}
+			Pages(q.GetComponent<TabView>(), new Component[] { q.v_Container_QuestLog, q.v_MarkerCurrent }, new Component[] { q.v_Container_Heroes }, new Component[] { q.v_Container_Statistics });
 			Open(q);
 		} },
 		{ "TileMap", TileMap },
@@ -63,10 +70,21 @@ static class Scenes {
 
 	static T Screen<T>(eScenes scene) where T : Component {
 		ScreenBase.CurrentScene = scene;
+		new GameObject("Camera").AddComponent<tk2dCamera>();
+		GameObject fade = new GameObject("Fading");
+		fade.AddComponent<tk2dSprite>().SetSprite("GUI_Fading");
+		fade.GetComponent<tk2dSprite>().SetAlpha(0f);
+		fade.AddComponent<Fading>();
 		ScreenBase.Heroes = new CharacterHero[3];
 		for (int i = 0; i < 3; i++)
 			ScreenBase.Heroes[i] = (CharacterHero)Make(typeof(CharacterHero), "Hero_" + i, null, 0);
 		return (T)Make(typeof(T), typeof(T).Name, null, 0);
+	}
+
+	/// <summary>Each tab's parts stand under its page.</summary>
+	static void Pages(TabView tabs, params Component[][] pages) {
+		for (int i = 0; i < pages.Length; i++)
+			foreach (Component c in pages[i]) c.transform.parent = tabs.v_Pages[i].transform;
 	}
 
 	/// <summary>A popup opens over an empty scene once the engine has woken it.</summary>
@@ -106,7 +124,16 @@ static class Scenes {
 				Fill(slot.AddComponent<Checkbox>(), depth + 1);
 			}
 		if (depth < 3) Fill(c, depth + 1);
-		return t == typeof(Container) && name.StartsWith("v_Prefab") ? (object)go : c;
+		if (t != typeof(Container) || !name.StartsWith("v_Prefab")) return c;
+		// A prefab is an asset, not a scene object: it gets no frames, is not shown and cannot be pressed.
+		Engine.Objects.RemoveAll(o => Under(o.transform, go.transform));
+		return go;
+	}
+
+	static bool Under(Transform t, Transform root) {
+		for (; t; t = t.parent)
+			if (t == root) return true;
+		return false;
 	}
 
 	static void Fill(Component c, int depth) {
@@ -136,9 +163,8 @@ static class Scenes {
 		Stage(room.v_PrefabManager, room.v_Lootscreen, room.v_DeathAnimation);
 	}
 
-	/// <summary>What a fight's stage holds: a camera, the effect's burst, the death animation's sprites, the potion texts under their panel, heroes with sprite, poses, behaviours and shadow.</summary>
+	/// <summary>What a fight's stage holds: the effect's burst, the death animation's sprites, the potion texts under their panel, heroes with sprite, poses, behaviours and shadow.</summary>
 	static void Stage(PrefabManager prefabs, LootScreen loot, DeathAnimation death) {
-		new GameObject("Camera").AddComponent<tk2dCamera>();
 		prefabs.v_Prefab_Effect.AddComponent<PixelEffect>();
 		foreach (Animation2D a in new[] { death.v_Reaper, death.v_Ray, death.v_Soul })
 			a.gameObject.AddComponent<tk2dSprite>();

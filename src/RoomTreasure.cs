@@ -987,7 +987,7 @@ public class RoomTreasure : ScreenBase
 	
 	private void WriteStatistics()
 	{
-		currentState = RoomState.Finished;	// Reward and Leaving would call this again every frame
+		// Write Statistics
 		ElementCalculator.PlayerInventory.Flees += failedAttempts;
 		// Failed attempts and the room outcome go to the inventory's statistics counters before
 		// the room finishes.

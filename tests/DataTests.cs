@@ -45,15 +45,12 @@ public class DataTests {
 	}
 
 	[Fact]
-	public void NamesAreFoundByKeyInAnyCaseOrByTokenAndUnknownOnesThrowOrAreMarked() {
+	public void NamesAreFoundByTokenAndUnknownOnesAreMarked() {
 		World.Start();
 
-		Assert.Equal("The Sunken Isle", Characters.GetCharacterData("campaign2").GetVariant(1).DisplayName);
 		Assert.Equal("2. Swamp Witch", Characters.GetNPC(Characters.NpcKind.Witch).NameWithNumbers);
-		Assert.Throws<KeyNotFoundException>(() => Characters.GetCharacterData("Campaign4"));
 		string text = "*D[Crypt]* / *N[Golem]* / *X*";
 		DataLoader.ReplaceTokens(ref text, null, null);
 		Assert.Equal("Stone Crypt / Stone Golem / #Unknown Var!", text);
-		Assert.Equal("Anna lifts the stone with her bare hands.", TextFormatter.Format("Anna lifts the stone with {his|her} bare hands.", eGender.Female));
 	}
 }

@@ -108,7 +108,7 @@ public class MenuScreensTests {
 	}
 
 	[Fact]
-	public void ProgressGaugesTheShareOfMetAchievementsDrawsLockedHeroesBlackAndShowsThePressedAchievement() {
+	public void ProgressGaugesTheShareOfMetAchievementsDrawsLockedHeroesBlackAndShowsThePressedAchievementOnItsTab() {
 		World.Start();
 		foreach (int i in Enumerable.Range(0, Achievements.GetNumAchievements()).Where(i => !Achievements.GetAchievement(i).IsUnlockingHero()).Take(2))
 			Achievements.GetAchievement(i).MarkMet();
@@ -118,6 +118,9 @@ public class MenuScreensTests {
 		Assert.Equal(Color.black, p.v_ContainerHeroes.GetChild((int)HeroClasses.eHeroesClasses.Huntsman).GetComponent<Container>().Sprite(0).color);
 		Assert.Equal(Color.white, p.v_ContainerHeroes.GetChild(0).GetComponent<Container>().Sprite(0).color);
 
+		Assert.False(p.v_ContainerAchievements.gameObject.activeInHierarchy);
+		p.v_TabView.v_Buttons[2].Press();
+		Assert.True(p.v_ContainerAchievements.gameObject.activeInHierarchy && !p.v_ContainerHeroes.gameObject.activeInHierarchy);
 		p.v_ContainerAchievements.GetChild(1).GetComponent<Container>().Button(3).Press();
 		Assert.Equal(Achievements.GetAchievement(1).GetShortDesc(), p.v_TextMesh_AchievementsDescription.ShownText);
 		Assert.Equal(p.v_ContainerAchievements.GetChild(1).localPosition.x, p.v_MarkerAchievements.transform.localPosition.x);

@@ -4,11 +4,12 @@ using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
-	/// <summary>The frame loop: sends the MonoBehaviour messages found by reflection and advances Time.</summary>
+	/// <summary>The frame loop: sends the MonoBehaviour messages found by reflection and advances Time; once a level is requested, the old scene gets no more frames.</summary>
 	public static class Engine {
 		public static List<GameObject> Objects = new List<GameObject>();
 
 		public static void Frame(float dt) {
+			if (Application.RequestedLevel >= 0) return;
 			Time.deltaTime = Time.smoothDeltaTime = dt;
 			Time.time += dt;
 			List<MonoBehaviour> all = Objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
