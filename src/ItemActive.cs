@@ -12,7 +12,7 @@ public abstract class ItemActive {
 		EffectCatalog.eEffectTypesImpact.GriffonAttack, EffectCatalog.eEffectTypesImpact.WyrmAttack, EffectCatalog.eEffectTypesImpact.LeviathanAttack };
 	static readonly EffectCatalog.eEffectSounds[] s_Sounds = { EffectCatalog.eEffectSounds.Cut, EffectCatalog.eEffectSounds.PhoenixAttack,
 		EffectCatalog.eEffectSounds.GriffonAttack, EffectCatalog.eEffectSounds.WyrmAttack, EffectCatalog.eEffectSounds.LeviathanAttack };
-	static readonly eStatusEffects[] s_Statuses = { eStatusEffects.None, eStatusEffects.Burning, eStatusEffects.Stunned, eStatusEffects.Poisoned, eStatusEffects.Soft };
+	public static readonly eStatusEffects[] s_Statuses = { eStatusEffects.None, eStatusEffects.Burning, eStatusEffects.Stunned, eStatusEffects.Poisoned, eStatusEffects.Soft };
 	// Per eItemActiveTypes: the attribute that adds to the power.
 	static readonly eHeroAttributes[] s_Attributes = { eHeroAttributes.STR, eHeroAttributes.INT, eHeroAttributes.FAI, eHeroAttributes.DEX, eHeroAttributes.DEX };
 

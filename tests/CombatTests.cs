@@ -33,8 +33,11 @@ public class CombatTests {
 		Assert.Empty(heal.statusIsInflicted);
 
 		EnemyProfile skill = enemy.GetSkill(0);
+		skill.statusEffectList[0].chance = 1f;
 		skill.statusEffectList.Add(new StatusEffectInstance(eStatusEffects.Bleeding, 1f));
-		HitResult hit = skill.GetResolver().ResolveAttack(enemy, new List<Character> { immune }).resultCharacterList[0];
+		ActionResult struck = skill.GetResolver().ResolveAttack(enemy, new List<Character> { immune });
+		HitResult hit = struck.resultCharacterList[0];
+		Assert.True(immune.HasStatus(eStatusEffects.Burning));
 		Assert.Equal(immune.GetCharacterName() + " " + ScreenBase.GetText(ET.MessageBattleStatusImmune) + " " + StatusEffectLookup.StatusEffectToString(eStatusEffects.Bleeding)
 			+ "|" + StatusEffectFormatter.DurationToString(eStatusEffects.Bleeding) + "|!", hit.message);
 		Assert.False(immune.HasStatus(eStatusEffects.Bleeding));
@@ -47,8 +50,10 @@ public class CombatTests {
 		Assert.Equal(expected, first.damageReceived);
 		Assert.True(results[results.Count - 1].resultCharacterList[0].Killed);
 
+		results.Add(struck);
 		run.RecordBattleResult(results);
 		Assert.Equal(1, run.Heroes[0].Kills);
+		Assert.Equal(1, run.EnemyStatusTallies.Counts[(int)eStatusEffects.Burning]);
 		Assert.True(AchievementsTests.Met("Hunter"));
 	}
 }
