@@ -160,7 +160,7 @@ public class Action : MonoBehaviour {
 			LogStatus(c, ET.Logscreen_StatusImmune, hit.statusIsImmuned);
 			// "Name text Status|Duration Status|Duration|!" becomes "Name text Status (Duration) Status (Duration)!".
 			if (!string.IsNullOrEmpty(hit.message))
-				m_GUI.ShowMessage(Regex.Replace(hit.message.Replace("|!", "!"), @"\|(\S+)", " ($1)").Replace("|", ""));
+				m_GUI.ShowMessage(Regex.Replace(hit.message.Replace("|!", "!"), @"\|(\d+)", " ($1)").Replace("|", ""));
 			if (hit.Killed) Killed(c);
 		}
 		CharacterEnemy a = m_Targets.Count == 2 ? m_Targets[0] as CharacterEnemy : null, b = a ? m_Targets[1] as CharacterEnemy : null;

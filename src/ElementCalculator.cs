@@ -64,6 +64,9 @@ public static class ElementCalculator {
 		GameObject go = new GameObject(data.Name);
 		go.AddComponent<tk2dSprite>();
 		go.AddComponent<Animation2D>().Initialize(true, (data.Boss ? "NPC_" + kind : "Enemy_" + data.Faction) + "_Idle_1", true);
+		GameObject number = new GameObject("v_Number");
+		number.transform.parent = go.transform;
+		go.AddComponent<BehaviorDamage>().v_Number = number.AddComponent<tk2dTextMesh>();
 		CharacterEnemy enemy = go.AddComponent<CharacterEnemy>();
 		enemy.Setup(id, data);
 		return enemy;

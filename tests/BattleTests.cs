@@ -54,6 +54,10 @@ public class BattleTests {
 		Engine.Run(ScreenBase.ResumeDelay + 1f);
 		Assert.Equal(after, Health(battle));
 
+		battle.Enemies[0].GetSkill(0).statusEffectList[0].chance = 1f;
+		string burning = " " + ScreenBase.GetText(ET.MessageBattleStatusInflicted) + " " + StatusEffectLookup.StatusEffectToString(eStatusEffects.Burning) + " (" + StatusEffectFormatter.DurationToString(eStatusEffects.Burning) + ")!";
+		Fight(battle, () => battle.v_BattleGUI.v_TextMessage.ShownText.EndsWith(burning));
+		Fight(battle, () => battle.Enemies[0].DamageBehavior.v_Number.ShownText != "");
 		Fight(battle, () => battle.CurrentState() == BattleGUI.BattleState.VICTORY);
 		Assert.Null(battle.Enemies[0]);
 		Assert.Contains(ScreenBase.Heroes, h => h.GetHealth() < h.GetMaxHealth());
