@@ -110,9 +110,13 @@ public class BattleGUI : MonoBehaviour {
 
 	/// <summary>The command menu's choice of hero slot, item slot and target slot; the item's range picks the BattleLogic call.</summary>
 	public void Command(int hero, int item, int target) {
-		CharacterHero h = ScreenBase.Heroes[hero];
-		if (m_State != BattleState.COMMAND || !h.IsAlive()) return;
-		ItemActive ia = h.GetItem(item);
+		CharacterHero h = hero >= 0 && hero < ScreenBase.Heroes.Length ? ScreenBase.Heroes[hero] : null;
+		if (m_State != BattleState.COMMAND || h && !h.IsAlive()) return;
+		ItemActive ia = h && item >= 0 && item < h.ActiveItems.Length ? h.GetItem(item) : null;
+		if (ia == null) {
+			ShowMessage(this.Translate(ET.MessageSelectTarget));
+			return;
+		}
 		if (!ia.IsUsable()) {
 			ShowMessage(this.Translate(ET.MessageSelectedCoolingDown));
 			return;
@@ -129,7 +133,8 @@ public class BattleGUI : MonoBehaviour {
 			else ShowMessage(this.Translate(ET.MessageSelectTarget));
 			break;
 		default:
-			if (target >= 0 && target < ScreenBase.Heroes.Length) v_BattleLogic.UseItem(h, ia, target);
+			CharacterHero t = target >= 0 && target < ScreenBase.Heroes.Length ? ScreenBase.Heroes[target] : null;
+			if (t && (t.IsAlive() || ia.GetRange() == TargetRange.ENTIREPARTY)) v_BattleLogic.UseItem(h, ia, target);
 			else ShowMessage(this.Translate(ET.MessageSelectTarget));
 			break;
 		}
