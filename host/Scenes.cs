@@ -154,12 +154,12 @@ static class Scenes {
 		}
 	}
 
-	/// <summary>The command menu's choice (hero slot, item slot, target slot), made once the menu is up.</summary>
+	/// <summary>The command menu's choice (hero slot, item slot, target slot), made once the menu is up; lost when the battle ends first.</summary>
 	public static void Use(int hero, int item, int target) {
 		BattleLogic battle = ScreenBase.Current as BattleLogic;
-		for (int n = 0; battle && n < 300 && Application.RequestedLevel < 0 && battle.CurrentState() != BattleGUI.BattleState.COMMAND; n++) Engine.Frame(1f / 30);
-		if (battle) battle.v_BattleGUI.Command(hero, item, target);
-		else Console.WriteLine("no battle");
+		while (battle && Application.RequestedLevel < 0 && battle.CurrentState() != BattleGUI.BattleState.COMMAND && battle.CurrentState() < BattleGUI.BattleState.VICTORY) Engine.Frame(1f / 30);
+		if (battle && battle.CurrentState() == BattleGUI.BattleState.COMMAND) battle.v_BattleGUI.Command(hero, item, target);
+		else Console.WriteLine(battle ? "no command menu" : "no battle");
 	}
 
 	/// <summary>A 2×2 map in chunks of one row: tiles 0,1 below, 1 and an empty one above; sprite i on material i.</summary>
