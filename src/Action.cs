@@ -110,8 +110,9 @@ public class Action : MonoBehaviour {
 		m_Results = new List<ActionResult>();
 	}
 
-	/// <summary>Whether the playing action was resolved already (a resume must not hit twice) and whether its turn end is still due.</summary>
+	/// <summary>Whether the playing action was resolved already (a resume must not hit twice; its results go to the save data first) and whether its turn end is still due.</summary>
 	public void WriteState(BattleWriter w) {
+		Flush();
 		w.Write(m_Phase != ePhase.Idle && m_Resolved);
 		w.Write(m_TurnEnd);
 	}

@@ -9,6 +9,7 @@ public static class GameSettings {
 	const string ProgressFile = "progress.txt";
 	static List<QuestReport> s_Graveyard = new List<QuestReport>();
 	static string s_ScreenBlock;
+	static bool s_BlockTaken;
 	static eScenes s_SavedScene;
 
 	public static string ReadString(DataReader r) {
@@ -56,6 +57,7 @@ public static class GameSettings {
 	public static void Initialize() {
 		s_Graveyard = new List<QuestReport>();
 		s_ScreenBlock = null;
+		s_BlockTaken = false;
 		ElementCalculator.PlayerInventory = null;
 		using (DataReader r = Open(ProgressFile)) {
 			Achievements.Load(r);
@@ -81,7 +83,7 @@ public static class GameSettings {
 				lines[i] = r.ReadString();
 			}
 			if (lines.Length > 0) {
-				s_ScreenBlock = string.Join("\n", lines);
+				s_ScreenBlock = string.Join("\n", lines) + "\n";
 			}
 			ElementCalculator.PlayerInventory = run;
 		}
@@ -89,16 +91,26 @@ public static class GameSettings {
 
 	/// <summary>The stored screen block, once, for a screen of the saved scene; else null.</summary>
 	public static DataReader TakeScreenReader(eScenes scene) {
-		if (scene != s_SavedScene || s_ScreenBlock == null) {
+		if (scene != s_SavedScene || s_ScreenBlock == null || s_BlockTaken) {
 			return null;
 		}
 		DataReader r = new DataReader(Encoding.UTF8.GetBytes(s_ScreenBlock));
-		s_ScreenBlock = null;
+		s_BlockTaken = true;
 		return r;
 	}
 
-	/// <summary>Stores options, achievements, graveyard and, while a run is on, the run in the current scene with the screen's block (left out when leaving the screen).</summary>
+	/// <summary>Stores options, achievements, graveyard and, while a run is on, the run with its scene and screen block: the battle's or treasure room's own when one saves, none when the run moves on, else those stored before.</summary>
 	public static void Save(bool withScreen = true) {
+		SaveData run = ElementCalculator.PlayerInventory;
+		if (run != null && (!withScreen || ScreenBase.CurrentScene == eScenes.eSceneBattle || ScreenBase.CurrentScene == eScenes.eSceneRoomTreasure)) {
+			BattleWriter screen = new BattleWriter();
+			if (withScreen && ScreenBase.Current) {
+				ScreenBase.Current.WriteState(screen);
+			}
+			s_SavedScene = ScreenBase.CurrentScene;
+			s_ScreenBlock = screen.GetText();
+			s_BlockTaken = true;
+		}
 		BattleWriter w = new BattleWriter();
 		w.Write(GameOptions.DefaultLanguage);
 		w.Write(GameOptions.MusicEnabled);
@@ -112,17 +124,12 @@ public static class GameSettings {
 		foreach (QuestReport report in s_Graveyard) {
 			report.Save(w);
 		}
-		SaveData run = ElementCalculator.PlayerInventory;
 		if (w.WriteHasValue(run)) {
-			w.Write(ScreenBase.CurrentScene);
+			w.Write(s_SavedScene);
 			run.WriteCampaign(w);
 			run.SaveGame(w);
 			run.WriteTallies(w);
-			BattleWriter screen = new BattleWriter();
-			if (withScreen && ScreenBase.Current) {
-				ScreenBase.Current.WriteState(screen);
-			}
-			string[] lines = screen.GetText().Split('\n');
+			string[] lines = (s_ScreenBlock ?? "").Split('\n');
 			w.Write(lines.Length - 1);
 			for (int i = 0; i < lines.Length - 1; i++) {
 				w.Write(lines[i]);

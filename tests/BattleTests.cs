@@ -4,14 +4,14 @@ using Xunit;
 
 public class BattleTests {
 	/// <summary>The Battle scene as the start builds it.</summary>
-	static BattleLogic Scene() {
+	internal static BattleLogic Scene() {
 		Engine.Reset();
 		Scenes.Build("Battle");
 		return (BattleLogic)ScreenBase.Current;
 	}
 
 	/// <summary>Runs frames, the party striking the front enemy with its first item whenever the command menu is up, until done says so.</summary>
-	static void Fight(BattleLogic battle, Func<bool> done) {
+	internal static void Fight(BattleLogic battle, Func<bool> done) {
 		for (int n = 0; n < 9000 && !done(); n++) {
 			if (battle.CurrentState() == BattleGUI.BattleState.COMMAND) {
 				CharacterHero h = ScreenBase.GetLivingHeroes()[0];
@@ -23,7 +23,7 @@ public class BattleTests {
 	}
 
 	/// <summary>A run in a battle against one enemy.</summary>
-	static void NewBattle() {
+	internal static void NewBattle() {
 		SaveData run = World.NewRun();
 		run.ActiveBattle = ElementCalculator.CreateEncounter(Characters.NpcKind.Bandit);
 		run.ActiveBattle.Drops.Enemies = new[] { SpawnID.Minion, SpawnID.None, SpawnID.None };

@@ -113,4 +113,25 @@ public class SaveTests {
 		Assert.Equal(7, battle.Block.ReadInt());
 		Assert.Null(again.Block);
 	}
+
+	/// <summary>A battle saved mid-hit (as the pause popup saves) resumes after its hit once the graveyard has opened, the hit recorded once.</summary>
+	[Fact]
+	public void ABattleSavedMidHitResumesThereAfterTheGraveyardOpened() {
+		World.Start();
+		BattleTests.NewBattle();
+		BattleLogic battle = BattleTests.Scene();
+		BattleTests.Fight(battle, () => battle.CurrentState() == BattleGUI.BattleState.ACTION);
+		Engine.Run(1f);
+		GameSettings.Save();
+		int health = battle.Enemies[0].GetHealth();
+		Engine.Reset();
+		Scenes.Build("Graveyard");
+		Restart();
+
+		battle = BattleTests.Scene();
+		Engine.Run(ScreenBase.ResumeDelay + 1f);
+		CharacterEnemy enemy = battle.Enemies[0];
+		Assert.Equal(health, enemy.GetHealth());
+		Assert.Equal(enemy.GetMaxHealth() - health, ElementCalculator.PlayerInventory.Heroes[0].DamageDealt);
+	}
 }
