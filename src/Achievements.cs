@@ -9,6 +9,8 @@ public static class Achievements {
 	static CampaignProgress[] s_Heroes;
 	static bool[] s_DevilChallenge;
 	static int s_UpdateDepth;
+	/// <summary>An achievement was met since the last save.</summary>
+	static bool s_Changed;
 
 	/// <summary>Builds the state from a save written by Save, or fresh when the reader is null (GameSettings.Initialize, after the database loaded).</summary>
 	public static void Load(DataReader r) {
@@ -39,6 +41,7 @@ public static class Achievements {
 	}
 
 	public static void Save(BattleWriter w) {
+		s_Changed = false;
 		w.Write(s_Achievements.Count);
 		foreach (AchievementData a in s_Achievements) {
 			a.WriteState(w);
@@ -83,6 +86,7 @@ public static class Achievements {
 		foreach (AchievementData a in s_Achievements) {
 			if (!a.IsAchievementUnlocked() && AchievementDatabase.FindById(a.GetStoredNumber()).AchievementType == type && check(a)) {
 				a.MarkMet();
+				s_Changed = true;
 			}
 		}
 	}
@@ -118,6 +122,9 @@ public static class Achievements {
 		BeginUpdate();
 		Check(AchievementDatabase.eAchievementTypes.DefeatCountPersistent, a => a.CheckLevel(a, graves));
 		EndUpdate();
+		if (s_Changed) {
+			GameSettings.Save();
+		}
 	}
 
 	/// <summary>The encounter's boss fell: counts it for the run's campaign and for each hero class in the party.</summary>

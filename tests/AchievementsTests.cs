@@ -25,8 +25,10 @@ public class AchievementsTests {
 		Assert.False(Achievements.IsHeroUnlocked(HeroClasses.eHeroesClasses.Huntsman));
 
 		Record(run, new HitResult(ElementCalculator.CreateEnemy(SpawnID.Minion)) { Killed = true });
-		Achievements.UpdateGraves(5);
-		GameSettings.Save();
+		List<QuestReport> graves = null;
+		GameSettings.GetGraveyard(ref graves);
+		for (int i = 0; i < 5; i++) graves.Add(new QuestReport(SaveData.Tier.Low, run));
+		Scenes.Build("Graveyard");
 		DataLoader.ResetLoaded();
 		DataLoader.LoadAll();
 
