@@ -38,7 +38,7 @@ public class QuestReport {
 			Heroes.Add(d);
 		}
 		List<int> turns = save.TurnHistory;
-		Stats.AddRange(new int[] { save.GetBonusScore(), save.Items.Count(i => i.ItemType != eItemTypes.Potion), save.Items.Count(i => i.IsUnique()), turns.Count, turns.Sum(), turns.DefaultIfEmpty().Min(), turns.DefaultIfEmpty().Max() });
+		Stats.AddRange(new int[] { save.GetBonusScore(), save.NormalCount + save.UniqueCount, save.UniqueCount, turns.Count, turns.Sum(), turns.DefaultIfEmpty().Min(), turns.DefaultIfEmpty().Max() });
 		AddFavorite(save.ItemTallies, false);
 		AddFavorite(save.ItemTallies, true);
 		Stats.AddRange(new int[] { save.StatusTallies.Counts.Sum(), save.EnemyStatusTallies.Counts.Sum(), save.Revives, save.Heroes.Sum(h => h.PotionsUsed), save.GetTotalCounters(), save.Draws, save.Flees, save.Captures });

@@ -35,7 +35,7 @@ public class SaveData
   public int Captures;
   public int Revives;
   public List<int> Counters;
-  // Loot counts and shop stock of this session; SaveGame does not store them.
+  // Loot counts (stored with the tallies) and shop stock (not stored) of this session.
   public int UniqueCount, NormalCount;
   public List<InventoryItem> ShopConsumables, ShopEquipment;
 
@@ -326,6 +326,8 @@ public class SaveData
     this.PotionTallies.Save(writer);
     this.StatusTallies.Save(writer);
     this.EnemyStatusTallies.Save(writer);
+    writer.Write(this.UniqueCount);
+    writer.Write(this.NormalCount);
   }
 
   /// <summary>
@@ -343,6 +345,8 @@ public class SaveData
     this.PotionTallies = new TallyBook(reader);
     this.StatusTallies = new TallyBook(reader);
     this.EnemyStatusTallies = new TallyBook(reader);
+    this.UniqueCount = reader.ReadInt();
+    this.NormalCount = reader.ReadInt();
   }
 
   public SessionInfo GetSession()

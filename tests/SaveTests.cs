@@ -39,6 +39,8 @@ public class SaveTests {
 		run.TurnHistory.Add(4);
 		run.ItemTallies.Add((int)ActiveItemCatalog.eItemActiveClasses.Weapon_Sword);
 		run.ActiveBattle = new Encounter(Characters.NpcKind.Witch);
+		run.UniqueCount = 1;
+		run.NormalCount = 2;
 		GameOptions.DefaultLanguage = GameOptions.eLanguages.German;
 		GameOptions.MusicEnabled = false;
 		tk2dCamera.pOptionsResolutionFullscreen = true;
@@ -57,6 +59,7 @@ public class SaveTests {
 		Assert.Equal(2, back.GetPotionCount(ItemPotion.PotionKind.Large));
 		Assert.Equal(NameFormatter.eDungeons.Crypt, back.Quests[0].QuestId);
 		Assert.Equal(Characters.NpcKind.Witch, ElementCalculator.GetCurrentEncounter().Kind);
+		Assert.Equal(new[] { 3, 1 }, new QuestReport(SaveData.Tier.Medium, back).Stats.GetRange((int)QuestReport.eStats.ItemsLooted, 2));
 		Assert.Single(graves);
 		Assert.Equal(SaveData.Tier.Low, graves[0].v_Result);
 		Assert.Equal(GameOptions.eLanguages.German, GameOptions.DefaultLanguage);
