@@ -39,6 +39,8 @@ public class SaveTests {
 		run.TurnHistory.Add(4);
 		run.ItemTallies.Add((int)ActiveItemCatalog.eItemActiveClasses.Weapon_Sword);
 		run.ActiveBattle = new Encounter(Characters.NpcKind.Witch);
+		run.UniqueCount = 1;
+		run.NormalCount = 2;
 		GameOptions.DefaultLanguage = GameOptions.eLanguages.German;
 		GameOptions.MusicEnabled = false;
 		tk2dCamera.pOptionsResolutionFullscreen = true;
@@ -57,6 +59,7 @@ public class SaveTests {
 		Assert.Equal(2, back.GetPotionCount(ItemPotion.PotionKind.Large));
 		Assert.Equal(NameFormatter.eDungeons.Crypt, back.Quests[0].QuestId);
 		Assert.Equal(Characters.NpcKind.Witch, ElementCalculator.GetCurrentEncounter().Kind);
+		Assert.Equal(new[] { 3, 1 }, new QuestReport(SaveData.Tier.Medium, back).Stats.GetRange((int)QuestReport.eStats.ItemsLooted, 2));
 		Assert.Single(graves);
 		Assert.Equal(SaveData.Tier.Low, graves[0].v_Result);
 		Assert.Equal(GameOptions.eLanguages.German, GameOptions.DefaultLanguage);
@@ -112,5 +115,26 @@ public class SaveTests {
 		Assert.Null(other.Block);
 		Assert.Equal(7, battle.Block.ReadInt());
 		Assert.Null(again.Block);
+	}
+
+	/// <summary>A battle saved mid-hit (as the pause popup saves) resumes after its hit once the graveyard has opened, the hit recorded once.</summary>
+	[Fact]
+	public void ABattleSavedMidHitResumesThereAfterTheGraveyardOpened() {
+		World.Start();
+		BattleTests.NewBattle();
+		BattleLogic battle = BattleTests.Scene();
+		BattleTests.Fight(battle, () => battle.CurrentState() == BattleGUI.BattleState.ACTION);
+		Engine.Run(1f);
+		GameSettings.Save();
+		int health = battle.Enemies[0].GetHealth();
+		Engine.Reset();
+		Scenes.Build("Graveyard");
+		Restart();
+
+		battle = BattleTests.Scene();
+		Engine.Run(ScreenBase.ResumeDelay + 1f);
+		CharacterEnemy enemy = battle.Enemies[0];
+		Assert.Equal(health, enemy.GetHealth());
+		Assert.Equal(enemy.GetMaxHealth() - health, ElementCalculator.PlayerInventory.Heroes[0].DamageDealt);
 	}
 }
