@@ -14,6 +14,10 @@ static class Scenes {
 			s.v_Fading.SetSprite("Splash_Black");
 			s.v_OptionsLanguage.Sprite(1).SetSprite("Splash_English");
 			s.v_OptionsLanguage.Sprite(2).SetSprite("Splash_German");
+			s.v_OptionsResolutionENG.Sprite(1).SetSprite("Splash_FillScreen_English");
+			s.v_OptionsResolutionENG.Sprite(2).SetSprite("Splash_PixelPerfect_English");
+			s.v_OptionsResolutionGER.Sprite(1).SetSprite("Splash_FillScreen_German");
+			s.v_OptionsResolutionGER.Sprite(2).SetSprite("Splash_PixelPerfect_German");
 		} },
 		{ "Credits", () => {
 			Credits c = Screen<Credits>(eScenes.eSceneCredits);
@@ -36,6 +40,8 @@ static class Scenes {
 			p.v_Tabs[1].AddComponent<tk2dTextMesh>().SetText(ScreenBase.GetText(ET.GUI_GL_T_TitleOptions));
 			foreach (Component c in new Component[] { p.v_CheckboxMusic, p.v_CheckboxSFX, p.v_CheckboxEnglish, p.v_CheckboxGerman, p.v_CheckboxResolution1, p.v_CheckboxResolution2 })
 				c.transform.parent = p.v_Tabs[1].transform;
+			p.v_CheckboxResolution1.gameObject.AddComponent<tk2dButton>();
+			p.v_CheckboxResolution2.gameObject.AddComponent<tk2dButton>();
 			p.v_CheckboxEnglish.Text(2).SetText("English");
 			p.v_CheckboxGerman.Text(2).SetText("Deutsch");
 			Open(p);

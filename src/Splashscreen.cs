@@ -85,8 +85,8 @@ public class Splashscreen : MonoBehaviour
 		{
 			case SplashState.FadeIn:
 			{
-				// RemainingPart runs from 1 to 0 over the 0.3 s fade, so the black overlay fades out
-				// (it flashed black again when this used 1 - RemainingPart); at the end it is 0.
+				// RemainingPart runs from 1 to 0 over the 0.3 s fade, so the black overlay fades out;
+				// at the end it is 0.
 				v_Fading.SetAlpha( s_Timer.RemainingPart() );
 				if ( s_Timer.IsExpired() )
 				{

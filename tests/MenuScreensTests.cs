@@ -161,6 +161,23 @@ public class MenuScreensTests {
 	}
 
 	[Fact]
+	public void OnAMobilePlatformTheOptionsTabChoosesFillScreenAndBackSavesIt() {
+		World.Start();
+		Application.isMobilePlatform = true;
+		tk2dCamera.pOptionsResolutionFullscreen = false;
+		PopupPause p = Scene<PopupPause>("Pause");
+		p.gameObject.SendMessage("EventButtonOptions");
+		Assert.Equal(ScreenBase.GetText(ET.Options_Checkbox_MobileFullscreen), p.v_CheckboxResolution1.Text(1).ShownText);
+		Assert.Equal(ScreenBase.GetText(ET.Options_Checkbox_MobilePixelPerfect), p.v_CheckboxResolution2.Text(1).ShownText);
+		p.gameObject.SendMessage("EventButtonResolution1");
+		Assert.Equal("GUI_Checkbox_On", p.v_CheckboxResolution1.Sprite(0).CurrentSprite);
+		p.gameObject.SendMessage("EventButtonOptionsBack");
+		tk2dCamera.pOptionsResolutionFullscreen = false;
+		GameSettings.Init();
+		Assert.True(tk2dCamera.pOptionsResolutionFullscreen);
+	}
+
+	[Fact]
 	public void TheFourHelpColumnsHaveAsManyLinesEach() {
 		World.Start();
 		PopupHelp h = Scene<PopupHelp>("Help");
