@@ -486,15 +486,8 @@ public class DeathAnimation : MonoBehaviour
 			m_TimeToNextPositionChange -= m_SpeedDesolve;
 			
 			// Get texture
-			int iXStart = m_listAllPixels[m_iPixelsSetInThisFrame].x*2, iYStart = m_listAllPixels[m_iPixelsSetInThisFrame].y*2;
-			for (int x = iXStart; x < iXStart+2; x++)
-			{
-				for (int y = iYStart; y < iYStart+2; y++)
-				{
-					m_texTargetAlt.SetPixel(x, y, v_Color);
-				}
-			}
-			// Apply uploads the texture to the GPU after each block, so the shader sees the change
+			m_texTargetAlt.SetPixel(m_listAllPixels[m_iPixelsSetInThisFrame].x, m_listAllPixels[m_iPixelsSetInThisFrame].y, v_Color);
+			// Apply uploads the texture to the GPU after each pixel, so the shader sees the change
 			// in the same frame.
 			m_texTargetAlt.Apply(false, false);
 			
