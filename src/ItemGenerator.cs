@@ -288,9 +288,8 @@ public static class ItemGenerator
 	
 	public static ActiveItem CreateUniqueActive(ActiveItemCatalog.eItemActiveClasses itemClass, float multiplier = 1f)
 	{
-		// Here multiplier goes to the constructor in place of the Health scaled value, and no
-		// modifiers are applied.
-		ActiveItem activeItem = new ActiveItem(itemClass, multiplier, ItemActive.eItemActiveGraphicalLevels.Weak);
+		// The value is Health scaled like every other item's, but no modifiers are applied.
+		ActiveItem activeItem = new ActiveItem(itemClass, GameBalance.Health * multiplier, ItemActive.eItemActiveGraphicalLevels.Weak);
 		return activeItem;
 	}
 	

@@ -40,6 +40,8 @@ public class ItemsTests {
 	public void ItemsByNameAreCountedAsUniqueOrNormal() {
 		World.Start();
 		SaveData run = World.NewRun();
+		run.Difficulty = DifficultyLevel.Slot2;
+		GameBalance.UpdateDerivedStats();
 		Item fist = ItemGenerator.CreateItemByName("Unique_Fist");
 		Item bow = ItemGenerator.CreateItemByName("Weapon_Bow", ItemGenerator.ItemSource.Shop);
 		Item ring = ItemGenerator.CreateItemByName("Trinket_Ring");
@@ -48,6 +50,7 @@ public class ItemsTests {
 		Assert.False(bow.IsUniqueItem() || ring.IsUniqueItem());
 		Assert.Equal(1, run.UniqueCount);
 		Assert.Equal(2, run.NormalCount);
+		Assert.Equal(GameBalance.Health, run.Items.Single(i => i.IsUnique()).Active.Multiplier);
 		Assert.Contains(bow.DisplayName(), new[] { "Short Bow", "Long Bow" });
 		Assert.Equal(PassiveCatalog.GetPassive(PassiveCatalog.eItemPassiveClasses.Trinket_Ring).Description, ring.DisplayName());
 	}
