@@ -502,6 +502,7 @@ public class LootScreen : MonoBehaviour
   public bool CreateLootDungeonChest( EncounterData loot )
   {
     v_bLootIsAvailable = false;
+    v_bPotions = false;
     v_iEXP = MathUtil.RoundToInt( loot.multiplierExp * GameBalance.RollDamage() );
     ElementCalculator.PlayerInventory.IncreaseEXP( v_iEXP );
     // Chest gold has no random part: multiplier times GetHealth() times TimeLimit, rounded.
@@ -525,6 +526,7 @@ public class LootScreen : MonoBehaviour
   public void CreateShopLoot( List<string> itemList , ItemGenerator.ItemSource level = ItemGenerator.ItemSource.Loot , float damage = 1.0f )
   {
     v_bLootIsAvailable = false;
+    v_bPotions = false;
     v_iEXP = 0; v_iGold = 0;
     v_Items = new List<Item>();
     foreach( string item in itemList )

@@ -60,4 +60,22 @@ public class LootScreenTests {
 		Assert.Equal(gold, run.GetScore());
 		Assert.Equal(0, run.Heroes[0].Experience);
 	}
+
+	[Fact]
+	public void ChestAndShopLootAfterAFightWithPotionsShowNoPotions() {
+		World.Start();
+		LootScreen screen = Screen(World.NewRun());
+		screen.CreateLoot(LootScreen.LootType.Normal, null);
+		Assert.False(screen.CreateLootDungeonChest(new EncounterData()));
+		screen.Activate(false);
+		Engine.Run(4.5f);
+		Assert.False(screen.v_Potions.activeSelf);
+		Engine.Run(2f);
+
+		screen.CreateLoot(LootScreen.LootType.Normal, null);
+		screen.CreateShopLoot(new List<string>());
+		screen.Activate(false);
+		Engine.Run(1.5f);
+		Assert.False(screen.v_Potions.activeSelf);
+	}
 }
