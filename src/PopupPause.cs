@@ -59,6 +59,7 @@ public class PopupPause : Popup
 	}
 	public override void Refresh()
 	{
+		optionsOnly = false;
 		ShowTab(0);
 		base.Refresh();
 		UpdateLanguageCheckboxes();

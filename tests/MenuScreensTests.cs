@@ -144,6 +144,9 @@ public class MenuScreensTests {
 		World.Start();
 		PopupPause p = Scene<PopupPause>("Pause");
 		ScreenBase.CurrentScene = eScenes.eSceneBattle;
+		p.OpenOptions();
+		p.gameObject.SendMessage("EventButtonOptionsBack");
+		Assert.False(p.gameObject.activeSelf);
 		p.Refresh();
 		p.gameObject.SendMessage("EventButtonOptions");
 		Assert.True(p.v_Tabs[1].activeSelf && !p.v_Tabs[0].activeSelf);
