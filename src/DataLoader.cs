@@ -99,7 +99,7 @@ public static class DataLoader
 
     /// <summary>
     /// Replaces each "*NAME*" token with a value. "*D[x]*" becomes a dungeon name and "*N[x]*" an
-    /// NPC name; anything else is left to the resolver, or becomes "*Unknown Var!" if it gives
+    /// NPC name; anything else is left to the resolver, or becomes "#Unknown Var!" if it gives
     /// nothing. A lone "*" with no closing partner turns into "#". Both rules let the loop end.
     /// </summary>
     public static void ReplaceTokens(ref string text,
@@ -123,9 +123,8 @@ public static class DataLoader
                 // replaced length still matches the original token, because only the copy changes
                 // case.
                 variable = variable.ToUpper();
-                // The fallback starts with "*". If no branch replaces it, the next pass finds that
-                // star and, with no partner, turns it into "#".
-                value = "*Unknown Var!";
+                // The fallback holds no "*", so it cannot pair with the star of a later token.
+                value = "#Unknown Var!";
                 if (variable.StartsWith(DungeonPrefix))
                 {
                     // "*D[Cave]*" gives id "CAVE". Text after "]" is kept with the "]" removed,
