@@ -1,7 +1,7 @@
 using System.Text;
 using Xunit;
 
-public class BuildTests {
+public class AchievementDatabaseTests {
 	[Fact]
 	public void AchievementTitlesResolveTheirValueToken() {
 		World.Start();
