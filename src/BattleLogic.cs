@@ -184,9 +184,9 @@ public class BattleLogic : ScreenBase {
 					// Each defender is a side flag then an index: a party index for heroes, an
 					// enemy slot index for enemies.
 					if (p_saveLoad.ReadBool ())
-						lastDefenders.Add ((Character)Heroes[p_saveLoad.ReadInt ()]);
+						lastDefenders.Add (Heroes[p_saveLoad.ReadInt ()]);
 					else
-						lastDefenders.Add ((Character)Enemies[p_saveLoad.ReadInt ()]);
+						lastDefenders.Add (Enemies[p_saveLoad.ReadInt ()]);
 				} //end for
 			} //end if
 		} //end if
@@ -412,12 +412,12 @@ public class BattleLogic : ScreenBase {
 		if (ia.GetRange () == TargetRange.ENTIREPARTY) {
 			List<CharacterHero> h = GetLivingHeroes ();
 			for (int i = 0; i < h.Count; i++)
-				target.Add ((Character)h [i]);
+				target.Add (h [i]);
 		} //end if
 		else {
 			// For non party-wide items the index selects a hero, not an enemy, despite the
 			// parameter name.
-			target.Add ((Character)Heroes [indexEnemy]);
+			target.Add (Heroes [indexEnemy]);
 		} //end else
 		this.ExecuteCombat (attacker, target, ia.GetResolver (), false);
 	} //end UseItem
@@ -429,16 +429,16 @@ public class BattleLogic : ScreenBase {
 		case TargetRange.ENTIREENEMYPARTY:
 				List<CharacterEnemy> l = GetLivingEnemies ();
 				for (int i = 0; i < l.Count; i++)
-					target.Add ((Character)l [i]);
+					target.Add (l [i]);
 			break;
 		case TargetRange.BODYSWAP:
 			List<CharacterEnemy> l2 = GetLivingEnemies ();
 			// A body swap takes at most the first two living enemies.
 			for (int i = 0; i < 2 && i < l2.Count; i++)
-				target.Add ((Character)l2 [i]);
+				target.Add (l2 [i]);
 			break;
 		default:
-			target.Add ((Character)Enemies [enemyIndex]);
+			target.Add (Enemies [enemyIndex]);
 			break;
 		} //end switch
 		
@@ -450,7 +450,7 @@ public class BattleLogic : ScreenBase {
 		List<Character> target = new List<Character> ();
 		List<CharacterEnemy> l = GetLivingEnemies ();
 		for (int i = 0; i < l.Count; i++)
-			target.Add ((Character)l [i]);
+			target.Add (l [i]);
 
 		this.ExecuteCombat (attacker, target, ia.GetResolver (), false);
 	} //end UseItemOnAllEnemies
@@ -617,11 +617,11 @@ public class BattleLogic : ScreenBase {
 		// Heroes are added last slot first, then enemies in slot order.
 		for (int i = Heroes.Length-1; i >= 0; i--) {
 			if (Heroes [i] != null && Heroes [i].IsAlive ())
-				l.Add ((Character)Heroes [i]);
+				l.Add (Heroes [i]);
 		}
 		for (int i = 0; i < Enemies.Length; i++) {
 			if (Enemies [i] != null && Enemies [i].IsAlive ())
-				l.Add ((Character)Enemies [i]);
+				l.Add (Enemies [i]);
 		}
 		return l;
 	} //end GetAllLivingCharacters
@@ -638,10 +638,10 @@ public class BattleLogic : ScreenBase {
 			if (Heroes [i].IsAlive ()) {
 				switch (t) {
 				case TurnSide.Hero:
-					playerparty.Add ((Character)Heroes [i]);
+					playerparty.Add (Heroes [i]);
 					break;
 				case TurnSide.Enemy:
-					enemyparty.Add ((Character)Heroes [i]);
+					enemyparty.Add (Heroes [i]);
 					break;
 				} //end switch
 			} //end if
@@ -651,10 +651,10 @@ public class BattleLogic : ScreenBase {
 			if (Enemies [i] != null && Enemies [i].IsAlive ()) {
 				switch (t) {
 				case TurnSide.Hero:
-					enemyparty.Add ((Character)Enemies [i]);
+					enemyparty.Add (Enemies [i]);
 					break;
 				case TurnSide.Enemy:
-					playerparty.Add ((Character)Enemies [i]);
+					playerparty.Add (Enemies [i]);
 					break;
 				} //end switch
 			} //end if

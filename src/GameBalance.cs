@@ -71,13 +71,13 @@ public static class GameBalance {
 	public static void		UpdateDerivedStats() {
         int	tLevel = ElementCalculator.GetPlayerLevel();
 		// Level 3 on difficulty 2 gives 24 + 2 = 26. Difficulty is only added while it is below 8.
-		b_Profession = (float)tLevel * 8f;
+		b_Profession = tLevel * 8f;
 		if ( ElementCalculator.HasActiveSave() && (int)ElementCalculator.PlayerInventory.Difficulty < 8 ) {
 			b_Profession += (float)ElementCalculator.PlayerInventory.Difficulty;
 		}
 		// Damage = b_Level + b_PlayerLevelInc*level + b_Profession*b_PlayerLevel1. Campaign2
 		// scales it by (1+m) and Campaign3 by (1+2m); other campaigns are unscaled.
-		Damage			= b_Level + b_PlayerLevelInc * (float)tLevel + b_Profession * b_PlayerLevel1;
+		Damage			= b_Level + b_PlayerLevelInc * tLevel + b_Profession * b_PlayerLevel1;
 		if ( ElementCalculator.HasActiveSave() ) {
 			switch ( ElementCalculator.PlayerInventory.Campaign ) {
 			case SaveData.eCampaigns.Campaign2:{
@@ -100,9 +100,9 @@ public static class GameBalance {
 	public static int		RollDamage() {
 		// The base grows with b_Profession; for example, start 10, increment 2 and profession 26
 		// gives 10 + 54 = 64.
-		int tExperience = b_StartingExperience + MathUtil.RoundToInt( ( b_Profession + 1f ) * (float)b_StartingExpIncrement );
+		int tExperience = b_StartingExperience + MathUtil.RoundToInt( ( b_Profession + 1f ) * b_StartingExpIncrement );
 		// The factor lies in [0.8, 1.2], so 64 rolls between 51 and 77.
-		tExperience = MathUtil.RoundToInt(( 1f + RandomSource.Range( 0f, 4f/10f ) - 2f/10f ) * (float)tExperience );
+		tExperience = MathUtil.RoundToInt(( 1f + RandomSource.Range( 0f, 4f/10f ) - 2f/10f ) * tExperience );
 		return tExperience;
 	}
 	//builds the experience needed to level up each time

@@ -232,7 +232,7 @@ public static class ItemGenerator
 			// Range is given floats and the result is truncated, so the upper bound is num2 + 1 to
 			// keep the last class reachable; for classes 10..14 it draws from 10 up to 15 and
 			// truncates to 10..14.
-			eItemActiveClasses = (ActiveItemCatalog.eItemActiveClasses)(int)RandomSource.Range((float)num, (float)(num2 + 1));
+			eItemActiveClasses = (ActiveItemCatalog.eItemActiveClasses)(int)RandomSource.Range(num, num2 + 1);
 			if (type == eItemActiveTypes.Spell)
 			{
 				flag = ActiveItemCatalog.GetElement(eItemActiveClasses) == element;
@@ -318,7 +318,7 @@ public static class ItemGenerator
 		// present classes makes this loop run forever.
 		while (!flag)
 		{
-			eItemPassiveClasses = (PassiveCatalog.eItemPassiveClasses)(int)RandomSource.Range((float)num, (float)(num2 + 1));
+			eItemPassiveClasses = (PassiveCatalog.eItemPassiveClasses)(int)RandomSource.Range(num, num2 + 1);
 			flag = !PassiveCatalog.IsUnique(eItemPassiveClasses);
 
 			//check against other items

@@ -192,8 +192,8 @@ public class LootScreen : MonoBehaviour
         }
         // The counters rise linearly with the timer; with 200 EXP at half the time the text reads
         // "+ 100".
-        v_TextmeshEXP.SetText( "+ " + MathUtil.FormatNumber(MathUtil.RoundToInt(MathUtil.Lerp(0.0f,(float)v_iEXP,v_TimerPhaseDuration.GetTimePerc()))));
-        v_TextmeshGold.SetText( "+ " + MathUtil.FormatNumber(MathUtil.RoundToInt(MathUtil.Lerp(0.0f,(float)v_iGold,v_TimerPhaseDuration.GetTimePerc()))));
+        v_TextmeshEXP.SetText( "+ " + MathUtil.FormatNumber(MathUtil.RoundToInt(MathUtil.Lerp(0.0f,v_iEXP,v_TimerPhaseDuration.GetTimePerc()))));
+        v_TextmeshGold.SetText( "+ " + MathUtil.FormatNumber(MathUtil.RoundToInt(MathUtil.Lerp(0.0f,v_iGold,v_TimerPhaseDuration.GetTimePerc()))));
         if( v_TimerPhaseDuration.IsExpired() )
         {
           v_Phase = LootState.ShowingItems;

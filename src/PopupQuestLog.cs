@@ -58,7 +58,7 @@ public class PopupQuestLog : Popup
 			{
 				GameObject gameObject = PrefabManager.SpawnPrefab(container.gameObject);
 				gameObject.transform.parent = container.transform.parent;
-				gameObject.SetTransformPosition(container.GetPosition().x, container.GetPosition().y - 20f * (float)(i + 1), container.GetPosition().z);
+				gameObject.SetTransformPosition(container.GetPosition().x, container.GetPosition().y - 20f * (i + 1), container.GetPosition().z);
 				questRows.Add(gameObject.GetComponent<Container>());
 			}
 		}

@@ -133,17 +133,17 @@ public class RoomTreasure : ScreenBase
 		}
 		
 		// Treasure
-		writer.Write((System.Enum)treasure.Type);
+		writer.Write(treasure.Type);
 		writer.Write(treasure.Variant);
-		writer.Write((System.Enum)difficulty);
+		writer.Write(difficulty);
 		
 		// Progress
-		writer.Write((System.Enum)outcome);
+		writer.Write(outcome);
 		writer.Write(failedAttempts);
-		writer.Write((System.Enum)currentState);
+		writer.Write(currentState);
 		if(currentState == RoomState.Selecting)
 		{
-			writer.Write((System.Enum)choice);
+			writer.Write(choice);
 			if(choice == TreasureChoice.Attempt)
 			{
 				// The attempt's hero is stored by index together with the rolled result. This is
@@ -825,7 +825,7 @@ public class RoomTreasure : ScreenBase
 		// cost to 0.8 when it equals the cost for the hero's level. For example, base 10, level
 		// cost 30 and attribute 20 give a ratio of 0.5 and a chance of 0.2 + 0.3 = 0.5. Easy makes
 		// that 0.65 and Hard 0.35.
-		float ratio = (attributeValue - baseCost)/((float)levelCost - (float)baseCost);
+		float ratio = (attributeValue - baseCost)/((float)levelCost - baseCost);
 		float chance = BaseChance + 0.6f*ratio;
 		float adjustedChance = chance;
 		

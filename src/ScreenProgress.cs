@@ -275,7 +275,7 @@ public class ScreenProgress : ScreenBase
         }
         this.v_TextMesh_AchievementsState.SetColor(achievement.IsAchievementUnlocked() ? this.unlockedColor : this.lockedColor);
         // The marker copies only the tile's x and y, so the marker keeps its own depth.
-        Extensions.ListExtensions.SetLocalPosition(this.v_MarkerAchievements, (Vector2)Extensions.ListExtensions.GetLocalPosition(this.achievementObjects[index]));
+        Extensions.ListExtensions.SetLocalPosition(this.v_MarkerAchievements, Extensions.ListExtensions.GetLocalPosition(this.achievementObjects[index]));
     }
 
     public void EventButtonExit()

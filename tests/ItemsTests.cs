@@ -33,7 +33,7 @@ public class ItemsTests {
 		Assert.All(stock.Take(6), i => Assert.False(i.IsUnique()));
 		Assert.Equal(ActiveItemCatalog.GetClassesOfType(eItemActiveTypes.Weapon).Count, stock.Skip(6).Count(i => i.Active != null));
 		Assert.All(run.ShopConsumables.Concat(stock), i => Assert.Equal(Item.eItemPossessionStates.OwnedByShop, i.PossessionState));
-		Assert.All(run.Items.Concat(run.Heroes.Select(h => (InventoryItem)h.EquippedActives[0])), i => Assert.Equal(Item.eItemPossessionStates.OwnedByPlayer, i.PossessionState));
+		Assert.All(run.Items.Concat(run.Heroes.Select(h => h.EquippedActives[0])), i => Assert.Equal(Item.eItemPossessionStates.OwnedByPlayer, i.PossessionState));
 	}
 
 	[Fact]
