@@ -251,8 +251,7 @@ public abstract class AttackResolver {
 	// Return whether the HeroItem or Enemy is used as a default attack
 	public bool SourceCanAttack() {
 		// Branch by source character type
-		Character.CharacterType characterType = GetSourceCharacterType();
-		if( characterType == Character.CharacterType.PLAYER ) {
+		if( GetSourceCharacterType() == Character.CharacterType.PLAYER ) {
 			return HeroItem.IsDefaultAttack();
 		}
 		return Enemy.IsDefaultAttack();

@@ -166,8 +166,7 @@ public class BattleLogic : ScreenBase {
 		lastDefenders = null;
 		lastResolver = null;
 		if (CurrentState () == BattleGUI.BattleState.ACTION) {
-			bool b = p_saveLoad.ReadBool ();
-			if (b) {
+			if (p_saveLoad.ReadBool ()) {
 				lastAttacker = Heroes[p_saveLoad.ReadInt ()];
 				if (p_saveLoad.ReadBool ())
 					lastResolver = ((CharacterHero)lastAttacker).GetItem (p_saveLoad.ReadInt ()).GetResolver ();

@@ -142,9 +142,7 @@ public class Graveyard : ScreenBase
 			return;
 		
 		// Background moves at 0.75 of scroll speed for parallax and repeats every 380 units.
-		float s = v_Scrolling.GetPosition().x * 0.75f % m_Wall;
-		
-		v_Background.SetPositionX(s);
+		v_Background.SetPositionX(v_Scrolling.GetPosition().x * 0.75f % m_Wall);
 	}
 	
 	private void ShowMissionResult(QuestReport missionResult)

@@ -289,8 +289,7 @@ public static class ItemGenerator
 	public static ActiveItem CreateUniqueActive(ActiveItemCatalog.eItemActiveClasses itemClass, float multiplier = 1f)
 	{
 		// The value is Health scaled like every other item's, but no modifiers are applied.
-		ActiveItem activeItem = new ActiveItem(itemClass, GameBalance.Health * multiplier, ItemActive.eItemActiveGraphicalLevels.Weak);
-		return activeItem;
+		return new ActiveItem(itemClass, GameBalance.Health * multiplier, ItemActive.eItemActiveGraphicalLevels.Weak);
 	}
 	
 	public static PassiveItem PickRandomPassive(eItemPassiveTypes type, ItemSource source = ItemSource.Loot, eElements element = eElements.Neutral, float multiplier = 1f, List<InventoryItem> existingItems = null)
@@ -390,8 +389,7 @@ public static class ItemGenerator
 			12,
 		};
 		ElementCalculator.PlayerInventory.ShopEquipment = new List<InventoryItem>();
-		List<ActiveItemCatalog.eItemActiveClasses> list = ActiveItemCatalog.GetClassesOfType(eItemActiveTypes.Weapon);
-		foreach (ActiveItemCatalog.eItemActiveClasses eItemActiveClasses in list)
+		foreach (ActiveItemCatalog.eItemActiveClasses eItemActiveClasses in ActiveItemCatalog.GetClassesOfType(eItemActiveTypes.Weapon))
 		{
 			bool useMaterial = RandomSource.Chance(num);
 			// WeightedIndex over 52, 12, 12, 12, 12 returns 0..4, cast straight to eElements; out
