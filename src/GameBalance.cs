@@ -72,7 +72,7 @@ public static class GameBalance {
         int	tLevel = ElementCalculator.GetPlayerLevel();
 		// Level 3 on difficulty 2 gives 24 + 2 = 26. Difficulty is only added while it is below 8.
 		b_Profession = tLevel * 8f;
-		if ( ElementCalculator.HasActiveSave() && (int)ElementCalculator.PlayerInventory.Difficulty < 8 ) {
+		if ( ElementCalculator.HasActiveSave() && ElementCalculator.PlayerInventory.Difficulty < DifficultyLevel.COUNT ) {
 			b_Profession += (float)ElementCalculator.PlayerInventory.Difficulty;
 		}
 		// Damage = b_Level + b_PlayerLevelInc*level + b_Profession*b_PlayerLevel1. Campaign2

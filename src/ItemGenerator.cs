@@ -52,9 +52,9 @@ public static class ItemGenerator
 		}
 
 		ItemRoller roller = RollerFactory.CreateRoller(ElementCalculator.GetCurrentEncounter().RollerType);
-		ItemGenerator.lootCounts[0] = 2;
-		ItemGenerator.lootCounts[1] = 4;
-		ItemGenerator.lootCounts[2] = 2;
+		ItemGenerator.lootCounts[(int)LootScreen.LootType.Normal] = 2;
+		ItemGenerator.lootCounts[(int)LootScreen.LootType.Boss] = 4;
+		ItemGenerator.lootCounts[(int)LootScreen.LootType.Elite] = 2;
 
 		// lootCounts is indexed by the LootType cast to int, so the enum must have exactly three
 		// values in that order; the counts are reset to 2, 4 and 2 on every call and the -1 start
@@ -268,7 +268,7 @@ public static class ItemGenerator
 
 		// A level is only rolled when the modifiers leave quality at 0; useMaterial and element
 		// are used only on that path.
-		if ((int)activeItem.GetQuality() == 0)
+		if (activeItem.GetQuality() == Quality.Quality0)
 		{
 			int level = Extensions.ListExtensions.RandomIndex<string>(activeItem.GetData().Levels);
 			activeItem.SetLevel(level, useMaterial, element);

@@ -91,7 +91,7 @@ public class ItemPassive {
 	/// Sized for five attributes, indexed by the eHeroAttributes value; a value of 5 or more
 	/// throws.
 	/// </summary>
-	private int[]									mHeroAttributesBonuses	= new int[5];
+	private int[]									mHeroAttributesBonuses	= new int[(int)eHeroAttributes.COUNT];
 
 	public ItemPassive( PassiveCatalog.eItemPassiveClasses inClass ) {
 		PassiveClass = inClass;

@@ -44,7 +44,7 @@ public class PopupHelp : Popup
 		list.Add(eStatusEffects.Barreled);
 		// Appends every effect with value 1 to 16 not already listed, so new effects still show
 		// after the hand-ordered groups; Contains keeps them from appearing twice.
-		for (int i = 1; i < 17; i++)
+		for (int i = 1; i < (int)eStatusEffects.COUNT; i++)
 		{
 			if (!list.Contains((eStatusEffects)i))
 			{

@@ -42,9 +42,9 @@ public class PopupQuestLog : Popup
 	{
 		// Campaign is shown 1-based, so campaign 0 reads as "Campaign 1".
 		v_Container_QuestLog.Text(0).text = this.Translate(ET.GUI_GL_T_Campaign) + " " + (1 + (int)ElementCalculator.PlayerInventory.Campaign).ToString() + " (";
-		// The campaign's name key is found by offset from 166, so the text keys must stay in
-		// campaign order.
-		v_Container_QuestLog.Text(0).text += this.Translate((ET)(166 + (int)ElementCalculator.PlayerInventory.Campaign));
+		// The campaign's name key is found by offset from Campaign_Difficulty_1, so the text keys
+		// must stay in campaign order.
+		v_Container_QuestLog.Text(0).text += this.Translate(ET.Campaign_Difficulty_1 + (int)ElementCalculator.PlayerInventory.Campaign);
 		v_Container_QuestLog.Text(0).text = v_Container_QuestLog.Text(0).text + ")  " + MathUtil.Highlight + ElementCalculator.GetMap().GetCurrentLocation().Name + MathUtil.Highlight;
 		v_Container_QuestLog.Text(0).Commit();
 		// The eight quest rows are made once: the template row plus seven clones, each 20 units

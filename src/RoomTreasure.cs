@@ -439,9 +439,9 @@ public class RoomTreasure : ScreenBase
 				{
 					if(choice == TreasureChoice.Destroy)
 					{
-						// The first destroyer faces direction 1 and the rest face direction 0, so
-						// the party attacks the chest from both sides.
-						activeHeroes[i].AnimationBehavior.SetDirection((eDirections)(i>0 ? 0 : 1));
+						// The first destroyer faces left and the rest face right, so the party
+						// attacks the chest from both sides.
+						activeHeroes[i].AnimationBehavior.SetDirection(i>0 ? eDirections.Right : eDirections.Left);
 					}
 				}
 				
@@ -691,7 +691,7 @@ public class RoomTreasure : ScreenBase
 		
 		for(int i=0; i<activeHeroes.Count; ++i)
 		{
-			activeHeroes[i].AnimationBehavior.Play(animation, 2, -1f);
+			activeHeroes[i].AnimationBehavior.Play(animation, AttackRepeatCount, -1f);
 		}
 		
 		currentState = RoomState.Attacking;
@@ -703,7 +703,7 @@ public class RoomTreasure : ScreenBase
 		RefreshDisplay();
 		openEffectPlayer.Play();
 		currentState = RoomState.Looting;
-		stateTimer.Change(3f, 0f);
+		stateTimer.Change(LootDuration, 0f);
 	}
 	
 	private void FailAttempt()
@@ -783,7 +783,7 @@ public class RoomTreasure : ScreenBase
 			RefreshDisplay();
 			destroyEffectPlayer.Play();
 			currentState = RoomState.Looting;
-			stateTimer.Change(3f, 0f);
+			stateTimer.Change(LootDuration, 0f);
 		}
 	}
 	
@@ -958,7 +958,7 @@ public class RoomTreasure : ScreenBase
 		}
 		else
 		{
-			stateTimer.Change(4.2f, 0f);
+			stateTimer.Change(IntroWalkDuration, 0f);
 		}
 
 		for(int i=0; i<Heroes.Length; ++i)
@@ -1035,7 +1035,7 @@ public class RoomTreasure : ScreenBase
 	{
 		currentState = RoomState.Leaving;
 		animationTimer.Change(LootScreen.ToggleInterval, 0f);
-		stateTimer.Change(4.2f, 0f);
+		stateTimer.Change(LeaveWalkDuration, 0f);
 		RefreshDisplay();
 		outcome = eTreasureRoomOutcomes.Ignored;
 		// The walk-out in UpdateScreen ends the room and writes the statistics once.

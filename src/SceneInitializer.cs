@@ -17,7 +17,7 @@ public static class SceneInitializer {
 		DataLoader.LoadAll();
 		GameBalance.UpdateDerivedStats();
 		using (DataReader r = new DataReader(((TextAsset)Resources.Load("Data/Texts")).bytes)) {
-			ScreenBase.Texts = new string[2 * (int)ET.COUNT];
+			ScreenBase.Texts = new string[(int)GameOptions.eLanguages.COUNT * (int)ET.COUNT];
 			for (int i = 0; i < ScreenBase.Texts.Length; i++)
 				ScreenBase.Texts[i] = GameSettings.ReadString(r);
 		}

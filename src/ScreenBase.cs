@@ -73,7 +73,7 @@ public abstract class ScreenBase : MonoBehaviour {
 
 	public static string GetText(ET key) {
 		SceneInitializer.Initialize();
-		return Texts[2 * (int)key + (int)GameOptions.DefaultLanguage];
+		return Texts[(int)GameOptions.eLanguages.COUNT * (int)key + (int)GameOptions.DefaultLanguage];
 	}
 
 	public static string GetLanguageSuffix() {

@@ -23,7 +23,7 @@ public class ScreenProgress : ScreenBase
     private void SetupCampaigns()
     {
         float progress = 0f;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)SaveData.eCampaigns.COUNT; i++)
         {
             SaveData.eCampaigns campaignID = (SaveData.eCampaigns)i;
             CampaignProgress campaign = Achievements.GetCampaignProgress(campaignID);
