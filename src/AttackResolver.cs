@@ -48,7 +48,7 @@ public abstract class AttackResolver {
 		ActionResult result = new ActionResult( this );
 		
 		// Declare and initialize certain variables required for damage calculation
-		EffectDefinition effectStatusAdd = null;
+		EffectDefinition hitEffect = null;
 		List< StatusEffectInstance > sourceStatusEffectList = null;
 		// The switch uses the character's own type, while later lookups use
 		// GetSourceCharacterType; the two must agree or HeroItem or Enemy is read while null.
@@ -57,11 +57,11 @@ public abstract class AttackResolver {
 			// The valid list is initialized before it is fetched, so the list read next reflects
 			// this action.
 			HeroItem.InitializeStatusEffectValidList();
-			effectStatusAdd = HeroItem.GetEffectStatusAdd();
+			hitEffect = HeroItem.GetHitEffect();
 			sourceStatusEffectList = HeroItem.GetStatusEffectValidList();
 			break;
 		case Character.CharacterType.ENEMY:
-			effectStatusAdd = Enemy.effectType;
+			hitEffect = Enemy.effectType;
 			sourceStatusEffectList = Enemy.statusEffectList;
 			break;
 		}
@@ -73,7 +73,7 @@ public abstract class AttackResolver {
 			// Each HitResult is added before its calculation, so result.resultCharacterList[i]
 			// always pairs with targetCharacterList[i].
 			result.resultCharacterList.Add( new HitResult( targetCharacterList[i] ) );
-			CalculateSingleTarget( sourceCharacter, targetCharacterList[i], result.resultCharacterList[i], effectStatusAdd, sourceStatusEffectList );
+			CalculateSingleTarget( sourceCharacter, targetCharacterList[i], result.resultCharacterList[i], hitEffect, sourceStatusEffectList );
 		}
 		
 		// Apply the results to each target character
@@ -83,7 +83,7 @@ public abstract class AttackResolver {
 	}
 	
 	// Calculate everything needed for the damage calculation only for one character
-	private void CalculateSingleTarget( Character sourceCharacter, Character targetCharacter, HitResult result, EffectDefinition effectStatusAdd, List< StatusEffectInstance > sourceStatusEffectList ) {
+	private void CalculateSingleTarget( Character sourceCharacter, Character targetCharacter, HitResult result, EffectDefinition hitEffect, List< StatusEffectInstance > sourceStatusEffectList ) {
 		// Attribute factor by magic or physical attacks
 		float attributeFactorDamage = 1.0f;
 		
@@ -97,7 +97,7 @@ public abstract class AttackResolver {
 		
 		result.sourceElement = GetSourceElement();
 		result.elementRelations = elementRelations;
-		result.effectType = effectStatusAdd;
+		result.effectType = hitEffect;
 		
 		// Set the enum for the display num depending on if the damage or the recoveryHP is needed
 		// First check if the source is unable to act
@@ -311,20 +311,20 @@ public abstract class AttackResolver {
 	// Get power value of skill
 	protected int CalculateBaseDamage( Character sourceCharacter ) {
 		// Get power value of item
-		int recoveryHP = 0;
+		int basePower = 0;
 		switch( GetSourceCharacterType() ) {
 		case Character.CharacterType.PLAYER:
 			// The cast assumes a player source is a CharacterHero.
-			recoveryHP = HeroItem.GetAttackPower( (CharacterHero)sourceCharacter );
+			basePower = HeroItem.GetAttackPower( (CharacterHero)sourceCharacter );
 			break;
 		case Character.CharacterType.ENEMY:
-			recoveryHP = Enemy.power;
+			basePower = Enemy.power;
 			break;
 		}
 		
 		// Modify with bonus factor
-		recoveryHP = MathUtil.CastToInt( ( 1.0f + sourceCharacter.GetDamageBonusFactor() ) * recoveryHP );
-		return recoveryHP;
+		basePower = MathUtil.CastToInt( ( 1.0f + sourceCharacter.GetDamageBonusFactor() ) * basePower );
+		return basePower;
 	}
 	
 	// Determines what the enemyNumber or damageNumber object is going to display

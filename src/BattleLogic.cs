@@ -191,7 +191,7 @@ public class BattleLogic : ScreenBase {
 		} //end if
 
 		// The restored state is kept aside and the GUI parked in NONE; ResumeCurrentAction later
-		// re-enters it, replaying a saved ACTION through ExecuteCombat with allowunconscious set
+		// re-enters it, replaying a saved ACTION through ExecuteCombat with resumed set
 		// so it is not recorded and saved again.
 		resumeState = CurrentState ();
 		v_BattleGUI.SetState (BattleGUI.BattleState.NONE, true); //neither screen nor music player changes. it already updated in LogScreen.ReadState.
@@ -405,7 +405,7 @@ public class BattleLogic : ScreenBase {
 	} //end PartyConfusedActions
 
 
-	public void UseItem (CharacterHero attacker, ItemActive ia, int indexEnemy) {
+	public void UseItem (CharacterHero attacker, ItemActive ia, int heroIndex) {
 		//party skills
 		List<Character> target = new List<Character> ();
 		if (ia.GetRange () == TargetRange.ENTIREPARTY) {
@@ -414,9 +414,7 @@ public class BattleLogic : ScreenBase {
 				target.Add (h [i]);
 		} //end if
 		else {
-			// For non party-wide items the index selects a hero, not an enemy, despite the
-			// parameter name.
-			target.Add (Heroes [indexEnemy]);
+			target.Add (Heroes [heroIndex]);
 		} //end else
 		this.ExecuteCombat (attacker, target, ia.GetResolver (), false);
 	} //end UseItem
@@ -458,17 +456,17 @@ public class BattleLogic : ScreenBase {
 	/// <summary>Processes the entire combat chance.</summary>
 	/// <param name="attacker">The character who is attacking.</param>
 	/// <param name="defenders">Whoever will be attacked this round.</param>
-	/// <param name="randstatskills">The resolver of the chosen skill.</param>
-	/// <param name="allowunconscious">True when an action restored from a save is resumed.</param>
-	private void ExecuteCombat (Character attacker, List<Character> defenders, AttackResolver randstatskills, bool allowunconscious = false) {
+	/// <param name="resolver">The resolver of the chosen skill.</param>
+	/// <param name="resumed">True when an action restored from a save is resumed.</param>
+	private void ExecuteCombat (Character attacker, List<Character> defenders, AttackResolver resolver, bool resumed = false) {
 		v_BattleGUI.SetState (BattleGUI.BattleState.ACTION, true);
 
 		// A fresh action is recorded and saved before it plays, so a reload during the animation
 		// can replay it.
-		if (!allowunconscious) {
+		if (!resumed) {
 			lastAttacker = attacker;
 			lastDefenders = defenders;
-			lastResolver = randstatskills;
+			lastResolver = resolver;
 			this.SaveProgress ();
 		} //end if
 
@@ -503,7 +501,7 @@ public class BattleLogic : ScreenBase {
 		} else if (confused) {
 			attacker.RemoveStatus (eStatusEffects.Confused);
 			//get new target
-			this.PickConfusedTarget (attacker, ref defenders, ref randstatskills);
+			this.PickConfusedTarget (attacker, ref defenders, ref resolver);
 		}
 		
 		if (stunned) {
@@ -512,15 +510,15 @@ public class BattleLogic : ScreenBase {
 			v_BattleGUI.CommitFormation ();
 		} //end if
 		else {
-			v_Action.PlayAttack (attacker, defenders, randstatskills, confused  );
+			v_Action.PlayAttack (attacker, defenders, resolver, confused  );
 		} //end if
 	} //end ExecuteCombat
 
 
-	private void PickConfusedTarget (Character attacker, ref List<Character> defenders, ref AttackResolver randstatskills ) {
+	private void PickConfusedTarget (Character attacker, ref List<Character> defenders, ref AttackResolver resolver ) {
 		// The chosen action is replaced: a random usable skill, or any skill when none is usable,
 		// with targets picked anew.
-		randstatskills = null;
+		resolver = null;
 		TargetRange channel = TargetRange.TARGETSAMEPARTYRELATIVE;
 		defenders = new List<Character> ();
 		List<Character> playerparty = new List<Character> ();
@@ -544,7 +542,7 @@ public class BattleLogic : ScreenBase {
 				} //end for
 			} //end if
 			ItemActive ia = l.PickRandom ();
-			randstatskills = ia.GetResolver ();
+			resolver = ia.GetResolver ();
 			channel = ia.GetRange ();
 		}//end if
 		else {
@@ -560,7 +558,7 @@ public class BattleLogic : ScreenBase {
 				} //end for
 			} //end if
 			EnemyProfile skill = l.PickRandom ();
-			randstatskills = skill.GetResolver ();
+			resolver = skill.GetResolver ();
 			channel = skill.Range;
 		}//end else
 

@@ -58,7 +58,7 @@ public abstract class ItemActive {
 	public void InitializeStatusEffectValidList() { m_ValidStatus = GetWeapons().FindAll(s => s.IsValid()); }
 	public List<StatusEffectInstance> GetStatusEffectValidList() { return m_ValidStatus; }
 
-	public EffectDefinition GetEffectStatusAdd() {
+	public EffectDefinition GetHitEffect() {
 		if (!IsDefaultAttack()) return new EffectDefinition(EffectCatalog.eEffectTypesImpact.Heal, EffectCatalog.eEffectSounds.Heal);
 		int e = (int)GetCurrentElement();
 		return new EffectDefinition(s_Impacts[e], s_Sounds[e]);
