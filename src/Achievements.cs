@@ -107,7 +107,7 @@ public static class Achievements {
 		Check(AchievementDatabase.eAchievementTypes.DrinkCountSession, a => a.CheckSlotValue(a, null));
 		Check(AchievementDatabase.eAchievementTypes.PotionsUsedCountSession, a => a.CheckLevel(a, run.Heroes.Sum(h => h.PotionsUsed)));
 		Check(AchievementDatabase.eAchievementTypes.RevivesCountSession, a => a.CheckLevel(a, run.Revives));
-		Check(AchievementDatabase.eAchievementTypes.DeathsCountSession, a => a.CheckLevel(a, run.GetTotalTurns()));
+		Check(AchievementDatabase.eAchievementTypes.DeathsCountSession, a => a.CheckLevel(a, run.GetTotalDefeats()));
 	}
 
 	public static void RecordKills(List<Factions.Side> sides) {

@@ -93,7 +93,7 @@ public class BattleGUI : MonoBehaviour {
 		case BattleState.VICTORY:
 			// A victory restored from a save has had its loot already: the room is left at once.
 			if (enter && !resumed) v_Lootscreen.Activate();
-			else if ((resumed || v_Lootscreen.isValid()) && !m_Left) {
+			else if ((resumed || v_Lootscreen.CanLeave()) && !m_Left) {
 				m_Left = true;
 				ElementCalculator.FinishRoom();
 			}

@@ -11,7 +11,7 @@ public class CurrencyRequirement : AchievementData {
 
   public override bool HasRequiredAmount() {
     // Only the current balance counts, so money that has already been spent does not help.
-    if (ElementCalculator.PlayerInventory.GetScore() >= m_nValueTracker) {
+    if (ElementCalculator.PlayerInventory.GetGold() >= m_nValueTracker) {
       return true;
     }
 

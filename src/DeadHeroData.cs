@@ -12,7 +12,7 @@ public struct DeadHeroData {
     public int DamageDealt;
     public int DamageReceived;
     public NameFormatter.eDungeons Dungeon;
-    public Factions.Side Race;
+    public Factions.Side DefeatSide;
     public eStatusEffects StatusEffect;
     public int HealDealt;
     public int Kills;

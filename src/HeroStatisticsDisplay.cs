@@ -9,7 +9,7 @@ public class HeroStatisticsDisplay : MonoBehaviour {
 		v_Name.SetText(HeroClasses.GetHeroClassData(h.HeroClass).Nickname);
 		v_Text.SetText(Graveyard.GetLocalizedText(ET.Graveyard_Hero_Level, h.Level)
 			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_DeathCount, h.DeathCount)
-			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_KilledInBattle) + (h.Race == Factions.Side.None ? "-" : h.Race.ToString())
+			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_KilledInBattle) + (h.DefeatSide == Factions.Side.None ? "-" : h.DefeatSide.ToString())
 			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_DamageDealt, h.DamageDealt)
 			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_DamageReceived, h.DamageReceived)
 			+ "\n" + Graveyard.GetLocalizedText(ET.Graveyard_Hero_HealDealt, h.HealDealt)

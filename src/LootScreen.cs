@@ -62,8 +62,8 @@ public class LootScreen : MonoBehaviour
   private int v_iEXP = 0;
   private int v_iGold = 0;
   private List<Item> v_Items = null;
-  private bool v_bIsValid = false;
-  private bool m_bSkipingLoot = false;
+  private bool v_bIsOnScreen = false;
+  private bool m_bCanLeave = false;
   private bool v_bPotions = false;
   #endregion
 
@@ -90,11 +90,11 @@ public class LootScreen : MonoBehaviour
 
   #region Screen / Buttons Sequence
   /// <summary>
-  /// Despite the name, this reports whether the player may leave the screen: it turns true on a
+  /// Whether the player may leave the screen: it turns true on a
   /// skip request or when the sequence ends.
   /// </summary>
-  public bool isValid() { return m_bSkipingLoot; }
-  public bool IsOnScreen() { return v_bIsValid; }
+  public bool CanLeave() { return m_bCanLeave; }
+  public bool IsOnScreen() { return v_bIsOnScreen; }
 
   public void Init( CharacterHero[] heroes )
   {
@@ -105,8 +105,8 @@ public class LootScreen : MonoBehaviour
     v_TextImages[ 0 ].SetSprite( "LootScreen_Top_" + ScreenBase.GetLanguageSuffix() );
     v_TextImages[ 1 ].SetSprite( "LootScreen_Bottom_" + ScreenBase.GetLanguageSuffix() );
     // Default Phase
-    v_bIsValid = false;
-    m_bSkipingLoot = false;
+    v_bIsOnScreen = false;
+    m_bCanLeave = false;
     v_Phase = LootState.Intro;
 
     // Init Timer
@@ -131,11 +131,11 @@ public class LootScreen : MonoBehaviour
     v_TextmeshEXP.SetText( "+ 0" );
     v_TextmeshGold.SetText( "+ 0" );
     v_TextmeshItemName.SetText( string.Empty );
-    v_bIsValid = true;
+    v_bIsOnScreen = true;
   }
   private void Update()
   {
-    if( !v_bIsValid ) { return; }
+    if( !v_bIsOnScreen ) { return; }
     switch( v_Phase )
     {
       case LootState.Intro:
@@ -277,7 +277,7 @@ public class LootScreen : MonoBehaviour
           if( v_bLootIsAvailable )
           {
             v_Phase = LootState.Finished;
-            m_bSkipingLoot = true;
+            m_bCanLeave = true;
           }
           else
           {
@@ -308,8 +308,8 @@ public class LootScreen : MonoBehaviour
         transform.SmartPosition(MathUtil.SmoothLerp( SCREEN_LOC_OUT , SCREEN_LOC_OFF , v_TimerPhaseDuration.GetTimePerc() ));
         if( v_TimerPhaseDuration.IsExpired() )
         {
-          v_bIsValid = false;
-          m_bSkipingLoot = true;
+          v_bIsOnScreen = false;
+          m_bCanLeave = true;
           // The phase is reset to CountingStats rather than Intro, so a later Activate without a
           // new Init starts counting at once instead of sliding in.
           v_Phase = LootState.CountingStats;
@@ -379,13 +379,13 @@ public class LootScreen : MonoBehaviour
   }
   public void EventSkipLoot()
   {
-    if( v_bIsValid  && !m_bSkipingLoot )
+    if( v_bIsOnScreen  && !m_bCanLeave )
     {
       if ( v_bLootIsAvailable )
       {
         // For fight loot a skip only raises the flag; the phases keep running and the caller
         // decides when to leave.
-        m_bSkipingLoot = true;
+        m_bCanLeave = true;
       }
       else if ( v_Phase > LootState.CountingStats 
            && v_Phase < LootState.Fading )

@@ -31,7 +31,7 @@ public class QuestReport {
 			d.DeathCount = h.Defeats;
 			d.DamageDealt = h.DamageDealt;
 			d.DamageReceived = h.DamageTaken;
-			d.Race = h.LastDefeatSide;
+			d.DefeatSide = h.LastDefeatSide;
 			d.StatusEffect = h.LastDefeatCause;
 			d.HealDealt = h.HealingDone;
 			d.Kills = h.Kills;
@@ -41,7 +41,7 @@ public class QuestReport {
 		Stats.AddRange(new int[] { save.GetBonusScore(), save.NormalCount + save.UniqueCount, save.UniqueCount, turns.Count, turns.Sum(), turns.DefaultIfEmpty().Min(), turns.DefaultIfEmpty().Max() });
 		AddFavorite(save.ItemTallies, false);
 		AddFavorite(save.ItemTallies, true);
-		Stats.AddRange(new int[] { save.StatusTallies.Counts.Sum(), save.EnemyStatusTallies.Counts.Sum(), save.Revives, save.Heroes.Sum(h => h.PotionsUsed), save.GetTotalCounters(), save.Draws, save.Flees, save.Captures });
+		Stats.AddRange(new int[] { save.StatusTallies.Counts.Sum(), save.EnemyStatusTallies.Counts.Sum(), save.Revives, save.Heroes.Sum(h => h.PotionsUsed), save.GetTotalCounters(), save.TreasuresSucceeded, save.TreasuresFailed, save.TreasuresDestroyed });
 	}
 
 	public QuestReport(DataReader r) {
@@ -59,7 +59,7 @@ public class QuestReport {
 			d.DamageDealt = v[3];
 			d.DamageReceived = v[4];
 			d.Dungeon = (NameFormatter.eDungeons)v[5];
-			d.Race = (Factions.Side)v[6];
+			d.DefeatSide = (Factions.Side)v[6];
 			d.StatusEffect = (eStatusEffects)v[7];
 			d.HealDealt = v[8];
 			d.Kills = v[9];
@@ -79,7 +79,7 @@ public class QuestReport {
 		w.WriteIntList(m_NPCsKilled.ConvertAll(n => (int)n));
 		w.Write(Heroes.Count);
 		foreach (DeadHeroData d in Heroes)
-			w.WriteIntList(new List<int> { (int)d.HeroClass, d.Level, d.DeathCount, d.DamageDealt, d.DamageReceived, (int)d.Dungeon, (int)d.Race, (int)d.StatusEffect, d.HealDealt, d.Kills, d.SkillsUsed, d.TurnsTotal, d.Revives });
+			w.WriteIntList(new List<int> { (int)d.HeroClass, d.Level, d.DeathCount, d.DamageDealt, d.DamageReceived, (int)d.Dungeon, (int)d.DefeatSide, (int)d.StatusEffect, d.HealDealt, d.Kills, d.SkillsUsed, d.TurnsTotal, d.Revives });
 		w.WriteIntList(Stats);
 	}
 

@@ -553,7 +553,7 @@ public class RoomTreasure : ScreenBase
 			}
 			break;
 		case RoomState.Reward:
-			if(v_Lootscreen.isValid())
+			if(v_Lootscreen.CanLeave())
 			{
 				WriteStatistics();
 			}
@@ -988,16 +988,16 @@ public class RoomTreasure : ScreenBase
 	private void WriteStatistics()
 	{
 		// Write Statistics
-		ElementCalculator.PlayerInventory.Flees += failedAttempts;
+		ElementCalculator.PlayerInventory.TreasuresFailed += failedAttempts;
 		// Failed attempts and the room outcome go to the inventory's statistics counters before
 		// the room finishes.
 		switch(outcome)
 		{
 		case eTreasureRoomOutcomes.Succeeded:
-			ElementCalculator.PlayerInventory.Draws += 1;
+			ElementCalculator.PlayerInventory.TreasuresSucceeded += 1;
 			break;
 		case eTreasureRoomOutcomes.Destroyed:
-			ElementCalculator.PlayerInventory.Captures += 1;
+			ElementCalculator.PlayerInventory.TreasuresDestroyed += 1;
 			break;
 		case eTreasureRoomOutcomes.Ignored:
 			ElementCalculator.PlayerInventory.Revives += 1;

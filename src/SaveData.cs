@@ -6,7 +6,7 @@ public class SaveData
 {
   public List<HeroStats> Heroes;
   public List<InventoryItem> Items;
-  int score;
+  int gold;
   SessionInfo session;
   public DifficultyLevel Difficulty;
   public List<TreasureTable.eTreasureTypes> OpenedTreasures;
@@ -30,9 +30,9 @@ public class SaveData
   public TallyBook EnemyStatusTallies;
   public int Wins;
   public int Losses;
-  public int Draws;
-  public int Flees;
-  public int Captures;
+  public int TreasuresSucceeded;
+  public int TreasuresFailed;
+  public int TreasuresDestroyed;
   public int Revives;
   public List<int> Counters;
   // Loot counts (stored with the tallies) and shop stock (not stored) of this session.
@@ -67,7 +67,7 @@ public class SaveData
     this.Campaign = eCampaigns.COUNT;
     this.Heroes = new List<HeroStats>();
     this.Items = new List<InventoryItem>();
-    this.score = GameBalance.MaxCapacity;
+    this.gold = GameBalance.MaxCapacity;
     this.Quests = new List<Objective>();
     this.session = null;
     this.Difficulty = DifficultyLevel.COUNT;
@@ -91,9 +91,9 @@ public class SaveData
     this.EnemyStatusTallies = new TallyBook();
     this.Wins = 0;
     this.Losses = 0;
-    this.Draws = 0;
-    this.Flees = 0;
-    this.Captures = 0;
+    this.TreasuresSucceeded = 0;
+    this.TreasuresFailed = 0;
+    this.TreasuresDestroyed = 0;
     this.Revives = 0;
     this.Counters = new List<
       int>() {
@@ -151,7 +151,7 @@ public class SaveData
   /// </summary>
   public void SaveGame(BattleWriter writer)
   {
-    writer.Write(this.score);
+    writer.Write(this.gold);
 
     for (int i = 0; i < this.Heroes.Count; i++) {
       this.Heroes[i].SaveGame(writer);
@@ -218,9 +218,9 @@ public class SaveData
 
     writer.Write(this.Wins);
     writer.Write(this.Losses);
-    writer.Write(this.Draws);
-    writer.Write(this.Flees);
-    writer.Write(this.Captures);
+    writer.Write(this.TreasuresSucceeded);
+    writer.Write(this.TreasuresFailed);
+    writer.Write(this.TreasuresDestroyed);
     writer.Write(this.Revives);
     writer.WriteIntList(this.Counters);
   }
@@ -232,7 +232,7 @@ public class SaveData
   /// </summary>
   public void LoadGame(DataReader reader)
   {
-    this.score = reader.ReadInt();
+    this.gold = reader.ReadInt();
 
     for (int i = 0; i < this.Heroes.Count; i++) {
       this.Heroes[i].LoadGame(reader);
@@ -306,9 +306,9 @@ public class SaveData
 
     reader.ReadInt(ref Wins);
     reader.ReadInt(ref Losses);
-    reader.ReadInt(ref Draws);
-    reader.ReadInt(ref Flees);
-    reader.ReadInt(ref Captures);
+    reader.ReadInt(ref TreasuresSucceeded);
+    reader.ReadInt(ref TreasuresFailed);
+    reader.ReadInt(ref TreasuresDestroyed);
     reader.ReadInt(ref Revives);
     // Replaces the counter list with whatever was saved, so its length follows the save rather
     // than the four entries made by the constructor.
@@ -359,9 +359,9 @@ public class SaveData
     this.session = value;
   }
 
-  public int GetScore()
+  public int GetGold()
   {
-    return this.score;
+    return this.gold;
   }
 
   public int GetBonusScore()
@@ -391,10 +391,7 @@ public class SaveData
     return 0;
   }
 
-  /// <summary>
-  /// Despite the name, this adds up hero defeats, not turns.
-  /// </summary>
-  public int GetTotalTurns()
+  public int GetTotalDefeats()
   {
     int total = 0;
     foreach (HeroStats hero in this.Heroes) {
@@ -430,13 +427,13 @@ public class SaveData
   }
 
   /// <summary>
-  /// The bonus score grows together with the score unless skipBonus is set; for example,
-  /// IncreaseGold(50, true) raises only the score.
+  /// The bonus score grows together with the gold unless skipBonus is set; for example,
+  /// IncreaseGold(50, true) raises only the gold.
   /// </summary>
   public void IncreaseGold(int amount, bool skipBonus = false)
   {
     amount = MathUtil.ClampNonNegative(amount);
-    this.score += amount;
+    this.gold += amount;
     if (!skipBonus) {
       this.bonusScore += amount;
     }
@@ -444,13 +441,13 @@ public class SaveData
   }
 
   /// <summary>
-  /// The score never goes below zero: removing 80 from 50 leaves 0. The bonus score is not reduced.
+  /// The gold never goes below zero: removing 80 from 50 leaves 0. The bonus score is not reduced.
   /// </summary>
-  public void RemoveScore(int amount)
+  public void RemoveGold(int amount)
   {
     amount = MathUtil.ClampNonNegative(amount);
-    this.score -= amount;
-    MathUtil.ClampNonNegative(ref score);
+    this.gold -= amount;
+    MathUtil.ClampNonNegative(ref gold);
   }
 
   /// <summary>

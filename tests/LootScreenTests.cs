@@ -20,7 +20,7 @@ public class LootScreenTests {
 		World.Start();
 		SaveData run = World.NewRun();
 		run.Items.Add(new ItemPotion(ItemPotion.PotionKind.Small, 0));
-		int gold = run.GetScore(), bag = run.Items.Count;
+		int gold = run.GetGold(), bag = run.Items.Count;
 		LootScreen screen = Screen(run);
 		DropTable drops = new DropTable();
 		drops.groups.Add(1);
@@ -28,12 +28,12 @@ public class LootScreenTests {
 		screen.CreateLoot(LootScreen.LootType.Normal, drops);
 		int dropped = Engine.Objects.Count(o => o.GetComponent<Item>() && o.transform.parent == screen.transform);
 		screen.Activate();
-		for (int n = 0; n < 1800 && !screen.isValid(); n++) Engine.Frame(1f / 30);
+		for (int n = 0; n < 1800 && !screen.CanLeave(); n++) Engine.Frame(1f / 30);
 
-		Assert.True(screen.isValid() && screen.IsOnScreen() && screen.gameObject.activeSelf);
+		Assert.True(screen.CanLeave() && screen.IsOnScreen() && screen.gameObject.activeSelf);
 		Assert.Equal(Counted(screen.v_TextmeshEXP), run.Heroes[0].Experience);
 		Assert.True(Counted(screen.v_TextmeshGold) > 0);
-		Assert.Equal(gold + Counted(screen.v_TextmeshGold), run.GetScore());
+		Assert.Equal(gold + Counted(screen.v_TextmeshGold), run.GetGold());
 		Assert.Equal(bag + dropped, run.Items.Count);
 		Assert.Equal(int.Parse(screen.v_Textmeshs_Potions[0].text), run.Items.OfType<ItemPotion>().Single().Count);
 		Assert.Equal(new[] { 220f, 160f, 100f }, Engine.Objects.Where(o => o.name.StartsWith("Hero_")).Select(o => o.transform.position.x));
@@ -43,7 +43,7 @@ public class LootScreenTests {
 	public void ShopLootCreditsOnlyItemsAndASkipFadesItOutEarly() {
 		World.Start();
 		SaveData run = World.NewRun();
-		int gold = run.GetScore(), bag = run.Items.Count;
+		int gold = run.GetGold(), bag = run.Items.Count;
 		LootScreen screen = Screen(run);
 
 		Assert.False(screen.CreateLootDungeonChest(new EncounterData()));
@@ -54,10 +54,10 @@ public class LootScreenTests {
 		screen.EventSkipLoot();
 		Engine.Run(1.7f);
 
-		Assert.True(screen.isValid());
+		Assert.True(screen.CanLeave());
 		Assert.False(screen.IsOnScreen() || screen.gameObject.activeSelf);
 		Assert.Equal(bag + 2, run.Items.Count);
-		Assert.Equal(gold, run.GetScore());
+		Assert.Equal(gold, run.GetGold());
 		Assert.Equal(0, run.Heroes[0].Experience);
 	}
 

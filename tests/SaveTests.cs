@@ -53,7 +53,7 @@ public class SaveTests {
 		GameSettings.GetGraveyard(ref graves);
 
 		Assert.Equal(saved, Text(back));
-		Assert.Equal(run.GetScore(), back.GetScore());
+		Assert.Equal(run.GetGold(), back.GetGold());
 		Assert.Equal(1000, back.Heroes[0].Health);
 		Assert.Equal(ActiveItemCatalog.eItemActiveClasses.Weapon_Sword, back.Heroes[0].EquippedActives[0].ItemClass);
 		Assert.Equal(2, back.GetPotionCount(ItemPotion.PotionKind.Large));

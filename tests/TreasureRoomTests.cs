@@ -22,12 +22,12 @@ public class TreasureRoomTests {
 	}
 
 	[Fact]
-	public void ASuccessfulTryEndsInTheLootThenFinishesTheRoomCountingDrawsOnce() {
+	public void ASuccessfulTryEndsInTheLootThenFinishesTheRoomCountingTheSuccessOnce() {
 		World.Start();
 		SaveData run = Run(TreasureTable.eTreasureTypes.STR);
 		RoomTreasure room = Room();
 		FramesUntil(() => room.v_Container_Decision.activeSelf);
-		int gold = run.GetScore(), fails = 0;
+		int gold = run.GetGold(), fails = 0;
 		while (!room.v_Lootscreen.IsOnScreen()) {
 			Assert.True(fails < 40);
 			room.EventSelectHero1();
@@ -43,9 +43,9 @@ public class TreasureRoomTests {
 		Engine.Run(2f);
 
 		Assert.Equal((int)eScenes.eSceneOverland, Application.RequestedLevel);
-		Assert.Equal(1, run.Draws);
-		Assert.Equal(fails, run.Flees);
-		Assert.True(run.GetScore() > gold && run.Heroes[2].Experience > 0);
+		Assert.Equal(1, run.TreasuresSucceeded);
+		Assert.Equal(fails, run.TreasuresFailed);
+		Assert.True(run.GetGold() > gold && run.Heroes[2].Experience > 0);
 		Assert.Empty(run.OpenedTreasures);
 	}
 
@@ -66,7 +66,7 @@ public class TreasureRoomTests {
 		FramesUntil(() => Application.RequestedLevel >= 0);
 
 		Assert.Equal((int)eScenes.eSceneOverland, Application.RequestedLevel);
-		Assert.Equal(1, run.Captures);
+		Assert.Equal(1, run.TreasuresDestroyed);
 		Assert.Equal(0, run.Heroes[2].Experience);
 	}
 
@@ -104,7 +104,7 @@ public class TreasureRoomTests {
 
 		Assert.Equal((int)eScenes.eSceneOverland, Application.RequestedLevel);
 		Assert.Equal(1, run.Revives);
-		Assert.Equal(0, run.Draws + run.Captures + run.Flees);
+		Assert.Equal(0, run.TreasuresSucceeded + run.TreasuresDestroyed + run.TreasuresFailed);
 		Assert.Equal(new[] { 360f, 335f, 310f }, Array.ConvertAll(ScreenBase.Heroes, h => h.transform.position.x));
 	}
 
