@@ -4,7 +4,7 @@ using UnityEngine;
 public class DeathAnimation : MonoBehaviour
 {
 	private const float c_SpeedDesolve = 0.0024414062f;
-	private const float c_SpeedDesolve_Fast = 0.0048828125f;
+	private const float c_SpeedDesolve_Hero = 0.0048828125f;
 	private const float c_SpeedDesolve_Boss = 0.0036621094f;
 
 	private const float c_defEarlyDeathTime = 2.5f;
@@ -59,7 +59,7 @@ public class DeathAnimation : MonoBehaviour
 	private float m_TimeToNextPositionChange;
 	private Texture2D m_texTargetAlt;
 	private List<rPixel> m_listAllPixels;
-	private int m_iPixelsSetInThisFrame;
+	private int m_iPixelsSet;
 	private float m_SpeedDesolve;
 	private EffectPlayer m_BossExplosion;
 
@@ -163,7 +163,7 @@ public class DeathAnimation : MonoBehaviour
 		switch(m_DeadType)
 		{
 			case DeathMode.HeroDeath:
-				m_SpeedDesolve = c_SpeedDesolve_Fast;
+				m_SpeedDesolve = c_SpeedDesolve_Hero;
 				m_HeroState = DeathPhase.Waiting;
 				m_DyingHero = (CharacterHero)m_DyingSprite;
 				((CharacterHero)m_DyingSprite).v_SpeechBubble.Show(HeroClasses.eHeroTexts.BattleDeath, 0.0f, c_defEarlyDeathEndScreenTime);
@@ -458,7 +458,7 @@ public class DeathAnimation : MonoBehaviour
 		
 		// Leftover time carries over, so a long frame sets several pixels at once and a short one
 		// may set none. The full 1024-pixel pass takes 1024 × m_SpeedDesolve seconds: 2.5 s for
-		// c_SpeedDesolve, 3.75 s for the boss speed and 5 s for the "fast" speed.
+		// c_SpeedDesolve, 3.75 s for the boss speed and 5 s for the hero speed.
 		while(m_TimeToNextPositionChange >= m_SpeedDesolve)
 		{
 			// The default colour is fully transparent, used by generic and hero deaths and by the
@@ -486,16 +486,16 @@ public class DeathAnimation : MonoBehaviour
 			m_TimeToNextPositionChange -= m_SpeedDesolve;
 			
 			// Get texture
-			m_texTargetAlt.SetPixel(m_listAllPixels[m_iPixelsSetInThisFrame].x, m_listAllPixels[m_iPixelsSetInThisFrame].y, v_Color);
+			m_texTargetAlt.SetPixel(m_listAllPixels[m_iPixelsSet].x, m_listAllPixels[m_iPixelsSet].y, v_Color);
 			// Apply uploads the texture to the GPU after each pixel, so the shader sees the change
 			// in the same frame.
 			m_texTargetAlt.Apply(false, false);
 			
 			//Next pixel to set
-			m_iPixelsSetInThisFrame++;
+			m_iPixelsSet++;
 			
 			// Had set every pixel? Then I'm done ;)
-			if(m_iPixelsSetInThisFrame == c_texPixelCount)
+			if(m_iPixelsSet == c_texPixelCount)
 			{
 				return true;
 			}
@@ -525,7 +525,7 @@ public class DeathAnimation : MonoBehaviour
 		}
 
 		m_TimeToNextPositionChange = 0.0f;
-		m_iPixelsSetInThisFrame = 0;
+		m_iPixelsSet = 0;
 		
 		for(int x = 0; x < c_texSize; x++)
 		{
@@ -570,7 +570,7 @@ public class DeathAnimation : MonoBehaviour
 	{
 		// This is the eased fraction of pixels already dissolved (0..1) and drives the soul and
 		// ray animations.
-		return MathUtil.Ease(m_iPixelsSetInThisFrame / (float)c_texPixelCount);
+		return MathUtil.Ease(m_iPixelsSet / (float)c_texPixelCount);
 	}
 
 	//- - - - - - - - - - - - - - - - - - - - - - - - - -
