@@ -476,7 +476,7 @@ public class LootScreen : MonoBehaviour
     {
       if( level == LootType.Normal )
       {
-        iPotions[ i ] = RandomSource.RollPercentChance( GameBalance.FirstSlotIndices[ i ] , GameBalance.SecondSlotIndices[ i ] );
+        iPotions[ i ] = RandomSource.RollBetween( GameBalance.FirstSlotIndices[ i ] , GameBalance.SecondSlotIndices[ i ] );
       }
       else
       {

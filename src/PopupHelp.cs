@@ -53,8 +53,8 @@ public class PopupHelp : Popup
 		}
 		for (int j = 0; j < list.Count; j++)
 		{
-			eStatusEffects eStatusEffects = list[j];
-			if (eStatusEffects == eStatusEffects.COUNT)
+			eStatusEffects statusEffect = list[j];
+			if (statusEffect == eStatusEffects.COUNT)
 			{
 				v_TextMesh_StatusEffects_Ticks.text += "\n";
 				v_TextMesh_StatusEffects_StatusIcons.text += "\n";
@@ -62,7 +62,7 @@ public class PopupHelp : Popup
 				v_TextMesh_StatusEffects_Texts.text += "\n";
 				continue;
 			}
-			StatusEffectInfo statusEffectInfo = StatusEffectLookup.GetInfo(eStatusEffects);
+			StatusEffectInfo statusEffectInfo = StatusEffectLookup.GetInfo(statusEffect);
 			int ticks = statusEffectInfo.Ticks;
 			// Effects with zero or negative ticks get no duration text, but the newline below
 			// still goes out so the columns stay aligned.
@@ -71,7 +71,7 @@ public class PopupHelp : Popup
 				v_TextMesh_StatusEffects_Ticks.text = v_TextMesh_StatusEffects_Ticks.text + StatusEffectFormatter.TickIcon() + "|" + ticks;
 			}
 			v_TextMesh_StatusEffects_Ticks.text += "\n";
-			v_TextMesh_StatusEffects_StatusIcons.text = v_TextMesh_StatusEffects_StatusIcons.text + StatusEffectFormatter.Icon(eStatusEffects) + "\n";
+			v_TextMesh_StatusEffects_StatusIcons.text = v_TextMesh_StatusEffects_StatusIcons.text + StatusEffectFormatter.Icon(statusEffect) + "\n";
 			v_TextMesh_StatusEffects_StatusNames.text = v_TextMesh_StatusEffects_StatusNames.text + statusEffectInfo.DisplayName + "\n";
 			v_TextMesh_StatusEffects_Texts.text = v_TextMesh_StatusEffects_Texts.text + ":|" + statusEffectInfo.Description + "\n";
 		}

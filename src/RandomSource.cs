@@ -15,7 +15,7 @@ public static class RandomSource {
 
 	public static bool RollChance(int percent) { return Chance(percent / 100f); }
 
-	public static int RollPercentChance(int min, int max) { return s_Random.Next(min, max + 1); }
+	public static int RollBetween(int min, int max) { return s_Random.Next(min, max + 1); }
 
 	public static float RandomAround(float center, float variance) { return Range(center - variance, center + variance); }
 

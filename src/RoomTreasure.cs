@@ -183,8 +183,8 @@ public class RoomTreasure : ScreenBase
 		
 		// A resume reader means a saved game is being continued. The state is restored before the
 		// texts are built, because they need the treasure and difficulty.
-		bool bCameFromBattle = (saveReader != null);
-		if(bCameFromBattle)
+		bool bResumed = (saveReader != null);
+		if(bResumed)
 		{
 			RestoreState(saveReader);
 		}
@@ -249,7 +249,7 @@ public class RoomTreasure : ScreenBase
 		
 		// A resumed room waits ResumeDelay in Deciding and does not save again. A fresh room
 		// starts the walk and saves after setup.
-		if(bCameFromBattle)
+		if(bResumed)
 		{
 			stateTimer.Change(ScreenBase.ResumeDelay, 0f);
 			v_Textmesh_Obstacle.SetText(GetText(ET.MessageBattleResume));
@@ -279,7 +279,7 @@ public class RoomTreasure : ScreenBase
 	/// <summary>
 	/// Reads in exactly the order WriteState writes: heroes, treasure type and variant, difficulty,
 	/// outcome, failed attempts, state, then the choice data. The room is left in Deciding so
-	/// UpdateRoom can resume the saved state once the resume delay runs out.
+	/// UpdateScreen can resume the saved state once the resume delay runs out.
 	/// </summary>
 	private void RestoreState(DataReader reader)
 	{
@@ -871,7 +871,7 @@ public class RoomTreasure : ScreenBase
 			v_HeroAttributes[i].SetText(requiredAttribute.ToString() + ": " + Heroes[i].GetAttribute(requiredAttribute).ToString());
 		}
 		
-		// While Deciding, the obstacle text keeps the resume message set in SetupRoom.
+		// While Deciding, the obstacle text keeps the resume message set in InitializeScreen.
 		if(currentState != RoomState.Deciding)
 		{
 			v_Textmesh_Obstacle.SetText(treasure.Description);

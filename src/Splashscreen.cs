@@ -7,7 +7,7 @@ public class Splashscreen : MonoBehaviour
 	private enum SplashState { FadeIn, Hold, LanguageSelect, ResolutionSelect, LoadMenu };
 	private	SplashState e_State;
 	
-	private	bool b_AvoidRecursion;
+	private	bool b_FirstStart;
 	
 	public	bool	X_SYSTEM_ID_1584;		//	do not delete!
 	
@@ -25,7 +25,7 @@ public class Splashscreen : MonoBehaviour
 	private	Container			ms_ContainerToShow;
 	private	readonly float		fc_TimeFading		= 0.3f;
 	private	readonly float		fc_TimeShowLogo		= 2.0f;
-	private	bool				b_Fullscreen;
+	private	bool				b_ResolutionChosen;
 
 	/// <summary>
 	/// Static, so it survives scene reloads and SceneInitializer.Initialize runs once per process
@@ -50,7 +50,7 @@ public class Splashscreen : MonoBehaviour
 		
 		// No saved settings means first start, so after the hold the language panel is shown
 		// instead of going straight to the title menu.
-		b_AvoidRecursion = !GameSettings.HasSavedData();
+		b_FirstStart = !GameSettings.HasSavedData();
 		if ( !sb_FirstSplashscreen )
 		{
 			SceneInitializer.Initialize();
@@ -116,7 +116,7 @@ public class Splashscreen : MonoBehaviour
 			{
 				if ( s_Timer.IsExpired() )
 				{
-					if ( b_AvoidRecursion )
+					if ( b_FirstStart )
 					{
 						e_State	= SplashState.LanguageSelect;
 						v_OptionsLanguage.Show();
@@ -131,7 +131,7 @@ public class Splashscreen : MonoBehaviour
 					}
 					else
 					{	
-						OpenResolutionPanel();
+						StartLoadingMenu();
 					}
 				}
 				break;
@@ -154,14 +154,13 @@ public class Splashscreen : MonoBehaviour
 			
 			case SplashState.ResolutionSelect:
 			{
-				if ( b_Fullscreen != ms_ContainerToShow.Checkbox( 0 ).isON() )
+				if ( b_ResolutionChosen != ms_ContainerToShow.Checkbox( 0 ).isON() )
 				{
-					ms_ContainerToShow.Checkbox( 0 ).Set( b_Fullscreen, true );
+					ms_ContainerToShow.Checkbox( 0 ).Set( b_ResolutionChosen, true );
 				}
-				// b_Fullscreen only records that an option was chosen; which option is read from
-				// tk2dCamera.pOptionsResolutionFullscreen.
-				ScreenBase.Blink( ms_ContainerToShow.Sprite( 1 ), b_Fullscreen && tk2dCamera.pOptionsResolutionFullscreen );
-				ScreenBase.Blink( ms_ContainerToShow.Sprite( 2 ), b_Fullscreen && !tk2dCamera.pOptionsResolutionFullscreen );
+				// Which option was chosen is read from tk2dCamera.pOptionsResolutionFullscreen.
+				ScreenBase.Blink( ms_ContainerToShow.Sprite( 1 ), b_ResolutionChosen && tk2dCamera.pOptionsResolutionFullscreen );
+				ScreenBase.Blink( ms_ContainerToShow.Sprite( 2 ), b_ResolutionChosen && !tk2dCamera.pOptionsResolutionFullscreen );
 				break;
 			}
 			
@@ -184,10 +183,9 @@ public class Splashscreen : MonoBehaviour
 	
 
 	/// <summary>
-	/// Despite the name, this only hides the frame and starts the 0.1 s wait before the title menu
-	/// loads.
+	/// Hides the frame and starts the 0.1 s wait before the title menu loads.
 	/// </summary>
-	private void OpenResolutionPanel()
+	private void StartLoadingMenu()
 	{
 		//	disable frame!
 		v_Frame.Hide();
@@ -252,17 +250,17 @@ public class Splashscreen : MonoBehaviour
 				ms_ContainerToShow.PositionScreen( 160.0f, 120.0f );
 				ms_ContainerToShow.Checkbox( 0 ).Set( false, true );
 				
-				b_Fullscreen = false;
+				b_ResolutionChosen = false;
 				ScreenBase.UpdateBlinkTimers();
 			}
 			else
 			{
-				OpenResolutionPanel();
+				StartLoadingMenu();
 			}
 		}
 		else
 		{
-			OpenResolutionPanel();
+			StartLoadingMenu();
 		}
 	}
 	
@@ -271,16 +269,14 @@ public class Splashscreen : MonoBehaviour
 	{
 		tk2dCamera.pOptionsResolutionFullscreen	= true;
 		tk2dCamera.inst.UpdateCameraMatrix();
-		b_Fullscreen	= true;
+		b_ResolutionChosen	= true;
 	}
 	
 	public void EventCheckboxPixelPerfect()
 	{
 		tk2dCamera.pOptionsResolutionFullscreen	= false;
 		tk2dCamera.inst.UpdateCameraMatrix();
-		// Sets true here too, because it marks that a choice was made, not that fullscreen was
-		// chosen.
-		b_Fullscreen	= true;
+		b_ResolutionChosen	= true;
 	}
 	
 	
@@ -291,7 +287,7 @@ public class Splashscreen : MonoBehaviour
 		GameSettings.Save();
 		
 		ms_ContainerToShow.Hide();
-		OpenResolutionPanel();
+		StartLoadingMenu();
 	}
 
 	
