@@ -84,7 +84,7 @@ public static class ElementCalculator {
 		skill.power = MathUtil.RoundToInt(100f * GameBalance.Damage * strength);
 		skill.damageType = type;
 		skill.currentElement = data.Element;
-		skill.statusEffectList.Add(new StatusEffectInstance(ItemActive.s_Statuses[(int)data.Element], GameBalance.GetCritChance()));
+		skill.statusEffectList.Add(new StatusEffectInstance(ItemActive.s_Statuses[(int)data.Element], GameBalance.GetStatusApplyChance()));
 		skill.Range = range;
 		skill.cooldown = cooldown;
 		return skill;

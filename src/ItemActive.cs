@@ -29,7 +29,7 @@ public abstract class ItemActive {
 		ItemActive a = record.Active != null && ActiveItemCatalog.GetActiveType(record.Active.ItemClass) == eItemActiveTypes.Skill ? new ItemActiveSkill() : new ItemActiveWeapon();
 		a.m_Item = record.Active;
 		a.m_Potion = record.Potion;
-		a.ea2ba123de63c467395b3c81a6740b362 = new StatusEffectInstance(s_Statuses[(int)a.GetCurrentElement()], GameBalance.GetCritChance());
+		a.ea2ba123de63c467395b3c81a6740b362 = new StatusEffectInstance(s_Statuses[(int)a.GetCurrentElement()], GameBalance.GetStatusApplyChance());
 		a.cf608558062474808ae9e16621e35115e = a;
 		d180483fe3db741b99456cc9acb508b7b = a;
 		a.Initialize();

@@ -408,7 +408,7 @@ public class LootScreen : MonoBehaviour
   {
     v_bLootIsAvailable = true;
 
-    v_iEXP = GameBalance.RollDamage();
+    v_iEXP = GameBalance.RollExperience();
     switch( level )
     {
       // Boss fights give 110 % and elite fights 30 % of the rolled EXP; for a roll of 100 that is
@@ -440,8 +440,8 @@ public class LootScreen : MonoBehaviour
       }
       break;
       // Boss and elite gold is a spread of plus or minus 10 % around a base value.
-      case LootType.Boss: { v_iGold = RandomSource.Spread( GameBalance.SpawnLimit , 0.1f ); } break;
-      case LootType.Elite: { v_iGold = RandomSource.Spread( GameBalance.MaxItemSlots , 0.1f ); } break;
+      case LootType.Boss: { v_iGold = RandomSource.Spread( GameBalance.BossGold , 0.1f ); } break;
+      case LootType.Elite: { v_iGold = RandomSource.Spread( GameBalance.EliteGold , 0.1f ); } break;
     }
     // Every gold result, whatever the fight type, is then scaled by GameBalance.GetHealth().
     v_iGold = MathUtil.RoundToInt( GameBalance.GetHealth() * v_iGold );
@@ -476,7 +476,7 @@ public class LootScreen : MonoBehaviour
     {
       if( level == LootType.Normal )
       {
-        iPotions[ i ] = RandomSource.RollBetween( GameBalance.FirstSlotIndices[ i ] , GameBalance.SecondSlotIndices[ i ] );
+        iPotions[ i ] = RandomSource.RollBetween( GameBalance.PotionCountMin[ i ] , GameBalance.PotionCountMax[ i ] );
       }
       else
       {
@@ -503,10 +503,10 @@ public class LootScreen : MonoBehaviour
   {
     v_bLootIsAvailable = false;
     v_bPotions = false;
-    v_iEXP = MathUtil.RoundToInt( loot.multiplierExp * GameBalance.RollDamage() );
+    v_iEXP = MathUtil.RoundToInt( loot.multiplierExp * GameBalance.RollExperience() );
     ElementCalculator.PlayerInventory.IncreaseEXP( v_iEXP );
-    // Chest gold has no random part: multiplier times GetHealth() times TimeLimit, rounded.
-    v_iGold = MathUtil.RoundToInt( loot.multiplierGold * GameBalance.GetHealth() * GameBalance.TimeLimit );
+    // Chest gold has no random part: multiplier times GetHealth() times ChestGold, rounded.
+    v_iGold = MathUtil.RoundToInt( loot.multiplierGold * GameBalance.GetHealth() * GameBalance.ChestGold );
     ElementCalculator.PlayerInventory.IncreaseGold( v_iGold , false );
     v_Items = new List<Item>();
     foreach( ItemEntry entry in loot.items )

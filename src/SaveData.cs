@@ -67,7 +67,7 @@ public class SaveData
     this.Campaign = eCampaigns.COUNT;
     this.Heroes = new List<HeroStats>();
     this.Items = new List<InventoryItem>();
-    this.gold = GameBalance.MaxCapacity;
+    this.gold = GameBalance.RunStartGold;
     this.Quests = new List<Objective>();
     this.session = null;
     this.Difficulty = DifficultyLevel.COUNT;
