@@ -9,15 +9,15 @@ using Extensions;
 public abstract class AchievementData {
   public bool m_bHideDisplay = false;
   protected AchievementEntry profile;
-  private bool m_bReward = false;
+  private bool m_bMet = false;
 
   public AchievementData(int nIndex, DataReader saveNode) {
     profile = AchievementDatabase.FindById(nIndex);
     // A null save node means no saved record, so the achievement starts unmet.
     if (saveNode != null) {
-      m_bReward = saveNode.ReadBool();
+      m_bMet = saveNode.ReadBool();
     } else {
-      m_bReward = false;
+      m_bMet = false;
     }
   }
 
@@ -27,11 +27,11 @@ public abstract class AchievementData {
     // The id is written before the flag, but the constructor reads only the flag, so a reader must
     // already be past the id when it builds from this record.
     bw.Write(profile.Id);
-    bw.Write(m_bReward);
+    bw.Write(m_bMet);
   }
 
   public bool IsAchievementUnlocked() {
-    return m_bReward;
+    return m_bMet;
   }
 
   public int GetStoredNumber() {
@@ -92,43 +92,43 @@ public abstract class AchievementData {
   }
 
   public void MarkMet() {
-    m_bReward = true;
+    m_bMet = true;
   }
 
   ////
 
-  public bool CheckClasses(AchievementData egg, object eggs) {
-    return egg.MatchesClasses(((List<Factions.Side>)eggs));
+  public bool CheckClasses(AchievementData achievement, object value) {
+    return achievement.MatchesClasses(((List<Factions.Side>)value));
   }
 
-  public bool CheckSatisfied(AchievementData egg, object eggs) {
-    return egg.IsSatisfied();
+  public bool CheckSatisfied(AchievementData achievement, object value) {
+    return achievement.IsSatisfied();
   }
 
-  public bool CheckRequiredAmount(AchievementData egg, object eggs) {
-    return egg.HasRequiredAmount();
+  public bool CheckRequiredAmount(AchievementData achievement, object value) {
+    return achievement.HasRequiredAmount();
   }
 
-  public bool CheckAltCondition(AchievementData egg, object eggs) {
-    return egg.IsAltCondition();
+  public bool CheckAltCondition(AchievementData achievement, object value) {
+    return achievement.IsAltCondition();
   }
 
-  public bool CheckSlotValue(AchievementData egg, object eggs) {
-    return egg.HasSlotValue();
+  public bool CheckSlotValue(AchievementData achievement, object value) {
+    return achievement.HasSlotValue();
   }
 
-  public bool CheckEventOccurred(AchievementData egg, object eggs) {
+  public bool CheckEventOccurred(AchievementData achievement, object value) {
     // The list must hold the event id at index 0 and the level at index 1.
-    List<int> ids = (List<int>)eggs;
-    return egg.HasEventOccurred((GameEvents.eEvents)ids[0], ids[1]);
+    List<int> ids = (List<int>)value;
+    return achievement.HasEventOccurred((GameEvents.eEvents)ids[0], ids[1]);
   }
 
-  public bool CheckHeroAvailable(AchievementData egg, object eggs) {
-    return egg.IsHeroAvailable();
+  public bool CheckHeroAvailable(AchievementData achievement, object value) {
+    return achievement.IsHeroAvailable();
   }
 
-  public bool CheckLevel(AchievementData egg, object eggs) {
-    return egg.HasReachedLevel((int)eggs);
+  public bool CheckLevel(AchievementData achievement, object value) {
+    return achievement.HasReachedLevel((int)value);
   }
 
   /// <summary>

@@ -10,9 +10,9 @@ public class RaceRequirement : AchievementData {
 
   public override bool IsSatisfied() {
     if (ElementCalculator.HasActiveSave()) {
-      // Every incubating hero must be of the race. An empty list counts as satisfied.
-      foreach (HeroStats monster in ElementCalculator.PlayerInventory.Heroes) {
-        if (monster.GetHeroData().Race != m_eHeroRace) {
+      // Every hero must be of the race. An empty list counts as satisfied.
+      foreach (HeroStats hero in ElementCalculator.PlayerInventory.Heroes) {
+        if (hero.GetHeroData().Race != m_eHeroRace) {
           return false;
         }
       }

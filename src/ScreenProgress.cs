@@ -13,7 +13,7 @@ public class ScreenProgress : ScreenBase
         GameSettings.Apply();
         ScreenBase.Audio.PlayMusic(AudioControl.eMusicTracks.Screen_Progress);
         this.v_TabView.Setup();
-        // Each Setup method spawns its own grid, so calling OnShow again adds more displays
+        // Each Setup method spawns its own grid, so calling OnEnterScreen again adds more displays
         // without removing the earlier ones.
         this.SetupCampaigns();
         this.SetupHeroes();
