@@ -76,8 +76,8 @@ public static class AchievementDatabase
     public static void Load(DataReader reader)
     {
         achievements = new List<AchievementEntry>();
-        int num = reader.ReadInt();
-        for (int i = 0; i < num; i++)
+        int count = reader.ReadInt();
+        for (int i = 0; i < count; i++)
         {
             AchievementEntry entry =
                 new AchievementEntry();
@@ -155,9 +155,9 @@ public static class AchievementDatabase
             // "V0" or any n larger than the argument count goes out of range.
             if (variable.Length > 1)
             {
-                int num = int.Parse(variable.Substring(1));
+                int argNumber = int.Parse(variable.Substring(1));
                 result = ((int)entry
-                    .Arguments[num - 1]).ToString();
+                    .Arguments[argNumber - 1]).ToString();
             }
             else
             {

@@ -15,10 +15,10 @@ public static class ItemGenerator
 	static ItemActive.eItemActiveGraphicalLevels GetGraphicalLevel()
 	{
 		// Upgrade level 5 or more gives Strong, 2 to 4 gives Medium, anything lower gives Weak.
-		int num = ElementCalculator.GetUpgradeLevel();
-		if (num >= 5)
+		int upgradeLevel = ElementCalculator.GetUpgradeLevel();
+		if (upgradeLevel >= 5)
 			return ItemActive.eItemActiveGraphicalLevels.Strong;
-		if (num >= 2)
+		if (upgradeLevel >= 2)
 			return ItemActive.eItemActiveGraphicalLevels.Medium;
 
 		return ItemActive.eItemActiveGraphicalLevels.Weak;
@@ -40,14 +40,14 @@ public static class ItemGenerator
 	public static void RollLoot(ref List<Item> items, LootScreen.LootType lootType)
 	{
 		// Boss fights scale item stats by 1.4 and elite by 0.5; any other type keeps 1.
-		float num = 1;
+		float multiplier = 1;
 		switch (lootType)
 		{
 		case LootScreen.LootType.Boss:
-			num = 1.4f;
+			multiplier = 1.4f;
 			break;
 		case LootScreen.LootType.Elite:
-			num = 0.5f;
+			multiplier = 0.5f;
 			break;
 		}
 
@@ -65,20 +65,20 @@ public static class ItemGenerator
 			eElements element = eElements.Neutral;
 			bool useMaterial = false;
 			
-			bool flag = roller.RollActive(ref type, ref element, ref useMaterial);
-			if (flag)
+			bool rolled = roller.RollActive(ref type, ref element, ref useMaterial);
+			if (rolled)
 			{
-				AddToInventory(PickRandomActive(type, ItemSource.Loot, element, useMaterial, num, null));
+				AddToInventory(PickRandomActive(type, ItemSource.Loot, element, useMaterial, multiplier, null));
 				// The item just added by AddToInventory is the last one in Items, which is how its
 				// Active is read back here.
 				items.Add(Item.FromActive(Extensions.ListExtensions.Last(ElementCalculator.PlayerInventory.Items).Active));
 			}
 
-			eItemPassiveTypes type2 = eItemPassiveTypes.Body;
-			flag = roller.RollPassive(ref type2, ref element);
-			if (flag)
+			eItemPassiveTypes passiveType = eItemPassiveTypes.Body;
+			rolled = roller.RollPassive(ref passiveType, ref element);
+			if (rolled)
 			{
-				AddToInventory(ItemGenerator.PickRandomPassive(type2, ItemSource.Loot, element, num, null));
+				AddToInventory(ItemGenerator.PickRandomPassive(passiveType, ItemSource.Loot, element, multiplier, null));
 				items.Add(Item.FromPassive(Extensions.ListExtensions.Last(ElementCalculator.PlayerInventory.Items).Passive));
 			}
 		}
@@ -86,15 +86,15 @@ public static class ItemGenerator
 
 	public static void AddSpellsAndPrayers()
 	{
-		// Each spell and prayer class is added num times, so one copy of each.
-		int num = 1;
+		// Each spell and prayer class is added as many times as copies says, so once.
+		int copies = 1;
 
 		for (int i = 0; i < (int)ActiveItemCatalog.eItemActiveClasses.COUNT; i++)
 		{
 			if (ActiveItemCatalog.GetActiveType((ActiveItemCatalog.eItemActiveClasses)i) == eItemActiveTypes.Spell
 				|| ActiveItemCatalog.GetActiveType((ActiveItemCatalog.eItemActiveClasses)i) == eItemActiveTypes.Prayer)
 			{
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < copies; j++)
 				{
 					AddToInventory(CreateActiveItem((ActiveItemCatalog.eItemActiveClasses)i));
 				}
@@ -194,29 +194,29 @@ public static class ItemGenerator
 
 		// A name that matches no active class is parsed as a passive class, so the name must be
 		// valid there or ParseEnum decides what happens.
-		PassiveCatalog.eItemPassiveClasses eItemPassiveClasses2 = MathUtil.ParseEnum<PassiveCatalog.eItemPassiveClasses>(name);
-		PassiveItem passiveItem = ItemGenerator.CreatePassiveItem(eItemPassiveClasses2, source, eElements.Neutral, multiplier);
+		PassiveCatalog.eItemPassiveClasses passiveClass = MathUtil.ParseEnum<PassiveCatalog.eItemPassiveClasses>(name);
+		PassiveItem passiveItem = ItemGenerator.CreatePassiveItem(passiveClass, source, eElements.Neutral, multiplier);
 		ItemGenerator.AddToInventory(passiveItem);
 		return Item.FromPassive(passiveItem);
 	}
 
 	private static ActiveItem PickRandomActive(eItemActiveTypes type, ItemSource source = ItemSource.Loot, eElements element = eElements.Neutral, bool useMaterial = false, float multiplier = 1f, List<InventoryItem> existingItems = null)
 	{
-		int num = 99999;
-		int num2 = -1;
+		int first = 99999;
+		int last = -1;
 		// This finds only the lowest and highest class of the type, so classes of one type must
 		// sit in one unbroken run in the enum, or other types inside the range get drawn.
 		for (int i = 0; i < (int)ActiveItemCatalog.eItemActiveClasses.COUNT; i++)
 		{
 			if (ActiveItemCatalog.GetActiveType((ActiveItemCatalog.eItemActiveClasses)i) == type)
 			{
-				if (i < num)
+				if (i < first)
 				{
-					num = i;
+					first = i;
 				}
-				if (i > num2)
+				if (i > last)
 				{
-					num2 = i;
+					last = i;
 				}
 			}
 		}
@@ -224,22 +224,22 @@ public static class ItemGenerator
 
 		ActiveItemCatalog.eItemActiveClasses eItemActiveClasses = ActiveItemCatalog.eItemActiveClasses.COUNT;
 		//prevent same spell from spawning twice
-		bool flag = false;
+		bool accepted = false;
 		// This loops until a pick passes, so it never ends if no class of the type matches the
 		// element or every candidate is already in existingItems.
-		while (!flag)
+		while (!accepted)
 		{
-			// Range is given floats and the result is truncated, so the upper bound is num2 + 1 to
+			// Range is given floats and the result is truncated, so the upper bound is last + 1 to
 			// keep the last class reachable; for classes 10..14 it draws from 10 up to 15 and
 			// truncates to 10..14.
-			eItemActiveClasses = (ActiveItemCatalog.eItemActiveClasses)(int)RandomSource.Range(num, num2 + 1);
+			eItemActiveClasses = (ActiveItemCatalog.eItemActiveClasses)(int)RandomSource.Range(first, last + 1);
 			if (type == eItemActiveTypes.Spell)
 			{
-				flag = ActiveItemCatalog.GetElement(eItemActiveClasses) == element;
+				accepted = ActiveItemCatalog.GetElement(eItemActiveClasses) == element;
 			}
 			else
 			{
-				flag = true;
+				accepted = true;
 			}
 
 			//check against other items
@@ -249,7 +249,7 @@ public static class ItemGenerator
 				{
 					if (item.Active != null && item.Active.ItemClass == eItemActiveClasses)
 					{
-						flag = false;
+						accepted = false;
 						break;
 					}
 				}
@@ -294,31 +294,31 @@ public static class ItemGenerator
 	
 	public static PassiveItem PickRandomPassive(eItemPassiveTypes type, ItemSource source = ItemSource.Loot, eElements element = eElements.Neutral, float multiplier = 1f, List<InventoryItem> existingItems = null)
 	{
-		int num = 99999;
-		int num2 = -1;
+		int first = 99999;
+		int last = -1;
 		for (int i = 0; i < (int)PassiveCatalog.eItemPassiveClasses.COUNT; i++)
 		{
 			if (PassiveCatalog.GetPassiveType((PassiveCatalog.eItemPassiveClasses)i) == type)
 			{
-				if (i < num)
+				if (i < first)
 				{
-					num = i;
+					first = i;
 				}
-				if (i > num2)
+				if (i > last)
 				{
-					num2 = i;
+					last = i;
 				}
 			}
 		}
 
 		PassiveCatalog.eItemPassiveClasses eItemPassiveClasses = PassiveCatalog.eItemPassiveClasses.COUNT;
-		bool flag = false;
+		bool accepted = false;
 		// Unique passives are rejected here, so a type whose range holds only unique or already
 		// present classes makes this loop run forever.
-		while (!flag)
+		while (!accepted)
 		{
-			eItemPassiveClasses = (PassiveCatalog.eItemPassiveClasses)(int)RandomSource.Range(num, num2 + 1);
-			flag = !PassiveCatalog.IsUnique(eItemPassiveClasses);
+			eItemPassiveClasses = (PassiveCatalog.eItemPassiveClasses)(int)RandomSource.Range(first, last + 1);
+			accepted = !PassiveCatalog.IsUnique(eItemPassiveClasses);
 
 			//check against other items
 			if (existingItems != null)
@@ -327,7 +327,7 @@ public static class ItemGenerator
 				{
 					if (item.Passive != null && item.Passive.ItemClass == eItemPassiveClasses)
 					{
-						flag = false;
+						accepted = false;
 						break;
 					}
 				}
@@ -379,8 +379,8 @@ public static class ItemGenerator
 		ElementCalculator.PlayerInventory.ShopConsumables.Add(PickRandomActive(eItemActiveTypes.Spell, ItemSource.Shop, eElements.Wyrm, false, shopQualityMultiplier, ElementCalculator.PlayerInventory.ShopConsumables));
 		ElementCalculator.PlayerInventory.ShopConsumables.Add(PickRandomActive(eItemActiveTypes.Spell, ItemSource.Shop, eElements.Leviathan, false, shopQualityMultiplier, ElementCalculator.PlayerInventory.ShopConsumables));
 
-		float num = 0.3f;
-		int[] array = new int[5]
+		float materialChance = 0.3f;
+		int[] elementWeights = new int[5]
 		{
 			52,
 			12,
@@ -391,11 +391,11 @@ public static class ItemGenerator
 		ElementCalculator.PlayerInventory.ShopEquipment = new List<InventoryItem>();
 		foreach (ActiveItemCatalog.eItemActiveClasses eItemActiveClasses in ActiveItemCatalog.GetClassesOfType(eItemActiveTypes.Weapon))
 		{
-			bool useMaterial = RandomSource.Chance(num);
+			bool useMaterial = RandomSource.Chance(materialChance);
 			// WeightedIndex over 52, 12, 12, 12, 12 returns 0..4, cast straight to eElements; out
 			// of 100 the first element gets 52 and each other 12, so this depends on the enum
 			// order.
-			eElements element = (eElements)RandomSource.WeightedIndex(array);
+			eElements element = (eElements)RandomSource.WeightedIndex(elementWeights);
 			ElementCalculator.PlayerInventory.ShopEquipment.Add(CreateActiveItem(eItemActiveClasses, ItemSource.Shop, element, useMaterial, shopQualityMultiplier));
 		}
 
@@ -414,34 +414,34 @@ public static class ItemGenerator
 			ElementCalculator.PlayerInventory.ShopEquipment.Insert(0, ItemGenerator.PickRandomPassive(eItemPassiveTypes.Head, ItemSource.Shop, eElements.Neutral, shopQualityMultiplier, ElementCalculator.PlayerInventory.ShopEquipment));
 		}
 
-		foreach (InventoryItem current in ElementCalculator.PlayerInventory.ShopConsumables)
+		foreach (InventoryItem item in ElementCalculator.PlayerInventory.ShopConsumables)
 		{
-			current.PossessionState = Item.eItemPossessionStates.OwnedByShop;
+			item.PossessionState = Item.eItemPossessionStates.OwnedByShop;
 		}
-		foreach (InventoryItem current2 in ElementCalculator.PlayerInventory.ShopEquipment)
+		foreach (InventoryItem item in ElementCalculator.PlayerInventory.ShopEquipment)
 		{
-			current2.PossessionState = Item.eItemPossessionStates.OwnedByShop;
+			item.PossessionState = Item.eItemPossessionStates.OwnedByShop;
 		}
 		// Possession is reset for the shop lists, the bag and every equipped slot; equipped slots
 		// may hold null, so those loops skip it.
-		foreach (InventoryItem current3 in ElementCalculator.PlayerInventory.Items)
+		foreach (InventoryItem item in ElementCalculator.PlayerInventory.Items)
 		{
-			current3.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
+			item.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
 		}
-		foreach (HeroStats keyItemSet in ElementCalculator.PlayerInventory.Heroes)
+		foreach (HeroStats hero in ElementCalculator.PlayerInventory.Heroes)
 		{
-			foreach (InventoryItem current4 in keyItemSet.EquippedActives)
+			foreach (InventoryItem item in hero.EquippedActives)
 			{
-				if (current4 != null)
+				if (item != null)
 				{
-					current4.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
+					item.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
 				}
 			}
-			foreach (InventoryItem current5 in keyItemSet.EquippedPassives)
+			foreach (InventoryItem item in hero.EquippedPassives)
 			{
-				if (current5 != null)
+				if (item != null)
 				{
-					current5.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
+					item.PossessionState = Item.eItemPossessionStates.OwnedByPlayer;
 				}
 			}
 		}

@@ -39,17 +39,17 @@ public static class PassiveCatalog
 		// One record per enum value, read in enum order, so the file must hold exactly COUNT
 		// records in that same order.
 		for ( int i = 0; i < (int)eItemPassiveClasses.COUNT; ++i ) {
-			eItemPassiveClasses tAs = (eItemPassiveClasses)i;
+			eItemPassiveClasses tPassiveClass = (eItemPassiveClasses)i;
 			// The stored class name is read and discarded; the enum index alone decides which
 			// passive the record fills.
 			reader.ReadString();//stored class name
-			ItemPassive tNew = new ItemPassive(tAs);
-			tNew.Level = reader.ReadInt();
-			tNew.Cost = reader.ReadInt();
-			tNew.ReadEffects( reader );
-			tNew.Keywords = GameSettings.ReadStringList( reader );
-			tNew.Description = GameSettings.ReadString( reader );
-			mAllItemPassives[(int)tAs] = tNew;
+			ItemPassive tPassive = new ItemPassive(tPassiveClass);
+			tPassive.Level = reader.ReadInt();
+			tPassive.Cost = reader.ReadInt();
+			tPassive.ReadEffects( reader );
+			tPassive.Keywords = GameSettings.ReadStringList( reader );
+			tPassive.Description = GameSettings.ReadString( reader );
+			mAllItemPassives[(int)tPassiveClass] = tPassive;
 		}
     }
 	//gets what type of passive this class is (Body, Head, or Trinket)

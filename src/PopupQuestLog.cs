@@ -56,38 +56,38 @@ public class PopupQuestLog : Popup
 			questRows.Add(container);
 			for (int i = 0; i < 7; i++)
 			{
-				GameObject gameObject = PrefabManager.SpawnPrefab(container.gameObject);
-				gameObject.transform.parent = container.transform.parent;
-				gameObject.SetTransformPosition(container.GetPosition().x, container.GetPosition().y - 20f * (i + 1), container.GetPosition().z);
-				questRows.Add(gameObject.GetComponent<Container>());
+				GameObject clone = PrefabManager.SpawnPrefab(container.gameObject);
+				clone.transform.parent = container.transform.parent;
+				clone.SetTransformPosition(container.GetPosition().x, container.GetPosition().y - 20f * (i + 1), container.GetPosition().z);
+				questRows.Add(clone.GetComponent<Container>());
 			}
 		}
 		// Always fills all eight rows; rows past the quest count are cleared, and quests beyond
 		// eight are not shown.
 		for (int j = 0; j < 8; j++)
 		{
-			Container container2 = questRows[j];
-			container2.Text(0).SetText("#" + (j + 1).ToString());
-			ShadowTextMesh.RefreshShadow(container2.Text(0));
-			ShadowTextMesh.RefreshShadow(container2.Text(1));
-			ShadowTextMesh.RefreshShadow(container2.Text(2));
+			Container row = questRows[j];
+			row.Text(0).SetText("#" + (j + 1).ToString());
+			ShadowTextMesh.RefreshShadow(row.Text(0));
+			ShadowTextMesh.RefreshShadow(row.Text(1));
+			ShadowTextMesh.RefreshShadow(row.Text(2));
 			if (j < ElementCalculator.PlayerInventory.Quests.Count)
 			{
 				Objective objective = ElementCalculator.PlayerInventory.Quests[j];
-				container2.Text(1).SetText(NameFormatter.GetTitle(objective.QuestId));
+				row.Text(1).SetText(NameFormatter.GetTitle(objective.QuestId));
 				// The objective name is clamped to 145 before it is drawn.
-				MathUtil.SetTextClamped(container2.Text(2), MathUtil.Highlight + objective.GetInfo().DisplayName + MathUtil.Highlight, 145);
+				MathUtil.SetTextClamped(row.Text(2), MathUtil.Highlight + objective.GetInfo().DisplayName + MathUtil.Highlight, 145);
 				// During an active battle the marker moves to the last quest, taken as the one in
 				// progress.
 				if (ElementCalculator.PlayerInventory.ActiveBattle != null && j == ElementCalculator.PlayerInventory.Quests.Count - 1)
 				{
-					v_MarkerCurrent.SetPositionY(container2.GetPosition().y);
+					v_MarkerCurrent.SetPositionY(row.GetPosition().y);
 				}
 			}
 			else
 			{
-				container2.Text(1).SetText(string.Empty);
-				container2.Text(2).SetText(string.Empty);
+				row.Text(1).SetText(string.Empty);
+				row.Text(2).SetText(string.Empty);
 			}
 		}
 	}
