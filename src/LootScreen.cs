@@ -90,8 +90,8 @@ public class LootScreen : MonoBehaviour
 
   #region Screen / Buttons Sequence
   /// <summary>
-  /// Whether the player may leave the screen: it turns true on a
-  /// skip request or when the sequence ends.
+  /// Whether the player may leave the screen: it turns true on a skip request or when the
+  /// sequence ends.
   /// </summary>
   public bool CanLeave() { return m_bCanLeave; }
   public bool IsOnScreen() { return v_bIsOnScreen; }
